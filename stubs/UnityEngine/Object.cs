@@ -1,0 +1,331 @@
+// Stand-in for the Unity engine's object model: Object, GameObject, Component, Behaviour, MonoBehaviour.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        static int nextId = 1;
+        readonly int instanceId = nextId++;
+        string objName = "";
+        internal bool destroyed;
+
+        public virtual string name { get { return objName; } set { objName = value; } }
+        public HideFlags hideFlags { get; set; }
+        public int GetInstanceID() { return instanceId; }
+        public override string ToString() { return name + " (" + GetType().Name + ")"; }
+
+        public static bool operator ==(Object a, Object b)
+        {
+            bool aNull = ReferenceEquals(a, null) || a.destroyed, bNull = ReferenceEquals(b, null) || b.destroyed;
+            if (aNull || bNull) return aNull && bNull;
+            return ReferenceEquals(a, b);
+        }
+        public static bool operator !=(Object a, Object b) { return !(a == b); }
+        public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
+        public override bool Equals(object o) { return o is Object u ? this == u : o == null && destroyed; }
+        public override int GetHashCode() { return instanceId; }
+
+        public static void Destroy(Object obj) { Destroy(obj, 0f); }
+        public static void Destroy(Object obj, float t)
+        {
+            if (ReferenceEquals(obj, null)) return;
+            EngineLoop.ScheduleDestroy(obj, t);
+        }
+        public static void DestroyImmediate(Object obj) { if (!ReferenceEquals(obj, null)) EngineLoop.DestroyNow(obj); }
+        [Obsolete] public static void DestroyObject(Object obj) { Destroy(obj); }
+        public static void DontDestroyOnLoad(Object target)
+        {
+            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+            if (go != null) go.transform.root.gameObject.keepOnLoad = true;
+        }
+
+        public static T Instantiate<T>(T original) where T : Object { return (T)Prefabs.Clone(original, null, null, null); }
+        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Prefabs.Clone(original, parent, null, null); }
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Prefabs.Clone(original, parent, null, null); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Prefabs.Clone(original, null, position, rotation); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Prefabs.Clone(original, parent, position, rotation); }
+        public static Object Instantiate(Object original) { return Prefabs.Clone(original, null, null, null); }
+        public static Object Instantiate(Object original, Transform parent) { return Prefabs.Clone(original, parent, null, null); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Prefabs.Clone(original, null, position, rotation); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Prefabs.Clone(original, parent, position, rotation); }
+
+        public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
+        public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            var list = new List<Object>();
+            foreach (var go in EngineLoop.SceneObjects())
+            {
+                if (!go.activeInHierarchy) continue;
+                if (type.IsInstanceOfType(go)) list.Add(go);
+                foreach (var c in go.components) if (type.IsInstanceOfType(c) && !c.destroyed) list.Add(c);
+            }
+            return list.ToArray();
+        }
+        public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
+    }
+
+    public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52, HideAndDontSave = 61 }
+
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal bool activeSelfFlag = true;
+        internal bool isAsset;            // a prefab asset: in no scene, its scripts do not run
+        internal bool keepOnLoad;         // DontDestroyOnLoad
+        internal string sceneName;        // the scene that holds this root
+        Transform tf;
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name) : this(name, false) { }
+        public GameObject(string name, params Type[] components) : this(name, false)
+        {
+            foreach (var t in components) AddComponent(t);
+        }
+        internal GameObject(string name, bool rect)
+        {
+            this.name = name;
+            isAsset = Prefabs.BuildingAsset;
+            tf = rect ? new RectTransform() : new Transform();
+            tf.attach(this);
+            components.Add(tf);
+            if (!isAsset) EngineLoop.Register(this);
+        }
+
+        public Transform transform { get { return tf; } }
+        public GameObject gameObject { get { return this; } }
+        public string tag { get; set; } = "Untagged";
+        public int layer { get; set; }
+        public bool activeSelf { get { return activeSelfFlag; } }
+        [Obsolete] public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+        public bool activeInHierarchy
+        {
+            get { return !isAsset && !destroyed && activeSelfFlag && (tf.parent == null || tf.parent.gameObject.activeInHierarchy); }
+        }
+        public bool isStatic { get; set; }
+        public SceneManagement.Scene scene { get { return new SceneManagement.Scene(transform.root.gameObject.sceneName); } }
+        public bool CompareTag(string t) { return tag == t; }
+
+        public void SetActive(bool value)
+        {
+            if (activeSelfFlag == value) return;
+            bool was = activeInHierarchy;
+            activeSelfFlag = value;
+            if (!isAsset) EngineLoop.ActiveChanged(this, was);
+        }
+
+        internal void replaceTransform(Transform t)
+        {
+            components.Remove(tf);
+            tf = t;
+            t.attach(this);
+            components.Insert(0, t);
+        }
+
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+        public Component AddComponent(Type type)
+        {
+            if (typeof(Transform).IsAssignableFrom(type))
+            {
+                if (type == typeof(RectTransform) && !(tf is RectTransform))
+                {
+                    var rt = new RectTransform();
+                    rt.copyFrom(tf);
+                    replaceTransform(rt);
+                }
+                return tf;
+            }
+            foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
+                foreach (var rt in new[] { req.m_Type0, req.m_Type1 })
+                    if (rt != null && GetComponent(rt) == null) AddComponent(rt);
+            var c = (Component)Activator.CreateInstance(type);
+            c.attach(this);
+            components.Add(c);
+            if (!isAsset) { Prefabs.FillPlaceholders(c); EngineLoop.ComponentAdded(c); }
+            return c;
+        }
+
+        public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+        public Component GetComponent(Type type)
+        {
+            foreach (var c in components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
+            return null;
+        }
+        public Component GetComponent(string type)
+        {
+            foreach (var c in components) if (!c.destroyed && c.GetType().Name == type) return c;
+            return null;
+        }
+        public T[] GetComponents<T>() { return components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray(); }
+        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
+        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            var list = new List<T>();
+            collect(this, includeInactive, list);
+            return list.ToArray();
+        }
+        static void collect<T>(GameObject go, bool includeInactive, List<T> list)
+        {
+            if (!includeInactive && !go.activeSelfFlag) return;
+            foreach (var c in go.components) if (!c.destroyed && c is T t) list.Add(t);
+            foreach (Transform ch in go.transform) collect(ch.gameObject, includeInactive, list);
+        }
+        public T GetComponentInParent<T>()
+        {
+            for (var t = transform; t != null; t = t.parent)
+            {
+                var c = t.gameObject.GetComponent<T>();
+                if (c != null && !c.Equals(null)) return c;
+            }
+            return default(T);
+        }
+        public T[] GetComponentsInParent<T>()
+        {
+            var list = new List<T>();
+            for (var t = transform; t != null; t = t.parent) list.AddRange(t.gameObject.GetComponents<T>());
+            return list.ToArray();
+        }
+
+        public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string method, SendMessageOptions options) { SendMessage(method, null, options); }
+        public void SendMessage(string method, object value, SendMessageOptions options)
+        {
+            foreach (var c in components.ToArray())
+                if (c is MonoBehaviour mb && !c.destroyed) EngineLoop.Invoke(mb, method, value);
+        }
+        public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            SendMessage(method, value, options);
+            foreach (Transform ch in transform) if (ch.gameObject.activeSelf) ch.gameObject.BroadcastMessage(method, value, options);
+        }
+
+        public static GameObject Find(string name)
+        {
+            string[] parts = name.Trim('/').Split('/');
+            bool rooted = name.StartsWith("/");
+            foreach (var go in EngineLoop.SceneObjects())
+            {
+                if (go.name != parts[parts.Length - 1] || !go.activeInHierarchy) continue;
+                var t = go.transform;
+                bool ok = true;
+                for (int i = parts.Length - 2; i >= 0 && ok; i--)
+                {
+                    t = t.parent;
+                    ok = t != null && t.name == parts[i];
+                }
+                if (ok && (!rooted || t.parent == null)) return go;
+            }
+            return null;
+        }
+        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+        public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            return EngineLoop.SceneObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
+        }
+    }
+
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+
+    public class Component : Object
+    {
+        GameObject go;
+        internal virtual void attach(GameObject g) { go = g; }
+        public GameObject gameObject { get { return go; } }
+        public Transform transform { get { return go.transform; } }
+        public override string name { get { return go != null ? go.name : base.name; } set { if (go != null) go.name = value; else base.name = value; } }
+        public string tag { get { return go.tag; } set { go.tag = value; } }
+        public bool CompareTag(string t) { return go.tag == t; }
+        public T GetComponent<T>() { return go.GetComponent<T>(); }
+        public Component GetComponent(Type t) { return go.GetComponent(t); }
+        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
+        public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
+        public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
+        public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
+        public T[] GetComponentsInParent<T>() { return go.GetComponentsInParent<T>(); }
+        public void SendMessage(string method) { go.SendMessage(method); }
+        public void SendMessage(string method, object value) { go.SendMessage(method, value); }
+        public void SendMessage(string method, object value, SendMessageOptions o) { go.SendMessage(method, value, o); }
+        public void BroadcastMessage(string method, object value = null) { go.BroadcastMessage(method, value); }
+    }
+
+    public class Behaviour : Component
+    {
+        bool enabledFlag = true;
+        internal bool awoken, started, onEnableCalled;
+        public bool enabled
+        {
+            get { return enabledFlag; }
+            set
+            {
+                if (enabledFlag == value) return;
+                enabledFlag = value;
+                EngineLoop.EnabledChanged(this);
+            }
+        }
+        public bool isActiveAndEnabled { get { return enabledFlag && gameObject.activeInHierarchy; } }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        public MonoBehaviour() { }
+        public bool useGUILayout { get; set; }
+
+        public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine, null); }
+        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            var m = EngineLoop.FindMethod(GetType(), methodName);
+            if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
+            var e = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null);
+            return EngineLoop.StartCoroutine(this, e, methodName);
+        }
+        public void StopCoroutine(IEnumerator routine) { EngineLoop.StopCoroutines(this, c => c.Routine == routine); }
+        public void StopCoroutine(Coroutine routine) { EngineLoop.StopCoroutines(this, c => c == routine); }
+        public void StopCoroutine(string methodName) { EngineLoop.StopCoroutines(this, c => c.MethodName == methodName); }
+        public void StopAllCoroutines() { EngineLoop.StopCoroutines(this, c => true); }
+        public void Invoke(string methodName, float time) { StartCoroutine(invokeLater(methodName, time)); }
+        IEnumerator invokeLater(string methodName, float time)
+        {
+            yield return new WaitForSeconds(time);
+            EngineLoop.Invoke(this, methodName, null);
+        }
+        public void CancelInvoke() { StopAllCoroutines(); }
+        public static void print(object message) { Debug.Log(message); }
+    }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public class RequireComponent : Attribute
+    {
+        public Type m_Type0, m_Type1;
+        public RequireComponent(Type t) { m_Type0 = t; }
+        public RequireComponent(Type t0, Type t1) { m_Type0 = t0; m_Type1 = t1; }
+    }
+    [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
+    [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string t) { } }
+    [AttributeUsage(AttributeTargets.Field)] public class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float h) { } }
+    [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
+    [AttributeUsage(AttributeTargets.Field)] public class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int a, int b) { } }
+    [AttributeUsage(AttributeTargets.Field)] public class MultilineAttribute : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public class DisallowMultipleComponent : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string m) { } }
+    [AttributeUsage(AttributeTargets.Method)] public class ContextMenu : Attribute { public ContextMenu(string m) { } }
+}
+
+namespace UnityEngine.Serialization
+{
+    [AttributeUsage(AttributeTargets.Field)] public class FormerlySerializedAsAttribute : System.Attribute { public FormerlySerializedAsAttribute(string n) { } }
+}

@@ -1,4 +1,3 @@
-using BO;
 using ELNOVO.util;
 using System.Collections;
 using System.Collections.Generic;

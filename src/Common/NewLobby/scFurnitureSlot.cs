@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using ELNOVO.Global;
-using Common.Util;
+using ELNOVO.util;
 
 using DG.Tweening;
 

@@ -6,7 +6,6 @@ using System.Collections;
 using HedgehogTeam.EasyTouch;
 using ELNOVO.Global;
 using ELNOVO.Manager;
-using Classes;
 using Platform;
 using UnityEngine.SceneManagement;
 

@@ -196,15 +196,15 @@ namespace Common.NewLobby
         }
         public void SetStar()
         {
-            tStar.text = GLOBAL.iNewStar.formatNumber2();
+            tStar.text = Utils.formatNumber2(GLOBAL.iNewStar);
         }
         public void SetCoin()
         {
-            tCoin.text = GLOBAL.lCoin.formatNumber2();
+            tCoin.text = Utils.formatNumber2(GLOBAL.lCoin);
         }
         public void SetCash()
         {
-            tCash.text = GLOBAL.lCash.formatNumber2();
+            tCash.text = Utils.formatNumber2(GLOBAL.lCash);
         }
         public void SetRoom()
         {

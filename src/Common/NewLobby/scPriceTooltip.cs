@@ -22,7 +22,7 @@ namespace Common.NewLobby
 
             iPrice = _iPrice;
 
-            tCoin.text = Util.Utils.formatNumber2(iPrice);
+            tCoin.text = ELNOVO.util.Utils.formatNumber2(iPrice);
 
             iIdx = _iIdx;
 

@@ -3,7 +3,6 @@ using UnityEngine;
 
 using UnityEngine.UI;
 
-using BO;
 using ELNOVO.Global;
 using ELNOVO.Manager;
 using Common.Eff;
@@ -11,7 +10,7 @@ using Common.Tuto;
 using Common.Popup;
 using Platform;
 
-using Util;
+using ELNOVO.util;
 
 
 namespace Common.NewLobby

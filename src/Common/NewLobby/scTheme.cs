@@ -3,7 +3,6 @@ using UnityEngine;
 
 using UnityEngine.UI;
 
-using BO;
 using ELNOVO.Global;
 using ELNOVO.Manager;
 using Common.Eff;
@@ -11,7 +10,7 @@ using Common.Tuto;
 
 
 using Platform;
-using Util;
+using ELNOVO.util;
 
 using Common.Popup;
 
@@ -247,7 +246,7 @@ namespace Common.NewLobby
         {
             // Loaded under this slot's object and initialised with the theme number, not the slot
             // number.
-            room = Utils.LoadRoomPrefab(gameObject, DEFINE.THEME_PATH[GLOBAL.iRoomNums[iRoomNum]]);
+            room = Utils.LoadPrefab(gameObject, DEFINE.THEME_PATH[GLOBAL.iRoomNums[iRoomNum]]);
             room.GetComponent<scRoom>().InitRoom(GLOBAL.iRoomNums[iRoomNum]);
         }
 

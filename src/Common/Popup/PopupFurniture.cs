@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using BO;
 using ELNOVO.util;
 
 namespace Common.Popup
@@ -57,7 +56,7 @@ namespace Common.Popup
                     {
                         Debug.Log("TRUE");
                         tempStr = global::ELNOVO.Global.DEFINE.THUMBNAIL_PATH[(int)global::ELNOVO.Global.GLOBAL.iSelectedTheme];
-                        tempStr += "A_" + Util.Utils.formatNumber4(i);
+                        tempStr += "A_" + ELNOVO.util.Utils.formatNumber4(i);
                         img[i].SetActive(true);
                         img[i].GetComponent<Image>().sprite = (Sprite)Resources.Load(tempStr, typeof(Sprite));
                         tName[i].text = global::ELNOVO.Global.DEFINE.FURNITURE_NAME[(int)global::ELNOVO.Global.GLOBAL.iSelectedTheme, 0, i];
@@ -69,7 +68,7 @@ namespace Common.Popup
                     {
                         Debug.Log("TRUE");
                         tempStr = global::ELNOVO.Global.DEFINE.THUMBNAIL_PATH[(int)global::ELNOVO.Global.GLOBAL.iSelectedTheme];
-                        tempStr += "B_" + Util.Utils.formatNumber4(i%10);
+                        tempStr += "B_" + ELNOVO.util.Utils.formatNumber4(i%10);
                         img[i].SetActive(true);
                         img[i].GetComponent<Image>().sprite = (Sprite)Resources.Load(tempStr, typeof(Sprite));
                         tName[i].text = global::ELNOVO.Global.DEFINE.FURNITURE_NAME[(int)global::ELNOVO.Global.GLOBAL.iSelectedTheme, 1, i%10];
@@ -81,7 +80,7 @@ namespace Common.Popup
                     {
                         Debug.Log("TRUE");
                         tempStr = global::ELNOVO.Global.DEFINE.THUMBNAIL_PATH[(int)global::ELNOVO.Global.GLOBAL.iSelectedTheme];
-                        tempStr += "C_" + Util.Utils.formatNumber4(i%10);
+                        tempStr += "C_" + ELNOVO.util.Utils.formatNumber4(i%10);
                         img[i].SetActive(true);
                         img[i].GetComponent<Image>().sprite = (Sprite)Resources.Load(tempStr, typeof(Sprite));
                         tName[i].text = global::ELNOVO.Global.DEFINE.FURNITURE_NAME[(int)global::ELNOVO.Global.GLOBAL.iSelectedTheme, 2, i % 10];

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using BO;
 using ELNOVO.Manager;
 using ELNOVO.util;
 

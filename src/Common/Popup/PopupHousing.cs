@@ -3,7 +3,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-using BO;
 using ELNOVO.Manager;
 
 namespace Common.Popup

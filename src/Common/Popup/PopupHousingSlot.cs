@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using BO;
 
 namespace Common.Popup
 {

@@ -172,15 +172,15 @@ namespace Common.Tuto
 
         void GoGame()
         {
-            // Relies on DEFINE.GAMETYPE ordering RTG before TAG.
-            if (GLOBAL.gameTypeOrder < DEFINE.GAMETYPE.RTG)
+            // RTM comes first in R_K_T and R_T_K, KGO in K_R_T and K_T_R, TA in the rest.
+            if (GLOBAL.gameTypeOrder < DEFINE.GAMETYPE_ORDER.K_R_T)
             {
                 GLOBAL.gameType = DEFINE.GAMETYPE.RTM;
 
                 GameSetupData.Instance.setResource(GLOBAL.iSelectLevel.ToString());
                 SceneHandler.SetScene(DEFINE.SCENE.GAME1);
             }
-            else if (GLOBAL.gameTypeOrder < DEFINE.GAMETYPE.TAG)
+            else if (GLOBAL.gameTypeOrder < DEFINE.GAMETYPE_ORDER.T_R_K)
             {
                 GLOBAL.gameType = DEFINE.GAMETYPE.KGO;
 

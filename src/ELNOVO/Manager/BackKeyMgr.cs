@@ -51,7 +51,7 @@ namespace ELNOVO.Manager
                 }
                 else if (!ELNOVO.Global.GLOBAL.bNewTuto)
                 {
-                    if (ELNOVO.Global.GLOBAL.CurrentSceneIdx != ELNOVO.Global.DEFINE.SCENE_IDX.LOADING)
+                    if (ELNOVO.Global.GLOBAL.CurrentSceneIdx != ELNOVO.Global.DEFINE.SCENE.FIRST)
                     {
                         Common.Popup.PopupMgr.Inst.ShowPopup(ELNOVO.Global.DEFINE.POPUP.POPUP_QUIT, false);
                     }

@@ -1,0 +1,110 @@
+// The typed commands of the start: what a finger, a button and the clock would do; it holds no game rule.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using ELNOVO.Global;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public class Console_
+    {
+        readonly TextWriter output;
+        Dictionary<string, string> last = new Dictionary<string, string>();
+        public Console_(TextWriter output) { this.output = output; }
+
+        static float num(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+        /// <summary>Runs one typed line; false when the start should end.</summary>
+        public bool Run(string line)
+        {
+            string[] w = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            if (w.Length == 0) return true;
+            try
+            {
+                switch (w[0])
+                {
+                    case "quit": return false;
+                    case "wait": EngineLoop.Run(num(w[1])); break;
+                    case "show": Show(); return true;
+                    case "call": Call(w[1], w[2], w.Skip(3).ToArray()); EngineLoop.Run(0.5f); break;
+                    case "key": Input.PressKey(w[1] == "escape" ? KeyCode.Escape : (KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); EngineLoop.Run(0.5f); break;
+                    case "touch": Touch.Hold(new Vector2(num(w[1]), num(w[2])), num(w[3])); EngineLoop.Run(0.5f); break;
+                    default: output.WriteLine("unknown command: " + w[0]); return true;
+                }
+            }
+            catch (Exception e) { output.WriteLine("error: " + (e.InnerException ?? e).Message); }
+            Echo();
+            return true;
+        }
+
+        /// <summary>What a UI button does: calls the public method on a component of the active object of that name.</summary>
+        public static object Call(string objectName, string method, params string[] args)
+        {
+            var go = GameObject.Find(objectName) ?? throw new ArgumentException("no active object " + objectName);
+            foreach (var c in go.GetComponents<MonoBehaviour>())
+            {
+                var m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                    .FirstOrDefault(x => x.Name == method && x.GetParameters().Count(p => !p.IsOptional) <= args.Length && x.GetParameters().Length >= args.Length);
+                if (m == null) continue;
+                var ps = m.GetParameters();
+                var values = ps.Select((p, i) => i < args.Length ? convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();
+                return m.Invoke(c, values);
+            }
+            throw new ArgumentException(objectName + " has no public method " + method);
+        }
+
+        static object convert(string s, Type t)
+        {
+            if (t.IsEnum) return Enum.Parse(t, s, true);
+            if (t == typeof(string)) return s;
+            return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>The screen as it stands: open popup, balances, the active objects with their texts.</summary>
+        public static Dictionary<string, string> Snapshot()
+        {
+            var d = new Dictionary<string, string>();
+            d["scene"] = SceneManagementName();
+            d["popup"] = GLOBAL.bPopupShow && Common.Popup.PopupMgr.Inst != null ? Common.Popup.PopupMgr.Inst.curIdx.ToString() : "none";
+            d["coins"] = GLOBAL.lCoin.ToString();
+            d["stars"] = GLOBAL.iNewStar.ToString();
+            d["cash"] = GLOBAL.lCash.ToString();
+            foreach (var t in UnityEngine.Object.FindObjectsOfType<Text>())
+                if (t.enabled && !string.IsNullOrEmpty(t.text)) d["text " + Path_(t.transform)] = t.text;
+            return d;
+        }
+
+        static string SceneManagementName() { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name ?? "none"; }
+
+        public static string Path_(Transform t) { return t.parent == null ? t.name : Path_(t.parent) + "/" + t.name; }
+
+        /// <summary>Prints what changed since the last command.</summary>
+        public void Echo()
+        {
+            var now = Snapshot();
+            foreach (var kv in now) if (!last.TryGetValue(kv.Key, out var v) || v != kv.Value) output.WriteLine(kv.Key + ": " + kv.Value);
+            foreach (var k in last.Keys.Where(k => !now.ContainsKey(k))) output.WriteLine(k + ": (gone)");
+            last = now;
+        }
+
+        void Show()
+        {
+            var now = Snapshot();
+            foreach (var kv in now.Where(k => !k.Key.StartsWith("text "))) output.WriteLine(kv.Key + ": " + kv.Value);
+            foreach (var root in EngineLoop.Roots()) if (root.activeSelf) list(root.transform, 0);
+            last = now;
+        }
+
+        void list(Transform t, int depth)
+        {
+            var text = t.GetComponent<Text>();
+            output.WriteLine(new string(' ', depth * 2) + t.name + (text != null && text.text != "" ? " \"" + text.text + "\"" : ""));
+            foreach (Transform c in t) if (c.gameObject.activeSelf) list(c, depth + 1);
+        }
+    }
+}

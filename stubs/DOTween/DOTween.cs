@@ -1,6 +1,7 @@
 // Replaces DOTween's static DOTween class and its hidden updater object.
 using System;
 using System.Collections.Generic;
+using System.Runtime.ExceptionServices;
 using UnityEngine;
 
 namespace DG.Tweening
@@ -9,6 +10,7 @@ namespace DG.Tweening
     {
         static readonly List<Tween> live = new List<Tween>();
         static DOTweenDriver driver;
+        static readonly List<Exception> errors = new List<Exception>();
 
         /// <summary>A new empty sequence; it plays from the next frame.</summary>
         public static Sequence Sequence()
@@ -77,10 +79,17 @@ namespace DG.Tweening
                 catch (Exception e)
                 {
                     t.active = false;
-                    Debug.LogException(e);
+                    errors.Add(e);
                 }
             }
             live.RemoveAll(t => !t.active);
+            // A callback's error ends its tween; the others still move. The first error is then
+            // thrown for the engine to report, the rest are logged.
+            if (errors.Count == 0) return;
+            Exception[] all = errors.ToArray();
+            errors.Clear();
+            for (int i = 1; i < all.Length; i++) Debug.LogException(all[i]);
+            ExceptionDispatchInfo.Capture(all[0]).Throw();
         }
 
         internal static void DriverDestroyed(DOTweenDriver d)

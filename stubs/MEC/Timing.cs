@@ -1,6 +1,7 @@
 // Replaces More Effective Coroutines' Timing (coroutines of IEnumerator<float> on the engine clock).
 using System;
 using System.Collections.Generic;
+using System.Runtime.ExceptionServices;
 using UnityEngine;
 
 namespace MEC
@@ -32,6 +33,7 @@ namespace MEC
         static Timing instance;
         static readonly List<Routine> routines = new List<Routine>();
         static float localTime;
+        static readonly List<Exception> errors = new List<Exception>();
 
         /// <summary>Seconds of scaled engine time counted by the coroutine clock.</summary>
         public static float LocalTime
@@ -94,8 +96,10 @@ namespace MEC
             }
             catch (Exception e)
             {
+                // As MEC does: the coroutine ends and the error is thrown from the next Update,
+                // where the engine reports it.
                 r.done = true;
-                Debug.LogException(e);
+                errors.Add(e);
                 return false;
             }
         }
@@ -111,6 +115,16 @@ namespace MEC
                 Step(r);
             }
             routines.RemoveAll(r => r.done);
+            ThrowErrors();
+        }
+
+        static void ThrowErrors()
+        {
+            if (errors.Count == 0) return;
+            Exception[] all = errors.ToArray();
+            errors.Clear();
+            for (int i = 1; i < all.Length; i++) Debug.LogException(all[i]);
+            ExceptionDispatchInfo.Capture(all[0]).Throw();
         }
 
         void OnDestroy()
@@ -118,6 +132,8 @@ namespace MEC
             if (!ReferenceEquals(instance, this)) return;
             instance = null;
             routines.Clear();
+            errors.Clear();
+            localTime = 0f;
         }
     }
 }

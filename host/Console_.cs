@@ -69,7 +69,7 @@ namespace Host
         public static Dictionary<string, string> Snapshot()
         {
             var d = new Dictionary<string, string>();
-            d["scene"] = SceneManagementName();
+            d["scene"] = SceneHandler.Inst != null ? SceneHandler.Inst.CurrentScene.ToString() : SceneManagementName();
             d["popup"] = GLOBAL.bPopupShow && Common.Popup.PopupMgr.Inst != null ? Common.Popup.PopupMgr.Inst.curIdx.ToString() : "none";
             d["coins"] = GLOBAL.lCoin.ToString();
             d["stars"] = GLOBAL.iNewStar.ToString();

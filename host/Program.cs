@@ -12,6 +12,10 @@ namespace Host
         {
             string scene = args.FirstOrDefault(a => !a.StartsWith("--"));
             var console = new Console_(Console.Out);
+            // the game's time server: a local NTP responder
+            using var ntp = NtpStandIn.Start(0);
+            ELNOVO.Manager.TimeMgr.sNtpServer = "127.0.0.1";
+            ELNOVO.Manager.TimeMgr.iNtpPort = ntp.Port;
             Scenes.Boot(Application.persistentDataPath, scene);
             console.Echo();
             string line;

@@ -22,9 +22,11 @@ namespace Host
         public static void Boot(string saveDir, string scene = null)
         {
             EngineLoop.Reset();
+            GoogleMobileAds.Api.MobileAds.ResetRecords();   // a new process: a fresh ad SDK
             Application.persistentDataPath = saveDir;
             Directory.CreateDirectory(saveDir);
-            SceneManager.Register(Name(DEFINE.SCENE.FIRST), () => Build("First"));
+            // Platform.json: the platform managers, one root that AdmobMgr keeps across scene loads
+            SceneManager.Register(Name(DEFINE.SCENE.FIRST), () => { Build("First"); Build("Platform"); });
             SceneManager.Register(Name(DEFINE.SCENE.NEW_LOBBY), BuildLobby);
             SceneManager.LoadScene(scene ?? Name(DEFINE.SCENE.FIRST));
             // frames run until the first scene hands over to the lobby

@@ -108,7 +108,7 @@ public class BoxingGlove : MonoBehaviour
 
         Debug.Log($"{energy} = {POWER} * {Mathf.Min(0.8f, Mathf.Abs((Mathf.Abs(difference) - 90) / 120))} * {distance} / {deltaTime}");
 
-        // Differences are not wrapped to ±180, so only values from -180 to 90 produce a push.
+        // Differences are wrapped to ±180, so only values from -180 to 90 produce a push.
         if (difference > 90 || difference < -180)
         {
             return VECTOR_ZERO;
@@ -125,6 +125,8 @@ public class BoxingGlove : MonoBehaviour
     private float GetDifference(float hitDirection, float playerDirection)
     {
         var returnValue = playerDirection - hitDirection;
+        if (returnValue > 180) returnValue -= 360;
+        else if (returnValue <= -180) returnValue += 360;
 
         return returnValue;
     }

@@ -100,6 +100,7 @@ public class scGoals : MonoBehaviour
         if (IsClear != null)
             IsClear.Clear();
         IsClear = new List<bool>();
+        lastCounts = new int[4];
 
         if (TA.Global.scGlobal.iInGameGoals != null)
             TA.Global.scGlobal.iInGameGoals.Clear();
@@ -166,7 +167,7 @@ public class scGoals : MonoBehaviour
             }
 
 
-            if (i < vColorCount)// 각각 블럭 파괴
+            if (i < vColorID.Count)// 각각 블럭 파괴
             {
                 _gImage[i] = Utils.LoadPrefabTA("ingame/goals/block_" + FieldAssistant.chipTypes[vColorID[i]]).GetComponent<GoalBlockHandler>();
                 _gImage[i].transform.parent = _gGoals[i].transform;
@@ -242,7 +243,7 @@ public class scGoals : MonoBehaviour
             int count = 0;
             int totalCount = 0;
 
-            if (i < vColorCount)
+            if (i < vColorID.Count)
             {
                 count = LevelProfile.main.countOfEachTargetCount[vColorID[i]] - SessionAssistant.main.countOfEachTargetCount[vColorID[i]];
                 totalCount = LevelProfile.main.countOfEachTargetCount[vColorID[i]];

@@ -66,7 +66,7 @@ namespace Data {
 			Debug.Log ( "Client ID: " + clientID );
 		}
 
-		private void save() {
+		public void save() {
 			ES2.Save( this, KEY_SAVE );
 			Debug.Log( "Saved self to disk" );
 		}

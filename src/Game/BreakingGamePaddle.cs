@@ -16,6 +16,13 @@ namespace Game
         public void SetCount(int _count)
         {
             count = _count;
+            // Each level starts with the paddle whole again.
+            uncollapsedPaddle.SetActive(true);
+            for (int i = 0; i < collapsedPaddles.Length; i++)
+            {
+                collapsedPaddles[i].SetActive(false);
+                collapsedPaddles[i].transform.SetParent(transform);
+            }
         }
 
         private void Collapse()

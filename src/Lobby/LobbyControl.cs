@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using ELNOVO.Global;
 using ELNOVO.Manager;
-using Game.UI;
 using Lobby.UI;
 
 namespace Lobby
@@ -77,7 +76,7 @@ namespace Lobby
         public void SetMode()
         {
             
-            // This assumes mode values 0 to 2, with gMode, tProgress, iLevel and MAX_LEVEL each
+            // This assumes mode values 0 to 2, with gMode, tProgress, iGameLevel and MAX_LEVEL each
             // holding at least three entries. Level 5 of 50 shows as 5/50.
             for(int idx=0; idx < 3; idx++)
             {
@@ -85,7 +84,7 @@ namespace Lobby
                 {
                     
                     gMode[idx].SetActive(true);
-                    tProgress[idx].text = GLOBAL.iLevel[idx] + "/" + DEFINE.MAX_LEVEL[idx];
+                    tProgress[idx].text = GLOBAL.iGameLevel[idx] + "/" + DEFINE.MAX_LEVEL[idx];
                 }
                 else
                 {

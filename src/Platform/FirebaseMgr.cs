@@ -73,7 +73,7 @@ namespace Platform
 
             _dic["PLAY_TIME"] = GLOBAL.TotalPlayTime.ToString();
             _dic["SESSION_TIME"] = GLOBAL.SesseionPlayTime.ToString();
-            _dic["iCoin"] = GLOBAL.iCoin.ToString();
+            _dic["iCoin"] = GLOBAL.lCoin.ToString();
             // The string dictionary is copied because Analytics.CustomEvent and FbMgr take object
             // values.
             Dictionary<string, object> dic = new Dictionary<string, object>();

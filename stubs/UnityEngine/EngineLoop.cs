@@ -65,6 +65,8 @@ namespace UnityEngine
             {
                 fixedAccum -= Time.fixedDeltaTime;
                 foreach (var b in live) if (b.started && b.isActiveAndEnabled && !b.destroyed) Invoke(b, "FixedUpdate", null);
+                // kinematic bodies move by their velocity (no forces, no contacts)
+                foreach (var rb in Object.FindObjectsOfType<Rigidbody2D>()) if (rb.bodyType == RigidbodyType2D.Kinematic && rb.simulated) rb.position += rb.velocity * Time.fixedDeltaTime;
             }
             foreach (var b in live) if (b.started && b.isActiveAndEnabled && !b.destroyed) Invoke(b, "Update", null);
             runCoroutines(false);

@@ -284,7 +284,7 @@ namespace Common.NewLobby
 
             if (!GLOBAL.bGameOpened[1])
             {
-                if (GLOBAL.iNewStar > DEFINE.GAME_UNLOCK_LEVEL[2])
+                if (GLOBAL.iNewStar > DEFINE.GAME_UNLOCK_LEVEL[1])
                 {
                     GLOBAL.bGameOpened[1] = true;
                     bNewOpen = true;
@@ -294,7 +294,7 @@ namespace Common.NewLobby
             {
                 if(!GLOBAL.bGameOpened[2])
                 {
-                    if (GLOBAL.iNewStar > DEFINE.GAME_UNLOCK_LEVEL[1])
+                    if (GLOBAL.iNewStar > DEFINE.GAME_UNLOCK_LEVEL[2])
                     {
                         GLOBAL.bGameOpened[2] = true;
                         bNewOpen = true;

@@ -4,6 +4,7 @@ using ELNOVO.Global;
 using ELNOVO.Manager;
 using Common.Eff;
 using Common.Tuto;
+using Common.Popup;
 using DG.Tweening;
 
 namespace Common.NewLobby

@@ -156,11 +156,11 @@ namespace Common.Popup
                         }
                     }
                         
-                    for (int i = 0; i < gFurnitures.Length; i++)
+                    for (int i = 0; i < gPets.Length; i++)
                     {
                         if (!global::ELNOVO.Global.GLOBAL.iPetIdx.Contains(i))
                         {
-                            gFurnitures[i].SetActive(false);
+                            gPets[i].SetActive(false);
                         }
                     }
                     break;
@@ -172,11 +172,11 @@ namespace Common.Popup
                         }
                     }
 
-                    for (int i = 0; i < gPets.Length; i++)
+                    for (int i = 0; i < gFurnitures.Length; i++)
                     {
                         if (!global::ELNOVO.Global.GLOBAL.iFurnitureIdx.Contains(i))
                         {
-                            gPets[i].SetActive(false);
+                            gFurnitures[i].SetActive(false);
                         }
                     }
                     break;

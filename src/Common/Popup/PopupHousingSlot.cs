@@ -89,9 +89,9 @@ namespace Common.Popup
                                         tCoin[1].text = global::ELNOVO.Global.DEFINE.PET_PRICE[global::ELNOVO.Global.GLOBAL.iPetLevel].ToString();
                                         
                                         // 코인 있다면 버튼 온 
-                                        if (global::ELNOVO.Global.GLOBAL.iCoin >= global::ELNOVO.Global.DEFINE.PET_PRICE[global::ELNOVO.Global.GLOBAL.iPetLevel])
+                                        if (global::ELNOVO.Global.GLOBAL.lCoin >= global::ELNOVO.Global.DEFINE.PET_PRICE[global::ELNOVO.Global.GLOBAL.iPetLevel])
                                         {
-                                            // The button appears only when iCoin covers the price.
+                                            // The button appears only when lCoin covers the price.
                                             // Otherwise the price is only displayed.
                                             gLvBtn.SetActive(true);
                                         }
@@ -122,7 +122,7 @@ namespace Common.Popup
                                         tCoin[1].text = global::ELNOVO.Global.DEFINE.FURNITURE_PRICE[global::ELNOVO.Global.GLOBAL.iFurnutureLevel].ToString();
 
                                         // 코인 있다면 버튼 온 
-                                        if (global::ELNOVO.Global.GLOBAL.iCoin >= global::ELNOVO.Global.DEFINE.FURNITURE_PRICE[global::ELNOVO.Global.GLOBAL.iFurnutureLevel])
+                                        if (global::ELNOVO.Global.GLOBAL.lCoin >= global::ELNOVO.Global.DEFINE.FURNITURE_PRICE[global::ELNOVO.Global.GLOBAL.iFurnutureLevel])
                                         {
                                             gLvBtn.SetActive(true);
                                         }

@@ -87,7 +87,7 @@ namespace Common.Popup
                         _gText[i].SetActive(true);
 
                         //블록이면
-                        if (i < ControlAssistant.main.goGoals.vColorCount)
+                        if (i < ControlAssistant.main.goGoals.vColorID.Count)
                         {
                             _gImage[i] = ELNOVO.util.Utils.LoadPrefabTA("ingame/goals/block_" + FieldAssistant.chipTypes[ControlAssistant.main.goGoals.vColorID[i]]);
                             // Setting the parent keeps the world position, so the local position

@@ -75,7 +75,7 @@ namespace ELNOVO.Manager
         /// </summary>
         /// <param name="type"> 업적 종류 </param>
         /// <param name="amount"> 업적 수치 </param>
-        public void ReportAchievement(DEFINE.ACHIEVEMENT_TYPE type, int type2, int amount)
+        public void ReportAchievement(DEFINE.ACHIEVEMENT_TYPE type, int type2, int amount = 1)
         {
             // amount is added to every tier not yet cleared, so all tiers of one subtype advance
             // together.

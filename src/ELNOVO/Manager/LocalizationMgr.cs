@@ -83,7 +83,7 @@ namespace ELNOVO.Manager
 				Debug.Log ("fr");
 				locale = "fr";
 				SmartLocalization.LanguageManager.Instance.ChangeLanguage ("fr");
-			} else if (GLOBAL.sLocale.Equals ("UKrainian")) {
+			} else if (GLOBAL.sLocale.Equals ("Ukrainian")) {
 				Debug.Log ("uk");
 				locale = "uk";
 				SmartLocalization.LanguageManager.Instance.ChangeLanguage ("uk");
@@ -91,15 +91,15 @@ namespace ELNOVO.Manager
 				Debug.Log ("it");
 				locale = "it";
 				SmartLocalization.LanguageManager.Instance.ChangeLanguage ("it");
-			}else if(GLOBAL.sLocale.Equals("Simplified Chinese")){
+			}else if(GLOBAL.sLocale.Equals("ChineseSimplified")){
 				Debug.Log ("zh_cn");
 				locale = "zh_cn";
 				SmartLocalization.LanguageManager.Instance.ChangeLanguage("zh_cn");
-			}else if(GLOBAL.sLocale.Equals("Traditional Chinese")){
+			}else if(GLOBAL.sLocale.Equals("ChineseTraditional")){
 				Debug.Log ("zh_tw");
 				locale = "zh_tw";
 				SmartLocalization.LanguageManager.Instance.ChangeLanguage("zh_tw");
-			}else if(GLOBAL.sLocale.Equals("Turish")){
+			}else if(GLOBAL.sLocale.Equals("Turkish")){
 				Debug.Log ("tr");
 				locale = "tr";
 				SmartLocalization.LanguageManager.Instance.ChangeLanguage("tr");

@@ -9,6 +9,9 @@ namespace ELNOVO.Manager
 	public class TimeMgr : MonoBehaviour {
 
 		static public TimeMgr Inst = null;
+		// NTP server asked at launch; the start and tests point it at a local responder.
+		static public string sNtpServer = "time.apple.com";
+		static public int iNtpPort = 123;
 
 		public void Awake()
 		{
@@ -38,8 +41,8 @@ namespace ELNOVO.Manager
 				// First byte of the 48-byte NTP client request; the rest stay zero.
 				ntpData[0] = 0x1B;
 
-				var addresses = System.Net.Dns.GetHostEntry("time.apple.com").AddressList;
-				var ep = new IPEndPoint(addresses[0], 123);
+				var addresses = System.Net.Dns.GetHostEntry(sNtpServer).AddressList;
+				var ep = new IPEndPoint(addresses[0], iNtpPort);
 				var socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
 				
 				socket.Connect(ep);
@@ -97,8 +100,7 @@ namespace ELNOVO.Manager
 			if (Inst.lastRewardedDateTime == DateTime.MinValue) {
 				return true;
 			}
-			// Compares only the day-of-month numbers of the two times.
-			return Inst.lastRewardedDateTime.Day != Inst.launchDateTime.Day;
+			return Inst.lastRewardedDateTime.Date != Inst.launchDateTime.Date;
 		}
 
 		public static void SetLastRewardedDateTime()

@@ -134,6 +134,10 @@ namespace Game.Chaser
             // through it.
             SetObjectiveSetter();
             parseSetupObject();
+            if (_setupData == null)
+            {
+                return;
+            }
             gSkipGuide.SetActive(false);
             onGameStarts();
             onTurnStarts();
@@ -195,7 +199,9 @@ namespace Game.Chaser
         /// </summary>
         void moveEntityToItsPlaceOnPath(ChaserEntity _e, List<ChaserCellData> _c, float _tweenDuration, System.Action callback)
         {
+            _e.livingCellData.inhabitant = null;
             _e.livingCellData = _c[_c.Count - 1];
+            _e.livingCellData.inhabitant = _e;
             Sequence seq = DOTween.Sequence().OnComplete(delegate ()
             {
                 if (callback != null)
@@ -508,7 +514,7 @@ namespace Game.Chaser
                 _destination = _path[_path.Count - 1];
             }
 
-            bool isMoving = true;
+            bool isMoving = _destination != null;
 
             if (_destination != null)
             {
@@ -844,6 +850,7 @@ namespace Game.Chaser
             yield return new WaitForSeconds(0.15f);
 
             bool bCatch = false;
+            _playerEntity.livingCellData.inhabitant = null;
             _playerEntity.livingCellData = tempCellData;
             _playerEntity.transform.position = tempVec;
             ((ChaserPlayerEntity)_playerEntity).WarpEnd();
@@ -943,10 +950,14 @@ namespace Game.Chaser
                 {
                     ((ObsTrap)_c).RemoveRoad();
                 }
-                // The cell is taken out of _levelCells and destroyed, so the path finder must be
-                // rebuilt below. Object.Destroy takes effect at the end of the frame.
+                // The cell is taken out of its neighbours' lists and _levelCells and destroyed, so
+                // the path finder must be rebuilt below. Object.Destroy takes effect at the end of the frame.
                 foreach (ChaserCellData _c in _dr)
                 {
+                    foreach (ChaserCellData _n in _c.neighbors)
+                    {
+                        _n.neighbors = System.Array.FindAll(_n.neighbors, _x => _x != _c);
+                    }
                     _levelCells.Remove(_c);
                     Object.Destroy(_c.gameObject);
                 }
@@ -1290,6 +1301,7 @@ namespace Game.Chaser
             }
             else
             {
+                gSkip[0].SetActive(true);
                 tSkipCnt.text = remainingSkipMoves.ToString();
             }
         }

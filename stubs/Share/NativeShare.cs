@@ -1,0 +1,15 @@
+// Stand-in for the native share sheet plugin (NativeShare): it records what it is asked to share.
+using System.Collections.Generic;
+
+public class NativeShare
+{
+    /// <summary>The files of every share sheet opened so far.</summary>
+    public static readonly List<string> Shared = new List<string>();
+
+    readonly List<string> files = new List<string>();
+    string text;
+
+    public NativeShare AddFile(string path) { files.Add(path); return this; }
+    public NativeShare SetText(string t) { text = t; return this; }
+    public void Share() { Shared.AddRange(files); }
+}

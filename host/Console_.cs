@@ -34,6 +34,8 @@ namespace Host
                     case "call": Call(w[1], w[2], w.Skip(3).ToArray()); EngineLoop.Run(0.5f); break;
                     case "key": Input.PressKey(w[1] == "escape" ? KeyCode.Escape : (KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); EngineLoop.Run(0.5f); break;
                     case "touch": Touch.Hold(new Vector2(num(w[1]), num(w[2])), num(w[3])); EngineLoop.Run(0.5f); break;
+                    case "click": Drag(num(w[1]), num(w[2]), num(w[1]), num(w[2])); break;
+                    case "drag": Drag(num(w[1]), num(w[2]), num(w[3]), num(w[4])); break;
                     default: output.WriteLine("unknown command: " + w[0]); return true;
                 }
             }
@@ -56,6 +58,16 @@ namespace Host
                 return m.Invoke(c, values);
             }
             throw new ArgumentException(objectName + " has no public method " + method);
+        }
+
+        /// <summary>The mouse pressed at one screen point, moved to the other a frame each 10 pixels, released there.</summary>
+        public static void Drag(float x1, float y1, float x2, float y2)
+        {
+            Vector3 a = new Vector3(x1, y1), b = new Vector3(x2, y2);
+            int n = Mathf.Max(1, Mathf.CeilToInt((b - a).magnitude / 10));
+            for (int i = 0; i <= n; i++) { Input.SetMouse(Vector3.Lerp(a, b, (float)i / n), true); EngineLoop.Step(); }
+            Input.SetMouse(b, false);
+            EngineLoop.Run(0.5f);
         }
 
         static object convert(string s, Type t)

@@ -28,6 +28,8 @@ namespace Host
             // Platform.json: the platform managers, one root that AdmobMgr keeps across scene loads
             SceneManager.Register(Name(DEFINE.SCENE.FIRST), () => { Build("First"); Build("Platform"); });
             SceneManager.Register(Name(DEFINE.SCENE.NEW_LOBBY), BuildLobby);
+            // the developer tools' scenes, opened by the start argument KgoEditor or RtmPreview
+            foreach (var tool in new[] { "KgoEditor", "RtmPreview" }) SceneManager.Register(tool, () => BuildTool(tool));
             SceneManager.LoadScene(scene ?? Name(DEFINE.SCENE.FIRST));
             // frames run until the first scene hands over to the lobby
             for (int i = 0; i < 600 && scene == null && SceneManager.GetActiveScene().name != Name(DEFINE.SCENE.NEW_LOBBY); i++) EngineLoop.Step();
@@ -45,6 +47,13 @@ namespace Host
         {
             using var doc = System.Text.Json.JsonDocument.Parse(Load(file).ToJsonString());
             return Prefabs.Build(doc.RootElement);
+        }
+
+        /// <summary>A tool scene: the platform managers and its file; its Popup is the popup manager, as SceneHandler sets for a faux scene.</summary>
+        static void BuildTool(string file)
+        {
+            Build("Platform");
+            Common.Popup.PopupMgr.Inst = Build(file).transform.Find("Popup").GetComponent<Common.Popup.PopupMgr>();
         }
 
         /// <summary>The lobby scene: Lobby.json holds SceneHandler and the managers; each faux scene is its own file.</summary>

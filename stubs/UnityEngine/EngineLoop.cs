@@ -155,13 +155,14 @@ namespace UnityEngine
         {
             bool now = go.activeInHierarchy;
             if (now == wasActive) return;
-            walk(go, now);
+            walk(go, now, true);
         }
         internal static void ParentChanged(GameObject go, bool wasActive) { if (!go.isAsset) ActiveChanged(go, wasActive); }
 
-        static void walk(GameObject go, bool activating)
+        static void walk(GameObject go, bool activating, bool root = false)
         {
-            if (go.destroyed || !go.activeSelf) return;
+            // the object switched off itself is walked too, so its scripts get OnDisable
+            if (go.destroyed || !go.activeSelf && !root) return;
             foreach (var c in go.components.ToArray())
             {
                 if (!(c is Behaviour b)) continue;

@@ -111,7 +111,7 @@ namespace Game.Tests
             Wait(1);
             Assert.True(GameControl.isPlaying());
             int playing = Spawns(30);
-            Assert.Equal(-1, idle * 1000 + playing);
+            Assert.InRange(idle, 74, 94);      // 1 s, then 0.2-0.5 s apart
             Assert.InRange(playing, 110, 135); // the delays run 3% faster each second of play
 
             var item = Items().Last();

@@ -108,6 +108,12 @@ namespace Game.Tests
             Assert.Equal(2, GLOBAL.iGameLevel[0]);
             var saved = ES2.Load<SavedData>("savedData.sav");
             Assert.Equal((3L, 1, 1), (saved.bestScore, saved.playStartCount, saved.playFinishCount));
+            Call("SLIDE_LEVEL_CLEAR(Clone)", "TouchNext");
+            Wait(2);
+            Assert.Equal("Level 3", Find<Text>("Objective/tLevel").text);
+            Assert.NotNull(GameObject.Find("PinballPaddle"));
+            Assert.Null(GameObject.Find("Duck3"));
+            Assert.Null(GameObject.Find("ClearEffect"));
             NoScriptErrors();
         }
 

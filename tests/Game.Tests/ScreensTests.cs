@@ -111,6 +111,8 @@ namespace Game.Tests
             Assert.Equal("1/5", Txt("ACHIEVEMENT/List/Slot1/tInfo").text);
             Assert.NotNull(GameObject.Find("ACHIEVEMENT/List/Slot1/Star0"));
             Assert.Null(GameObject.Find("ACHIEVEMENT/List/Slot1/Star1"));
+            Call("ACHIEVEMENT", "TouchLobby");
+            Assert.Equal("100", Txt("NEW_LOBBY/scLobby/tCoin").text);
 
             Boot();
             Assert.Equal(100, GLOBAL.lCoin);
@@ -118,6 +120,29 @@ namespace Game.Tests
             Call("ACHIEVEMENT", "TouchGetReward", "1");
             Assert.Equal(100, GLOBAL.lCoin);
             Assert.Equal("1/5", Txt("ACHIEVEMENT/List/Slot1/tInfo").text);
+            NoScriptErrors();
+        }
+
+        [Fact]
+        public void ProgressPastSeveralThresholdsClearsEachTierOnceAndClaimsGoInOrder()
+        {
+            Boot();
+            GLOBAL.bNewTuto = false;
+            DataMgr.Inst.SaveNewTuto();
+            int noti = AchievementMgr.Inst.iNotiCnt;
+            Call("AchievementMgr", "ReportAchievement", "COIN", "0", "600");
+            Call("AchievementMgr", "ReportAchievement", "COIN", "0", "100");
+            Assert.Equal(noti + 2, AchievementMgr.Inst.iNotiCnt);
+            Boot();
+            Call("scLobby", "TouchAchive");
+            Assert.Equal("100/100", Txt("ACHIEVEMENT/List/Slot5/tInfo").text);
+            Call("ACHIEVEMENT", "TouchGetReward", "5");
+            Assert.Equal("500/500", Txt("ACHIEVEMENT/List/Slot5/tInfo").text);
+            Call("ACHIEVEMENT", "TouchGetReward", "5");
+            Assert.Equal("700/1000", Txt("ACHIEVEMENT/List/Slot5/tInfo").text);
+            Call("ACHIEVEMENT", "TouchGetReward", "5");
+            Assert.Equal(300, GLOBAL.lCoin);
+            Assert.Equal(noti, AchievementMgr.Inst.iNotiCnt);
             NoScriptErrors();
         }
 

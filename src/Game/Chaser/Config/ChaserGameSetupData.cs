@@ -37,12 +37,23 @@ namespace Game.Config
             _resourceID = _id;
         }
 
+        private GameObject _resourceObject;
+
+        /// <summary>
+        /// A level made at run time (the editor's test play) is played in place of the stored one
+        /// until it is destroyed.
+        /// </summary>
+        public void setResource(GameObject _object)
+        {
+            _resourceObject = _object;
+        }
+
         /// <summary>
         /// Returns null when no level exists at the path.
         /// </summary>
         public GameObject getResource(Transform _parent)
         {
-            Object resource = Resources.Load("KG_Levels/Levels/" + _resourceID);
+            Object resource = _resourceObject != null ? _resourceObject : Resources.Load("KG_Levels/Levels/" + _resourceID);
             if (resource != null)
             {
                 return Instantiate(resource, _parent) as GameObject;

@@ -23,7 +23,7 @@ namespace Game.Editor.Chaser
         /// </summary>
         public float GetCellZPos()
         {
-            return editorCellDatas[0].transform.position.x;
+            return editorCellDatas[0].transform.position.z;
         }
 
         /// <summary>

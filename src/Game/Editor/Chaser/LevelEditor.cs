@@ -5,6 +5,7 @@ using Game.Chaser;
 using MEC;
 using ELNOVO.Global;
 using Data;
+using Game.Config;
 
 namespace Game.Editor.Chaser
 {
@@ -314,8 +315,7 @@ namespace Game.Editor.Chaser
 
             CreateLevel(() => isDoneCreatingLevel = true);
 
-            // The shown CreateLevel invokes the callback before returning, so this wait normally
-            // ends at once.
+            // CreateLevel calls back once KnightsGoLevel.SetLevel has turned the copy into play data.
             while(isDoneCreatingLevel == false)
             {
                 yield return null;
@@ -334,6 +334,7 @@ namespace Game.Editor.Chaser
                 {
                     Destroy(playObject.gameObject);
                     playObject = null;
+                    Destroy(testLevelObj);
                 }
 
                 gameObject.SetActive(true);
@@ -438,7 +439,11 @@ namespace Game.Editor.Chaser
             newLevel.GetComponent<RectTransform>().offsetMin = RECT_TRANSFORM_POSITIONS;
             newLevel.GetComponent<RectTransform>().offsetMax = -RECT_TRANSFORM_POSITIONS;
 
-            callback?.Invoke();
+            // The play object plays this copy in place of the stored level; it goes on returning.
+            GLOBAL.iSelectLevel2 = Level;
+            testLevelObj = newLevelObj;
+            ChaserGameSetupData.Instance.setResource(newLevelObj);
+            newLevel.SetLevel(callback);
         }
 
         /// <summary>
@@ -453,9 +458,10 @@ namespace Game.Editor.Chaser
         private Dictionary<EditorChaserCellData, ChaserEntity> cellEntityDictionary = new Dictionary<EditorChaserCellData, ChaserEntity>();
 
         private EditorPlayObject playObject;
+        private GameObject testLevelObj;
 
         /// <summary>
-        /// FREE edit toggles the cell. Otherwise an on cell cycles its piece: the same type as the
+        /// FREE edit toggles the cell; ADD and REMOVE paint instead. Otherwise an on cell cycles its piece: the same type as the
         /// mode is removed, a different type is replaced, and an empty cell gets one. Off cells
         /// take no piece.
         /// </summary>
@@ -466,7 +472,7 @@ namespace Game.Editor.Chaser
             {
                 cell.IsOn = !cell.IsOn;
             }
-            else if (cell.IsOn)
+            else if (ClickMode != CLICK_MODE.EDIT && cell.IsOn)
             {
                 ChaserEntity gamePiece = null;
 

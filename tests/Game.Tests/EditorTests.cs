@@ -102,9 +102,9 @@ namespace Game.Tests
             Assert.Null(GameObject.Find("LevelEditor"));
             Assert.Equal(1, GLOBAL.iSelectLevel2);
             Assert.Equal(new[] { "C03", "C12" }, Buttons());
-            Call("Move_C12", "OnClick");
+            Call("Move_C03", "OnClick");
             Wait(2);
-            Assert.Equal("C12", Object.FindObjectsOfType<ChaserPlayerEntity>().Single().livingCellData.name);
+            Assert.Equal("C03", GameObject.Find("KgoPlay(Clone)").GetComponentInChildren<ChaserPlayerEntity>().livingCellData.name);
             Call("KgoPlay(Clone)", "TouchEdit");
             Assert.Null(GameObject.Find("KgoPlay(Clone)"));
             Assert.False(On("V01"));
@@ -123,10 +123,12 @@ namespace Game.Tests
             var editor = Find<RTMLevelEditor>("RTMEditor");
             editor.Level = 1;
             Call("RTMEditor", "LoadLevel");
+            Wait(1);
             Assert.Equal(DEFINE.GAMETYPE.RTM, GLOBAL.gameType);
             Assert.Single(GameObject.Find("1").GetComponentInChildren<RTMPlaySceneHandler>().LevelParent.Cast<Transform>());
             editor.Level = 2;
             Call("RTMEditor", "LoadLevel");
+            Wait(1);
             Assert.Null(GameObject.Find("1"));
             Assert.Equal("r01(Clone)", GameObject.Find("2").GetComponent<RTMPlaySceneHandler>().LevelParent.GetChild(0).name);
             NoScriptErrors();

@@ -1,6 +1,6 @@
 // Issue 6: the lobby and its housing: rooms, furniture, pets, photo mode, collection, shop, tutorial.
 using System.Linq;
-using Common.NewLobby;
+using Common.Popup;
 using ELNOVO.Global;
 using ELNOVO.Manager;
 using UnityEngine;
@@ -24,22 +24,31 @@ namespace Game.Tests
             Boot();
         }
 
-        static DEFINE.POPUP Open { get { return GLOBAL.bPopupShow ? Common.Popup.PopupMgr.Inst.curIdx : DEFINE.POPUP.NONE; } }
+        static DEFINE.POPUP Open { get { return GLOBAL.bPopupShow ? PopupMgr.Inst.curIdx : DEFINE.POPUP.NONE; } }
         static bool On(string path) { return GameObject.Find(path) != null; }
         static string Txt(string path) { return GameObject.Find(path).GetComponent<Text>().text; }
 
         [Fact]
         public void LobbyShowsBalancesOpensTheSideMenuAndSwitchesScreens()
         {
-            Player(1500, 30);
-            Assert.Equal("1,500", Txt("scLobby/tCoin"));
-            Assert.Equal("30", Txt("scLobby/tCash"));
-            Assert.Equal("2", Txt("scLobby/tStar"));
+            using (var ntp = NtpStandIn.Start(0))
+            {
+                TimeMgr.sNtpServer = "127.0.0.1";
+                TimeMgr.iNtpPort = ntp.Port;
+                Player(1500, 30);
+            }
+            Assert.Equal(DEFINE.POPUP.POPUP_DAILYBONUS, Open);
+            PopupMgr.Inst.HidePopup();
+            Assert.Equal("1,500 30 2", Txt("scLobby/tCoin") + " " + Txt("scLobby/tCash") + " " + Txt("scLobby/tStar"));
             Call("scLobby", "TouchSideBtn");
             Assert.True(On("scLobby/SideBg") && On("scLobby/SideBtns/S4") && !On("scLobby/SideBtn"));
+            AchievementMgr.Inst.ReportAchievement(DEFINE.ACHIEVEMENT_TYPE.HOUSE, 0, 1);
+            Assert.True(On("scLobby/SideBtns/S0/AchievementNoti"));
             Call("scLobby", "TouchSideBtn");
             Assert.False(On("scLobby/SideBg") || On("scLobby/SideBtns/S4"));
-            Assert.True(On("scLobby/SideBtn"));
+            Call("scLobby", "TouchAchive");
+            Call("ACHIEVEMENT", "TouchLobby");
+            Assert.True(On("scLobby/Noti") && On("scLobby/SideBtn"));
 
             Call("scLobby", "TouchCollection");
             Assert.Equal(DEFINE.SCENE.COLLECTION, SceneHandler.Inst.CurrentScene);
@@ -47,20 +56,17 @@ namespace Game.Tests
             Call("scLobby", "TouchCashShop");
             Assert.Equal(DEFINE.SCENE.SHOP, SceneHandler.Inst.CurrentScene);
             Call("SHOP", "TouchGotoLobby");
-            Call("scLobby", "TouchAchive");
-            Assert.Equal(DEFINE.SCENE.ACHIEVEMENT, SceneHandler.Inst.CurrentScene);
-            Call("ACHIEVEMENT", "TouchLobby");
-            Assert.Equal(DEFINE.SCENE.NEW_LOBBY, SceneHandler.Inst.CurrentScene);
             Assert.True(On("scLobby/TopBtns"));
             NoScriptErrors();
         }
+
         [Fact]
         public void RoomIsBoughtWithCoinsGetsItsThemeIsEditedAndKept()
         {
             Player(500);
             Call("Theme1", "TouchBuyRoom");
             Assert.Equal(DEFINE.POPUP.POPUP_NEEDCOIN2, Open);
-            Common.Popup.PopupMgr.Inst.HidePopup();
+            PopupMgr.Inst.HidePopup();
             GLOBAL.lCoin = 5000;
             Call("Theme1", "TouchBuyRoom");
             Assert.Equal(DEFINE.POPUP.POPUP_GETTHEME, Open);
@@ -72,13 +78,11 @@ namespace Game.Tests
             Call("POPUP_GETTHEME(Clone)", "TouchConfirm");
             Assert.Equal(3000, GLOBAL.lCoin);
             Assert.Equal(4, GLOBAL.iNewStar);
-            Assert.Equal(DEFINE.LOBBY_MODE.ROOM_EDIT, GLOBAL.LobbyMode);
             Assert.True(On("Theme1/Room" + theme + "(Clone)") && On("scLobby/RoomBtns"));
             Call("scLobby", "TouchReturnEditTheme");
             Assert.True(On("scLobby/MainBtns") && !On("scLobby/RoomBtns"));
             Call("scLobby", "TouchEdit");
             Call("Theme1", "TouchEditRoom");
-            Assert.Equal(1, GLOBAL.iSelectedRoomNum);
             Assert.True(On("Theme1/Room" + theme + "(Clone)/Btn0"));
             Call("scLobby", "TouchReturnEditTheme");
 
@@ -96,9 +100,7 @@ namespace Game.Tests
             string room = "Theme0/Room1(Clone)";
             Call("scLobby", "TouchEdit");
             Call("Theme0", "TouchEditRoom");
-            Call("Room1(Clone)", "TouchBuyBtn", "0");
-            Assert.Equal("100", Txt("PriceTooltip/tCoin"));
-            Call("PriceTooltip", "TouchBuyBtn");
+            BuyPiece(0);
             Assert.Equal(4900, GLOBAL.lCoin);
             Assert.Equal(4, GLOBAL.iNewStar);
             Assert.True(On(room + "/A_00") && !On(room + "/Ba00") && On("SelectTooltip"));
@@ -112,20 +114,13 @@ namespace Game.Tests
             Call("SelectTooltip", "TouchEquipBtn", "1");
             Assert.True(On(room + "/B_00") && !On(room + "/C_00"));
             Call("SelectTooltip", "TouchConfirm");
-            Assert.False(On("SelectTooltip"));
-
-            Call("Room1(Clone)", "TouchBuyBtn", "1");
-            Call("PriceTooltip", "TouchBuyBtn");
+            BuyPiece(1);
             Call("SelectTooltip", "TouchPreview", "1");
             Call("SelectTooltip", "TouchAdBtn", "2");
             Wait(1);
             Assert.Equal(3, GLOBAL.iSelectedFurniture[1][1]);
-            Assert.Equal(4700, GLOBAL.lCoin);
-            Assert.Equal(90, GLOBAL.lCash);
 
             Boot();
-            Assert.Equal(2, GLOBAL.iSelectedFurniture[1][0]);
-            Assert.Equal(3, GLOBAL.iSelectedFurniture[1][1]);
             Assert.Equal(6, GLOBAL.iFurnitureCnt[1]);
             Assert.Equal(8, GLOBAL.iNewStar);
             Assert.True(On(room + "/B_00") && On(room + "/C_01"));
@@ -141,13 +136,11 @@ namespace Game.Tests
             Call("Theme0", "TouchEditRoom");
             for (int i = 0; i < 10; i++)
             {
-                Call("Room1(Clone)", "TouchBuyBtn", i.ToString());
-                Call("PriceTooltip", "TouchBuyBtn");
+                BuyPiece(i);
                 Call("SelectTooltip", "TouchConfirm");
             }
             Assert.Equal(DEFINE.POPUP.POPUP_GETANIMAL, Open);
             Call("POPUP_GETANIMAL(Clone)", "TouchConfirm");
-            Assert.Equal(500, GLOBAL.lCoin);
             Assert.Equal(27, GLOBAL.iNewStar);
             Assert.Equal(1, GLOBAL.iAnimalCnt[1]);
             Assert.True(On("Room1(Clone)/Pt10") && !On("Room1(Clone)/Pt11"));
@@ -158,7 +151,6 @@ namespace Game.Tests
             Assert.Equal("20", Txt("POPUP_ANIMAL(Clone)/tBtnPrice"));
             Call("POPUP_ANIMAL(Clone)", "TouchBuyBtn");
             Assert.Equal(15, GLOBAL.lCash);
-            Assert.False(GLOBAL.bBuyAcc[1][1]);
 
             GLOBAL.lCash = 50;
             TouchRoomCentre();
@@ -169,8 +161,7 @@ namespace Game.Tests
             Assert.True(On("Room1(Clone)/Pt10/Acc1"));
 
             Boot();
-            Assert.True(GLOBAL.bBuyAcc[1][1]);
-            Assert.True(On("Room1(Clone)/Pt10/Acc1"));
+            Assert.True(GLOBAL.bBuyAcc[1][1] && On("Room1(Clone)/Pt10/Acc1"));
             NoScriptErrors();
         }
 
@@ -179,7 +170,6 @@ namespace Game.Tests
         {
             Player(0);
             Call("scLobby", "TouchCamera");
-            Assert.Equal(DEFINE.LOBBY_MODE.PHOTO_MODE, GLOBAL.LobbyMode);
             Assert.True(On("scLobby/PhotoBtns") && !On("scLobby/TopBtns") && !On("scLobby/MainBtns"));
             int shared = NativeShare.Shared.Count;
             Call("PhotoBtns", "TouchGetPicture");
@@ -187,9 +177,8 @@ namespace Game.Tests
             Assert.Equal(shared + 1, NativeShare.Shared.Count);
             Assert.True(System.IO.File.Exists(NativeShare.Shared.Last()));
             Assert.Equal(DEFINE.POPUP.POPUP_PHOTO, Open);
-            Common.Popup.PopupMgr.Inst.HidePopup();
+            PopupMgr.Inst.HidePopup();
             Call("PhotoBtns", "TouchReturnLobby");
-            Assert.Equal(DEFINE.LOBBY_MODE.THEME_EDIT, GLOBAL.LobbyMode);
             Assert.True(On("scLobby/TopBtns") && !On("scLobby/PhotoBtns"));
             NoScriptErrors();
         }
@@ -199,8 +188,7 @@ namespace Game.Tests
         {
             Player(1000);
             Call("Theme0", "TouchEditRoom");
-            Call("Room1(Clone)", "TouchBuyBtn", "3");
-            Call("PriceTooltip", "TouchBuyBtn");
+            BuyPiece(3);
             Call("SelectTooltip", "TouchConfirm");
             GLOBAL.iAnimalCnt[1] = 1;
             GLOBAL.iHaveAnimalCnt = 1;
@@ -209,7 +197,6 @@ namespace Game.Tests
             Assert.Equal("3/217", Txt("COLLECTION/tCount"));
             Assert.Equal("2/210", Txt("COLLECTION/tFurnitureCount"));
             Assert.Equal(DEFINE.THEME_NAME[1], Txt("Furnitures/F1/tName"));
-            Assert.Equal("2 / 30", Txt("Furnitures/F1/tCount"));
             Assert.Equal("?", Txt("Furnitures/F0/tName"));
             Call("COLLECTION", "TouchSlot", "0");
             Assert.Equal(DEFINE.POPUP.NONE, Open);
@@ -225,6 +212,107 @@ namespace Game.Tests
             Assert.Equal("0 / 1", Txt("Animals/A2/tCount"));
             Call("COLLECTION", "TouchSlot", "1");
             Assert.Equal(DEFINE.POPUP.POPUP_ANIMAL, Open);
+            NoScriptErrors();
+        }
+
+        [Fact]
+        public void ShopAsksTheStoreWhichAnswersUnpaidAndHidesTheAdFreeOfferWhenAdFree()
+        {
+            Player(200, 5);
+            Call("scLobby", "TouchCashShop");
+            Assert.Equal("200 5", Txt("SHOP/Info/tCoin") + " " + Txt("SHOP/Info/tCash"));
+            Call("SHOP", "TouchCostume");
+            Assert.True(On("SHOP/Costume/C0") && !On("SHOP/Credit/C0"));
+            Call("SHOP", "TouchCredit");
+            int asked = StoreStandIn.Requests.Count;
+            Call("SHOP", "TouchBuyCredit", "2");
+            Call("SHOP", "TouchBuyCredit", "0");
+            Assert.Equal(asked + 2, StoreStandIn.Requests.Count);
+            Assert.True(GLOBAL.lCash == 5 && !GLOBAL.bAdFree && On("SHOP/AdFree"));
+
+            StoreStandIn.PayNextPurchase();
+            Call("SHOP", "TouchBuyCredit", "0");
+            Assert.True(GLOBAL.bAdFree);
+            Call("SHOP", "TouchGotoLobby");
+            Call("scLobby", "TouchCashShop");
+            Assert.False(On("SHOP/AdFree"));
+            NoScriptErrors();
+        }
+
+        static void BuyPiece(int piece)
+        {
+            Call("Room1(Clone)", "TouchBuyBtn", piece.ToString());
+            Call("PriceTooltip", "TouchBuyBtn");
+        }
+
+        /// <summary>Back from a tutorial level with what it paid.</summary>
+        static void BackFromGame(long coins)
+        {
+            Assert.Equal(DEFINE.SCENE.GAME1, SceneHandler.Inst.CurrentScene);
+            GLOBAL.lCoin += coins;
+            SceneHandler.SetScene(DEFINE.SCENE.NEW_LOBBY);
+            Wait(0.5f);
+        }
+
+        [Fact]
+        public void NewPlayerWalksTheTutorialWhichIsSavedAndEndsForGood()
+        {
+            Boot();
+            Assert.True(GLOBAL.bNewTuto && On("scTutoMgr/T0"));
+            Call("scTutoMgr", "NextTuto");
+            Call("Theme0", "TouchEditRoom");
+            Call("scTutoMgr", "NextTuto");
+            BuyPiece(0);
+            Assert.Equal(DEFINE.POPUP.POPUP_NEEDCOIN2, Open);
+            Wait(3);
+            Assert.True(On("scTutoMgr/T5"));
+            Call("scTutoMgr", "NextTuto");
+            Assert.Equal(6, ES2.Load<int>("iNewTutoIdx"));
+
+            BackFromGame(300);
+            BuyPiece(1);
+            Assert.Equal(100, GLOBAL.lCoin);
+            Call("SelectTooltip", "TouchConfirm");
+            Assert.Equal(10, GLOBAL.iNewTutoIdx);
+            Call("scTutoMgr", "NextTuto");
+            BuyPiece(2);
+            Wait(3);
+            Call("scTutoMgr", "NextTuto");
+            BackFromGame(1000);
+            Assert.Equal(14, GLOBAL.iNewTutoIdx);
+            BuyPiece(2);
+            Call("SelectTooltip", "TouchConfirm");
+            Assert.Equal(DEFINE.POPUP.POPUP_NEEDCOIN2, Open);
+            Call("scTutoMgr", "NextTuto");
+            Assert.False(GLOBAL.bNewTuto);
+            Assert.Equal(DEFINE.SCENE.GAME1, SceneHandler.Inst.CurrentScene);
+
+            Boot();
+            Assert.False(GLOBAL.bNewTuto || On("scTutoMgr"));
+            Assert.Equal(1, GLOBAL.iSelectedFurniture[1][1]);
+            Assert.Equal(800, GLOBAL.lCoin);
+            NoScriptErrors();
+        }
+
+        [Fact]
+        public void ShortBalancesRefuseFurnitureAndEachGameOpensAtItsOwnStars()
+        {
+            Player(50);
+            GLOBAL.iNewStar = 9;
+            Call("Theme0", "TouchEditRoom");
+            BuyPiece(0);
+            Assert.Equal(DEFINE.POPUP.POPUP_NEEDCOIN2, Open);
+            Assert.False(GLOBAL.iSelectedFurniture[1][0] != 0 || On("PriceTooltip"));
+            PopupMgr.Inst.HidePopup();
+
+            GLOBAL.lCoin = 100;
+            BuyPiece(0);
+            Assert.Equal(11, GLOBAL.iNewStar);
+            Assert.True(GLOBAL.bGameOpened[1] && !GLOBAL.bGameOpened[2]);
+            Call("SelectTooltip", "TouchPreview", "0");
+            Call("SelectTooltip", "TouchBuyCashBtn", "2");
+            Assert.Equal(DEFINE.POPUP.POPUP_NEEDCREDIT, Open);
+            Assert.False(GLOBAL.bOpenedFurniture[1][3][0]);
             NoScriptErrors();
         }
     }

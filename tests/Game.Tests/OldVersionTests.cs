@@ -114,7 +114,7 @@ namespace Game.Tests
             Assert.InRange(idle, 74, 94);      // 1 s, then 0.2-0.5 s apart
             Assert.InRange(playing, 110, 135); // the delays run 3% faster each second of play
 
-            var item = Items().Last();
+            var item = Items().First();   // the oldest has run its Start
             Assert.InRange(item.GetComponent<Rigidbody2D>().velocity.y, -8f, -3f);
             Assert.InRange(item.transform.position.x, -4f, 4f);
             item.transform.position = new Vector3(0, -11, 0);   // where its fall takes it

@@ -12,13 +12,13 @@ namespace ELNOVO.Platform
         public static Analytics Inst;
         string _platform = "Unknown";
 
-        void Awake()
-        {
-            Inst = this;
-        }
-
+        /// <summary>
+        /// Inst is set in Start, not Awake, so calls made from other Awake methods find it null.
+        /// </summary>
         void Start()
         {
+            Inst = this;
+
             // bFirst picks exactly one of the two events: install on the first run, launch on
             // every later one.
             if (Global.GLOBAL.bFirst == false)

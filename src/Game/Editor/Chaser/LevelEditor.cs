@@ -461,9 +461,9 @@ namespace Game.Editor.Chaser
         private GameObject testLevelObj;
 
         /// <summary>
-        /// FREE edit toggles the cell; ADD and REMOVE paint instead. Otherwise an on cell cycles its piece: the same type as the
-        /// mode is removed, a different type is replaced, and an empty cell gets one. Off cells
-        /// take no piece.
+        /// FREE edit toggles the cell; ADD and REMOVE paint instead. Otherwise an on cell cycles its
+        /// piece: the same type as the mode is removed, a different type is replaced, and an empty
+        /// cell gets one. Off cells take no piece.
         /// </summary>
         void OnTouchCell(EditorChaserCellData cell)
         {

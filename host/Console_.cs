@@ -36,6 +36,7 @@ namespace Host
                     case "touch": Touch.Hold(new Vector2(num(w[1]), num(w[2])), num(w[3])); EngineLoop.Run(0.5f); break;
                     case "click": Drag(num(w[1]), num(w[2]), num(w[1]), num(w[2])); break;
                     case "drag": Drag(num(w[1]), num(w[2]), num(w[3]), num(w[4])); break;
+                    case "hit": Hit(w[1], w[2], w.Length > 3 ? w[3] : "enter"); EngineLoop.Run(0.5f); break;
                     default: output.WriteLine("unknown command: " + w[0]); return true;
                 }
             }
@@ -58,6 +59,14 @@ namespace Host
                 return m.Invoke(c, values);
             }
             throw new ArgumentException(objectName + " has no public method " + method);
+        }
+
+        /// <summary>What physics would report: the other object's collider entering (or staying in, leaving) the object's trigger.</summary>
+        public static void Hit(string objectName, string otherName, string phase = "enter")
+        {
+            var go = GameObject.Find(objectName) ?? throw new ArgumentException("no active object " + objectName);
+            var other = GameObject.Find(otherName) ?? throw new ArgumentException("no active object " + otherName);
+            go.SendMessage("OnTrigger" + char.ToUpper(phase[0]) + phase.Substring(1) + "2D", other.GetComponent<Collider2D>());
         }
 
         /// <summary>The mouse pressed at one screen point, moved to the other a frame each 10 pixels, released there.</summary>
@@ -86,6 +95,13 @@ namespace Host
             d["coins"] = GLOBAL.lCoin.ToString();
             d["stars"] = GLOBAL.iNewStar.ToString();
             d["cash"] = GLOBAL.lCash.ToString();
+            // what the phone shows outside the game: links opened, interstitials, the store's answers, the scheduled notification
+            var outside = new Dictionary<string, string> {
+                ["links opened"] = string.Join(" ", Application.OpenedURLs),
+                ["interstitials shown"] = GoogleMobileAds.Api.InterstitialAd.ShownCount > 0 ? GoogleMobileAds.Api.InterstitialAd.ShownCount.ToString() : "",
+                ["store"] = string.Join(", ", StoreStandIn.Requests.Select(r => r.ProductId + (r.Paid ? " paid" : " unpaid"))),
+                ["notifications"] = string.Join(" | ", NPBinding.NotificationService.Scheduled.Select(n => n.FireDate.ToString("yyyy-MM-dd HH:mm") + " " + n.AlertBody)) };
+            foreach (var kv in outside) if (kv.Value != "") d[kv.Key] = kv.Value;
             foreach (var t in UnityEngine.Object.FindObjectsOfType<Text>())
                 if (t.enabled && !string.IsNullOrEmpty(t.text)) d["text " + Path_(t.transform)] = t.text;
             return d;

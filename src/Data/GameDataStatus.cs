@@ -5,7 +5,6 @@ namespace Data {
     using LitJson;
 
 	using UnityEngine;
-	using UnityEngine.Assertions;
 
 	/// <summary>
 	/// Lazily created plain class. It survives scene loads, and init() must be called explicitly.

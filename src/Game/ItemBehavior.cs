@@ -1,6 +1,5 @@
 using Game.FX;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace Game
 {

@@ -6,26 +6,18 @@ public static class AppsFlyer
     /// <summary>Every call, in order, written as "method(arg, ...)".</summary>
     public static readonly List<string> Calls = new List<string>();
 
-    public static string DevKey;
-    public static string AppId;
-    public static string CallbackObjectName;
-
     public static void setAppsFlyerKey(string key)
     {
-        DevKey = key;
         Calls.Add("setAppsFlyerKey(" + key + ")");
     }
 
     public static void setAppID(string appId)
     {
-        AppId = appId;
         Calls.Add("setAppID(" + appId + ")");
     }
 
     public static void init(string devKey, string callbackObjectName)
     {
-        DevKey = devKey;
-        CallbackObjectName = callbackObjectName;
         Calls.Add("init(" + devKey + ", " + callbackObjectName + ")");
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the CMPlay SDK (global class CMPlaySDKUtils): records the reports and cloud-config requests.
+// Stand-in for the CMPlay SDK (global class CMPlaySDKUtils): records the reports.
 using System.Collections.Generic;
 
 public class CMPlaySDKUtils
@@ -25,8 +25,6 @@ public class CMPlaySDKUtils
 
     /// <summary>Every ReportData call, in order.</summary>
     public readonly List<Report> Reports = new List<Report>();
-    /// <summary>The locale of every PullCloudConfigData call, in order.</summary>
-    public readonly List<string> CloudConfigLocales = new List<string>();
 
     public void ReportData(string logName, string param)
     {
@@ -35,6 +33,5 @@ public class CMPlaySDKUtils
 
     public void PullCloudConfigData(string locale)
     {
-        CloudConfigLocales.Add(locale);
     }
 }

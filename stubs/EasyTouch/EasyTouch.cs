@@ -8,11 +8,6 @@ namespace HedgehogTeam.EasyTouch
 
         public enum SwipeDirection
         {
-            None,
-            Left,
-            Right,
-            Up,
-            Down
         }
 
         /// <summary>Stand-in only: names each event for Raise.</summary>
@@ -20,18 +15,7 @@ namespace HedgehogTeam.EasyTouch
         {
             TouchStart,
             TouchDown,
-            TouchUp,
-            DragStart,
-            Drag,
-            DragEnd,
-            SwipeStart,
-            Swipe,
-            SwipeEnd,
-            DoubleTap,
-            TouchStart2Fingers,
-            PinchIn,
-            PinchOut,
-            PinchEnd
+            TouchUp
         }
 
         public static event GestureHandler On_TouchStart;
@@ -49,19 +33,12 @@ namespace HedgehogTeam.EasyTouch
         public static event GestureHandler On_PinchOut;
         public static event GestureHandler On_PinchEnd;
 
-        /// <summary>Last value the game set through SetEnableTwist.</summary>
-        public static bool TwistEnabled { get; private set; } = true;
-        /// <summary>Last value the game set through SetEnablePinch.</summary>
-        public static bool PinchEnabled { get; private set; } = true;
-
         public static void SetEnableTwist(bool enable)
         {
-            TwistEnabled = enable;
         }
 
         public static void SetEnablePinch(bool enable)
         {
-            PinchEnabled = enable;
         }
 
         /// <summary>Stand-in only: raises one event to its current subscribers.</summary>
@@ -74,13 +51,6 @@ namespace HedgehogTeam.EasyTouch
             }
         }
 
-        /// <summary>Stand-in only: how many handlers an event holds now.</summary>
-        public static int SubscriberCount(EventKind kind)
-        {
-            GestureHandler handler = Handler(kind);
-            return handler == null ? 0 : handler.GetInvocationList().Length;
-        }
-
         private static GestureHandler Handler(EventKind kind)
         {
             switch (kind)
@@ -88,17 +58,6 @@ namespace HedgehogTeam.EasyTouch
                 case EventKind.TouchStart: return On_TouchStart;
                 case EventKind.TouchDown: return On_TouchDown;
                 case EventKind.TouchUp: return On_TouchUp;
-                case EventKind.DragStart: return On_DragStart;
-                case EventKind.Drag: return On_Drag;
-                case EventKind.DragEnd: return On_DragEnd;
-                case EventKind.SwipeStart: return On_SwipeStart;
-                case EventKind.Swipe: return On_Swipe;
-                case EventKind.SwipeEnd: return On_SwipeEnd;
-                case EventKind.DoubleTap: return On_DoubleTap;
-                case EventKind.TouchStart2Fingers: return On_TouchStart2Fingers;
-                case EventKind.PinchIn: return On_PinchIn;
-                case EventKind.PinchOut: return On_PinchOut;
-                case EventKind.PinchEnd: return On_PinchEnd;
                 default: return null;
             }
         }

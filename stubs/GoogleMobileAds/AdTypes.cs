@@ -16,14 +16,7 @@ namespace GoogleMobileAds.Api
 
     public class AdSize
     {
-        public static readonly AdSize SmartBanner = new AdSize("SMART_BANNER");
-
-        public string Name { get; }
-
-        private AdSize(string name)
-        {
-            Name = name;
-        }
+        public static readonly AdSize SmartBanner = new AdSize();
     }
 
     public enum AdPosition

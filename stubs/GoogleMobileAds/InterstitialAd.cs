@@ -7,22 +7,16 @@ namespace GoogleMobileAds.Api
     {
         /// <summary>Interstitials shown so far (all instances).</summary>
         public static int ShownCount;
-        /// <summary>Loads requested so far (all instances).</summary>
-        public static int LoadCount;
-        /// <summary>Instances destroyed so far.</summary>
-        public static int DestroyedCount;
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<EventArgs> OnAdClosed;
 
-        public string AdUnitId { get; }
         private bool loaded;
         private bool destroyed;
 
         public InterstitialAd(string adUnitId)
         {
-            AdUnitId = adUnitId;
         }
 
         public void LoadAd(AdRequest request)
@@ -31,7 +25,6 @@ namespace GoogleMobileAds.Api
             {
                 return;
             }
-            LoadCount++;
             loaded = true;
             OnAdLoaded?.Invoke(this, EventArgs.Empty);
         }
@@ -58,15 +51,12 @@ namespace GoogleMobileAds.Api
             {
                 destroyed = true;
                 loaded = false;
-                DestroyedCount++;
             }
         }
 
         internal static void ResetRecords()
         {
             ShownCount = 0;
-            LoadCount = 0;
-            DestroyedCount = 0;
         }
     }
 }

@@ -1,17 +1,11 @@
 // Stand-in for the Google Mobile Ads Unity plugin: RewardBasedVideoAd (loads at once; a shown ad starts, rewards 1 "reward", closes).
 using System;
-using System.Collections.Generic;
 
 namespace GoogleMobileAds.Api
 {
     public class RewardBasedVideoAd
     {
         public static RewardBasedVideoAd Instance { get; private set; } = new RewardBasedVideoAd();
-
-        /// <summary>Rewarded ads shown so far.</summary>
-        public static int ShownCount;
-        /// <summary>Ad unit ids of every LoadAd call, in order.</summary>
-        public static readonly List<string> LoadedAdUnitIds = new List<string>();
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
@@ -27,7 +21,6 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            LoadedAdUnitIds.Add(adUnitId);
             loaded = true;
             OnAdLoaded?.Invoke(this, EventArgs.Empty);
         }
@@ -44,7 +37,6 @@ namespace GoogleMobileAds.Api
                 return;
             }
             loaded = false;
-            ShownCount++;
             OnAdStarted?.Invoke(this, EventArgs.Empty);
             OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
             OnAdClosed?.Invoke(this, EventArgs.Empty);
@@ -53,8 +45,6 @@ namespace GoogleMobileAds.Api
         internal static void ResetRecords()
         {
             Instance = new RewardBasedVideoAd();
-            ShownCount = 0;
-            LoadedAdUnitIds.Clear();
         }
     }
 }

@@ -9,7 +9,6 @@ namespace MEC
     /// <summary>Refers to a coroutine started by Timing.RunCoroutine.</summary>
     public struct CoroutineHandle
     {
-        internal Timing.Routine routine;
     }
 
     /// <summary>
@@ -35,12 +34,6 @@ namespace MEC
         static float localTime;
         static readonly List<Exception> errors = new List<Exception>();
 
-        /// <summary>Seconds of scaled engine time counted by the coroutine clock.</summary>
-        public static float LocalTime
-        {
-            get { return localTime; }
-        }
-
         /// <summary>Yield the result to wait <paramref name="waitTime"/> seconds of scaled time.</summary>
         public static float WaitForSeconds(float waitTime)
         {
@@ -54,7 +47,7 @@ namespace MEC
             EnsureInstance();
             Routine r = new Routine { body = coroutine };
             if (Step(r)) routines.Add(r);
-            return new CoroutineHandle { routine = r };
+            return new CoroutineHandle();
         }
 
         /// <summary>Ends the coroutines run with this tag; returns how many.</summary>

@@ -11,19 +11,12 @@ public sealed class NtpStandIn : IDisposable
     private readonly Socket socket;
     private readonly Thread thread;
     private volatile bool stopped;
-    private int requestCount;
 
     /// <summary>The time each reply carries; UTC now unless a test sets another. A Local time is converted, any other kind is taken as UTC.</summary>
     public Func<DateTime> Clock { get; set; } = () => DateTime.UtcNow;
 
     /// <summary>The port bound (the one chosen by the system when Start was given 0).</summary>
     public int Port { get; }
-
-    /// <summary>How many requests have been answered.</summary>
-    public int RequestCount
-    {
-        get { return Volatile.Read(ref requestCount); }
-    }
 
     private NtpStandIn(Socket socket)
     {
@@ -101,7 +94,6 @@ public sealed class NtpStandIn : IDisposable
             try
             {
                 socket.SendTo(reply, client);
-                Interlocked.Increment(ref requestCount);
             }
             catch (SocketException)
             {

@@ -7,9 +7,7 @@ public class NativeShare
     public static readonly List<string> Shared = new List<string>();
 
     readonly List<string> files = new List<string>();
-    string text;
 
     public NativeShare AddFile(string path) { files.Add(path); return this; }
-    public NativeShare SetText(string t) { text = t; return this; }
     public void Share() { Shared.AddRange(files); }
 }

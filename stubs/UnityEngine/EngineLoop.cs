@@ -11,8 +11,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour Owner;
-        internal IEnumerator Routine;
-        internal string MethodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waitingOn;
         internal bool done;
@@ -26,7 +24,6 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static float fixedAccum;
-        static bool endOfFrame;
 
         /// <summary>Every exception a script threw inside a message or coroutine (the engine logs and goes on).</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
@@ -106,7 +103,7 @@ namespace UnityEngine
             {
                 var ps = m.GetParameters();
                 object r = m.Invoke(b, ps.Length == 1 ? new[] { arg } : null);
-                if (r is IEnumerator e) StartCoroutine(b, e, null);
+                if (r is IEnumerator e) StartCoroutine(b, e);
             }
             catch (TargetInvocationException ex) { logError(ex.InnerException ?? ex); }
             return true;
@@ -225,9 +222,9 @@ namespace UnityEngine
         }
 
         // ---- coroutines ----
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            var co = new Coroutine { Owner = owner, Routine = routine, MethodName = methodName };
+            var co = new Coroutine { Owner = owner };
             if (routine == null) { co.done = true; return co; }
             co.stack.Push(routine);
             coroutines.Add(co);
@@ -290,7 +287,6 @@ namespace UnityEngine
 
     public class YieldInstruction { }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction
     {
         internal readonly float seconds; internal float until;
@@ -309,22 +305,11 @@ namespace UnityEngine
         public WaitForSecondsRealtime(float time) { seconds = time; }
         public override bool keepWaiting { get { return Time.unscaledTime < until; } }
     }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> p; public WaitUntil(Func<bool> p) { this.p = p; }
-        public override bool keepWaiting { get { return !p(); } }
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> p; public WaitWhile(Func<bool> p) { this.p = p; }
-        public override bool keepWaiting { get { return p(); } }
-    }
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
         public event Action<AsyncOperation> completed;
         internal void finish() { isDone = true; progress = 1; completed?.Invoke(this); }
     }
@@ -335,11 +320,7 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return time; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedTime { get { return time; } }
-        public static float smoothDeltaTime { get { return deltaTime; } }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
         internal static void advance(float dt)

@@ -13,9 +13,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(string n) { sceneName = n; }
         public string name { get { return sceneName; } }
         public bool isLoaded { get { return sceneName != null && SceneManager.loaded.Contains(sceneName); } }
-        public bool IsValid() { return sceneName != null; }
-        public int buildIndex { get { return SceneManager.BuildOrder.IndexOf(sceneName); } }
-        public GameObject[] GetRootGameObjects() { string n = sceneName; return EngineLoop.Roots().Where(g => g.sceneName == n).ToArray(); }
     }
 
     public static class SceneManager
@@ -36,10 +33,8 @@ namespace UnityEngine.SceneManagement
         }
 
         public static int sceneCount { get { return loaded.Count; } }
-        public static int sceneCountInBuildSettings { get { return BuildOrder.Count; } }
         public static Scene GetActiveScene() { return new Scene(activeSceneName); }
         public static Scene GetSceneByName(string name) { return new Scene(loaded.Contains(name) ? name : null); }
-        public static Scene GetSceneAt(int i) { return new Scene(loaded[i]); }
         public static bool SetActiveScene(Scene s) { if (!s.isLoaded) return false; activeSceneName = s.name; return true; }
 
         public static void LoadScene(int index) { LoadScene(BuildOrder[index], LoadSceneMode.Single); }
@@ -61,7 +56,6 @@ namespace UnityEngine.SceneManagement
         }
 
         public static AsyncOperation LoadSceneAsync(string name) { return LoadSceneAsync(name, LoadSceneMode.Single); }
-        public static AsyncOperation LoadSceneAsync(int index) { return LoadSceneAsync(BuildOrder[index], LoadSceneMode.Single); }
         public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode)
         {
             var op = new AsyncOperation { progress = 0.9f };

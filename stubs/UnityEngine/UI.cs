@@ -4,13 +4,10 @@ namespace UnityEngine.UI
     public class Graphic : Behaviour
     {
         public Color color { get; set; } = Color.white;
-        public bool raycastTarget { get; set; } = true;
     }
     public class Text : Graphic
     {
         public string text { get; set; } = "";
-        public Font font { get; set; }
-        public int fontSize { get; set; } = 14;
     }
     public class Image : Graphic
     {
@@ -18,5 +15,3 @@ namespace UnityEngine.UI
         public float fillAmount { get; set; } = 1;
     }
 }
-namespace UnityEngine.EventSystems { public class EventSystem : Behaviour { } }
-namespace UnityEngine.Assertions { public static class Assert { public static void IsTrue(bool c) { } } }

@@ -245,13 +245,15 @@ namespace Game.Tests
             Call("PriceTooltip", "TouchBuyBtn");
         }
 
-        /// <summary>Back from a tutorial level with what it paid.</summary>
-        static void BackFromGame(long coins)
+        /// <summary>Wins a tutorial level (the ball meets each duck, as the start's `hit`) and takes its pay back to the lobby.</summary>
+        static void WinLevel(params string[] ducks)
         {
             Assert.Equal(DEFINE.SCENE.GAME1, SceneHandler.Inst.CurrentScene);
-            GLOBAL.lCoin += coins;
-            SceneHandler.SetScene(DEFINE.SCENE.NEW_LOBBY);
-            Wait(0.5f);
+            Wait(2);
+            foreach (var duck in ducks) Host.Console_.Hit(duck, "PlayerBall");
+            Wait(2);
+            Call("SLIDE_LEVEL_CLEAR(Clone)", "TouchNext");
+            Wait(3);
         }
 
         [Fact]
@@ -269,16 +271,17 @@ namespace Game.Tests
             Call("scTutoMgr", "NextTuto");
             Assert.Equal(6, ES2.Load<int>("iNewTutoIdx"));
 
-            BackFromGame(300);
+            WinLevel("Duck1", "Duck2");
+            Assert.Equal(DEFINE.SCENE.NEW_LOBBY, SceneHandler.Inst.CurrentScene);
             BuyPiece(1);
-            Assert.Equal(100, GLOBAL.lCoin);
+            Assert.Equal(700, GLOBAL.lCoin);
             Call("SelectTooltip", "TouchConfirm");
             Assert.Equal(10, GLOBAL.iNewTutoIdx);
             Call("scTutoMgr", "NextTuto");
             BuyPiece(2);
             Wait(3);
             Call("scTutoMgr", "NextTuto");
-            BackFromGame(1000);
+            WinLevel("Duck1", "Duck2", "Duck3");
             Assert.Equal(14, GLOBAL.iNewTutoIdx);
             BuyPiece(2);
             Call("SelectTooltip", "TouchConfirm");
@@ -290,7 +293,7 @@ namespace Game.Tests
             Boot();
             Assert.False(GLOBAL.bNewTuto || On("scTutoMgr"));
             Assert.Equal(1, GLOBAL.iSelectedFurniture[1][1]);
-            Assert.Equal(800, GLOBAL.lCoin);
+            Assert.Equal(680, GLOBAL.lCoin);
             NoScriptErrors();
         }
 

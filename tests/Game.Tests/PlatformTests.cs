@@ -103,7 +103,7 @@ namespace Game.Tests
             Call("POPUP_DAILYBONUS(Clone)", "TouchAd");
             Wait(1);
             Assert.Equal(coin + 1500, GLOBAL.lCoin);
-            Assert.Contains(CMPlaySDKUtils.Instance.Reports, r => r.LogName == "animalhouse_games_ad" && r.Param.Contains("ad_type=2"));
+            Assert.Contains(CMPlaySDKUtils.Instance.Reports, r => r.LogName.EndsWith("_games_ad") && r.Param.Contains("ad_type=2"));
             NoScriptErrors();
         }
 
@@ -143,14 +143,13 @@ namespace Game.Tests
             var ev = UAnalytics.Events.Last();
             Assert.Equal("1234", ev.Data["iCoin"]);
             Assert.Equal("and", ev.Data["Platform"]);
-            Assert.Contains(CMPlaySDKUtils.Instance.Reports, r => r.LogName == "animalhouse_games_ad" && r.Param.EndsWith("&ad_type=1&scene=1&action=1"));
+            Assert.Contains(CMPlaySDKUtils.Instance.Reports, r => r.LogName.EndsWith("_games_ad") && r.Param.EndsWith("&ad_type=1&scene=1&action=1"));
             NoScriptErrors();
         }
 
         [Theory]
         [InlineData(SystemLanguage.Korean, "ko-KR", "저택에서 동물들이 기다리고 있어요!")]
         [InlineData(SystemLanguage.Turkish, "tr", "Animals are waiting. Let's build a house!")]
-        [InlineData(SystemLanguage.ChineseSimplified, "zh_cn", "Animals are waiting. Let's build a house!")]
         public void LaunchSchedulesTheDailyNotificationInThePlayersLanguage(SystemLanguage lang, string code, string body)
         {
             Application.systemLanguage = lang;

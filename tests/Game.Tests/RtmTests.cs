@@ -1,7 +1,6 @@
 // The RTM game (faux scene GAME1): started from the game popup, played by touches, and by the trigger
 // messages physics would send when the ball meets an item, an obstacle or a level piece.
 using System.Reflection;
-using System.Text.Json;
 using Common.Popup;
 using Data;
 using ELNOVO.Global;
@@ -33,10 +32,10 @@ namespace Game.Tests
         static GameObject Ball { get { return GameObject.Find("PlayerBall"); } }
         static float Y(string name) { return GameObject.Find(name).transform.position.y; }
 
-        /// <summary>What physics sends when the ball enters (or stays in) an object's trigger.</summary>
-        static void Hit(string name, string message = "OnTriggerEnter2D")
+        /// <summary>What physics sends when the ball enters (stays in, leaves) an object's trigger: the start's `hit`.</summary>
+        static void Hit(string name, string phase = "enter")
         {
-            GameObject.Find(name).SendMessage(message, Ball.GetComponent<Collider2D>());
+            Host.Console_.Hit(name, "PlayerBall", phase);
             Wait(0.1f);
         }
 
@@ -127,7 +126,7 @@ namespace Game.Tests
             Play(1);
             if (cause == "fall") Ball.transform.position = new Vector3(0, -9.5f, 0);
             else if (cause == "drift") Ball.transform.position = new Vector3(6, 3, 0);
-            else GameObject.Find(cause).SendMessage("OnTriggerEnter2D", Ball.GetComponent<Collider2D>());
+            else Hit(cause);
             EngineLoop.Step();
             Assert.False(GameControl.isPlaying());
             Wait(2);
@@ -148,7 +147,7 @@ namespace Game.Tests
             {
                 Assert.NotNull(GameObject.Find("BreakingPaddle/PaddleBody"));
                 Hit("BreakingPaddle");
-                Hit("BreakingPaddle", "OnTriggerExit2D");
+                Hit("BreakingPaddle", "exit");
             }
             Assert.Null(GameObject.Find("BreakingPaddle/PaddleBody"));
             Assert.NotNull(GameObject.Find("PieceL"));
@@ -170,7 +169,7 @@ namespace Game.Tests
             Hit("Shrink");
             Assert.Equal(scale, Ball.transform.localScale);
             Assert.Null(GameObject.Find("Grow"));
-            Hit("Trampoline", "OnTriggerStay2D");
+            Hit("Trampoline", "stay");
             Assert.Equal(new Vector2(0, 3), Ball.GetComponent<Rigidbody2D>().LastForce);
             float angle = GameObject.Find("SpinTrap").transform.eulerAngles.z;
             Wait(2.5f);
@@ -190,7 +189,7 @@ namespace Game.Tests
         {
             Play(3);
             float x = Ball.transform.position.x;
-            Hit("Belt", "OnTriggerStay2D");
+            Hit("Belt", "stay");
             Assert.True(Ball.transform.position.x > x);
             var body = Ball.GetComponent<Rigidbody2D>();
             body.velocity = new Vector2(1, 2);
@@ -211,18 +210,12 @@ namespace Game.Tests
         [Fact]
         public void GlovePunchesBallAcrossTheHalfTurn()
         {
-            Boot();
-            var glove = Prefabs.Build(JsonDocument.Parse(@"{""name"":""Glove"",""components"":{""BoxingGlove"":{""hitCollider"":""Hit""}},
-                ""children"":[{""name"":""Hit"",""components"":{""BoxingGloveHitCollider"":{}}}]}").RootElement);
-            var ball = Prefabs.Build(JsonDocument.Parse(@"{""name"":""PlayerBall"",""tag"":""Player"",""components"":{""Rigidbody2D"":{},""CircleCollider2D"":{}}}").RootElement);
-            // the punch heads 170° (down, a little left); the ball lies at -170° from it (down, a little right)
-            Wait(0.1f);
-            glove.transform.position = new Vector3(-0.17f, -0.98f, 0) * 0.2f;
-            ball.transform.position = glove.transform.position + new Vector3(0.17f, -0.98f, 0) * 2;
-            Wait(0.02f);
-            glove.SendMessage("OnTriggerEnter2D", ball.GetComponent<Collider2D>());
-            glove.transform.Find("Hit").SendMessage("OnTriggerEnter2D", ball.GetComponent<Collider2D>());
-            Assert.True(ball.GetComponent<Rigidbody2D>().velocity.y < 0);
+            Play(3);
+            // the glove heads down at 174° (a little left); the ball lies at -170° from it (a little right)
+            Ball.transform.position = GameObject.Find("Glove").transform.position + new Vector3(0.17f, -0.98f, 0);
+            Hit("Glove");
+            Hit("Glove/Hit");
+            Assert.True(Ball.GetComponent<Rigidbody2D>().velocity.y < 0);
             NoScriptErrors();
         }
     }

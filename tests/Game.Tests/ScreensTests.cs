@@ -18,7 +18,7 @@ namespace Game.Tests
         public void ConfigTurnsSoundOffAndOnSavedAcrossStartsAndOpensLinks()
         {
             Boot();
-            Call("Popup", "ShowPopup", "POPUP_CONFIG");
+            Call("scLobby", "TouchConfig");
             Assert.Equal(DEFINE.POPUP.POPUP_CONFIG, Open);
             Call("POPUP_CONFIG(Clone)", "TouchBgm");
             Call("POPUP_CONFIG(Clone)", "TouchSfx");
@@ -35,7 +35,7 @@ namespace Game.Tests
             Boot();
             Assert.False(GLOBAL.bBGM);
             Assert.False(GLOBAL.bSFX);
-            Call("Popup", "ShowPopup", "POPUP_CONFIG");
+            Call("scLobby", "TouchConfig");
             Call("POPUP_CONFIG(Clone)", "TouchBgm");
             Assert.True(GLOBAL.bBGM);
             Assert.True(GameObject.Find("POPUP_CONFIG(Clone)/BgmOn") != null);
@@ -51,7 +51,7 @@ namespace Game.Tests
             Assert.Equal(DEFINE.POPUP.POPUP_QUIT, Open);
             Key();
             Assert.Equal(DEFINE.POPUP.NONE, Open);
-            Call("Popup", "ShowPopup", "POPUP_CONFIG");
+            Call("scLobby", "TouchConfig");
             Key();
             Assert.Equal(DEFINE.POPUP.NONE, Open);
             Assert.Null(GameObject.Find("POPUP_CONFIG(Clone)"));
@@ -65,7 +65,8 @@ namespace Game.Tests
             Assert.Equal(DEFINE.POPUP.NONE, Open);
             NoScriptErrors();
         }
-            static Text Txt(string path) { return GameObject.Find(path).GetComponent<Text>(); }
+
+        static Text Txt(string path) { return GameObject.Find(path).GetComponent<Text>(); }
 
         [Fact]
         public void SetSceneShowsOneScreenSetsGameTypeAndPointsPopupMgrAtIt()

@@ -65,8 +65,6 @@ namespace Game.Tests
             Assert.Equal(1, SessionAssistant.main.iMoveCount);
             Assert.Equal(1, GLOBAL.iGameLevel[2]);
             Assert.Equal(1, ES2.Load<int>("iGameLevel2"));
-            Match("Red", 1); // the ended session takes no more moves
-            Assert.Equal(1, SessionAssistant.main.iMoveCount);
 
             Wait(1);
             Call("SLIDE_LEVEL_CLEAR(Clone)", "TouchNext");

@@ -10,7 +10,6 @@ namespace Common.Tuto
     using UnityEngine.UI;
     using Common.Popup;
     using Game;
-    using TA;
     using MEC;
 
 

@@ -4,9 +4,6 @@ using System;
 
 
 using VoxelBusters.NativePlugins;
-using VoxelBusters.Utility;
-using VoxelBusters.Utility.UnityGUI.MENU;
-using VoxelBusters.NativePlugins.DemoApp;
 #if UNITY_IOS
 using NotificationServices							= VoxelBusters.NativePlugins.NotificationService;
 using NotificationType								= VoxelBusters.NativePlugins.UserNotificationType;

@@ -439,7 +439,8 @@ namespace Game.Editor.Chaser
             newLevel.GetComponent<RectTransform>().offsetMin = RECT_TRANSFORM_POSITIONS;
             newLevel.GetComponent<RectTransform>().offsetMax = -RECT_TRANSFORM_POSITIONS;
 
-            // The play object plays this copy in place of the stored level; it goes on returning.
+            // The play object plays this copy in place of the stored level; the return to editing
+            // destroys it.
             GLOBAL.iSelectLevel2 = Level;
             testLevelObj = newLevelObj;
             ChaserGameSetupData.Instance.setResource(newLevelObj);

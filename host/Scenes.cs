@@ -2,7 +2,6 @@
 // scenes) from the scene files in host/Scenes, as opening them in the engine would.
 using System;
 using System.IO;
-using System.Linq;
 using System.Text.Json.Nodes;
 using ELNOVO.Global;
 using UnityEngine;
@@ -45,38 +44,8 @@ namespace Host
         /// <summary>Builds one scene file's objects into the scene.</summary>
         public static GameObject Build(string file)
         {
-            var scene = Load(file);
-            Instances(scene, "");
-            using var doc = System.Text.Json.JsonDocument.Parse(scene.ToJsonString());
+            using var doc = System.Text.Json.JsonDocument.Parse(Load(file).ToJsonString());
             return Prefabs.Build(doc.RootElement);
-        }
-
-        /// <summary>An object {"name", "prefab": "<path in Resources>"} in a scene file is an instance of that prefab, as a scene
-        /// holds one: the prefab's objects under that name, their references (paths from the prefab's root) made paths from the scene's.</summary>
-        static void Instances(JsonNode node, string at)
-        {
-            var children = node["children"] as JsonArray ?? new JsonArray();
-            for (int i = 0; i < children.Count; i++)
-            {
-                string name = (string)children[i]["name"], prefab = (string)children[i]["prefab"];
-                if (prefab != null)
-                {
-                    var asset = Resources.Load<GameObject>(prefab).transform;
-                    children[i] = JsonNode.Parse(File.ReadAllText(Path.Combine(Resources.Root, prefab + ".json")));
-                    children[i]["name"] = name;
-                    Rebase(children[i], s => s == "." ? at + name : asset.Find(s) != null ? at + name + "/" + s : s);
-                }
-                Instances(children[i], at + name + "/");
-            }
-        }
-
-        static void Rebase(JsonNode node, Func<string, string> path)
-        {
-            JsonNode one(JsonNode v) { return v is JsonValue s && s.TryGetValue(out string str) ? JsonValue.Create(path(str)) : v?.DeepClone(); }
-            foreach (var comp in node["components"] as JsonObject ?? new JsonObject())
-                foreach (var field in (comp.Value as JsonObject ?? new JsonObject()).ToList())
-                    comp.Value[field.Key] = field.Value is JsonArray a ? new JsonArray(a.Select(one).ToArray()) : one(field.Value);
-            foreach (var child in node["children"] as JsonArray ?? new JsonArray()) Rebase(child, path);
         }
 
         /// <summary>A tool scene: the platform managers and its file; its Popup is the popup manager, as SceneHandler sets for a faux scene.</summary>

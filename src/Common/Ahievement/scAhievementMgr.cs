@@ -84,20 +84,18 @@ namespace Common.Ahievement
         /// </summary>
         public void TouchGetReward(int _iRow)
         {
-            if (GLOBAL.bPopupShow) return;
-            int row = 0;
-            for (int i = 0; i < 6; i++)
+            if (GLOBAL.bPopupShow || _iRow >= DEFINE.ACHIEVEMENT_MAX) return;
+            // the row's type and subtype, rows running through the types in order
+            int i = 0, j = _iRow;
+            while (j >= DEFINE.ACHIEVEMENT_TYPE_CNT[i])
             {
-                for (int j = 0; j < DEFINE.ACHIEVEMENT_TYPE_CNT[i]; j++, row++)
-                {
-                    if (row != _iRow) continue;
-                    int star = GetStar(i, j, row);
-                    if (star < DEFINE.ACHIEVEMENT_MAX_CNT[row] && AchievementMgr.Inst.AchievementClear[i, j, star])
-                    {
-                        SoundMgr.Inst.PlaySFX(SOUND.SFX_BTN0);
-                        AchievementMgr.Inst.GetAchievement((DEFINE.ACHIEVEMENT_TYPE)i, row, star, j);
-                    }
-                }
+                j -= DEFINE.ACHIEVEMENT_TYPE_CNT[i++];
+            }
+            int star = GetStar(i, j, _iRow);
+            if (star < DEFINE.ACHIEVEMENT_MAX_CNT[_iRow] && AchievementMgr.Inst.AchievementClear[i, j, star])
+            {
+                SoundMgr.Inst.PlaySFX(SOUND.SFX_BTN0);
+                AchievementMgr.Inst.GetAchievement((DEFINE.ACHIEVEMENT_TYPE)i, _iRow, star, j);
             }
         }
 

@@ -48,11 +48,11 @@ namespace Host
             return Prefabs.Build(doc.RootElement);
         }
 
-        /// <summary>A tool scene: the platform managers and its file; its Popup is the popup manager, as SceneHandler sets for a faux scene.</summary>
+        /// <summary>A tool scene: the platform managers and its file (whose SceneHandler sets the popup manager).</summary>
         static void BuildTool(string file)
         {
             Build("Platform");
-            Common.Popup.PopupMgr.Inst = Build(file).transform.Find("Popup").GetComponent<Common.Popup.PopupMgr>();
+            Build(file);
         }
 
         /// <summary>The lobby scene: Lobby.json holds SceneHandler and the managers; each faux scene is its own file.</summary>

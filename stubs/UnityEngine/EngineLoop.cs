@@ -53,6 +53,8 @@ namespace UnityEngine
         /// <summary>One frame: Start, FixedUpdate, Update, coroutines, LateUpdate, end of frame, destruction.</summary>
         public static void Step(float dt = FrameTime)
         {
+            // what was destroyed between frames (a typed command) is gone before this frame runs, as after Unity's frame of the click
+            processDestroy();
             Time.advance(dt);
             SceneManagement.SceneManager.processAsync();
             var live = liveBehaviours();
@@ -310,8 +312,7 @@ namespace UnityEngine
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
-        public event Action<AsyncOperation> completed;
-        internal void finish() { isDone = true; progress = 1; completed?.Invoke(this); }
+        internal void finish() { isDone = true; progress = 1; }
     }
 
     public static class Time

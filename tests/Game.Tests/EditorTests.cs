@@ -97,11 +97,12 @@ namespace Game.Tests
         {
             Load(1);
             Call("V01", "TouchLine");   // C01 - C02 no longer joined
+            Call("C12", "TouchCell");   // switched off: no move onto it
             Call("LevelEditor", "TestLevel");
             Wait(1);
             Assert.Null(GameObject.Find("LevelEditor"));
             Assert.Equal(1, GLOBAL.iSelectLevel2);
-            Assert.Equal(new[] { "C03", "C12" }, Buttons());
+            Assert.Equal(new[] { "C03" }, Buttons());
             Call("Move_C03", "OnClick");
             Wait(2);
             Assert.Equal("C03", GameObject.Find("KgoPlay(Clone)").GetComponentInChildren<ChaserPlayerEntity>().livingCellData.name);
@@ -112,7 +113,7 @@ namespace Game.Tests
             // a second test play starts from the grid as edited
             Call("LevelEditor", "TestLevel");
             Wait(1);
-            Assert.Equal(new[] { "C03", "C12" }, Buttons());
+            Assert.Equal(new[] { "C03" }, Buttons());
             NoScriptErrors();
         }
 

@@ -51,6 +51,7 @@ namespace Game.Tests
             Assert.Equal("5", Text("Objective/tMoveCnt"));
             Assert.Equal("1", Text("Objective/tObjective"));
             Assert.Equal("C00", PlayerCell());
+            Assert.Null(GameObject.Find("Tutorial_hand"));
 
             Play(DEFINE.MAX_LEVEL[1]);
             Assert.Equal(DEFINE.POPUP.POPUP_NOTIFICATION, PopupMgr.Inst.curIdx);
@@ -173,9 +174,9 @@ namespace Game.Tests
         public void FailPopupRetriesTheLevel()
         {
             Play(0);
-            Call("KGO", "onSkipClicked");
-            Wait(3);
             Move("C01");
+            Move("C00");   // the second move hides the tutorial hand
+            Wait(2);   // the fail popup takes touches once it has opened
             Assert.Equal(DEFINE.POPUP.SLIDE_LEVEL_FAIL, PopupMgr.Inst.curIdx);
             Assert.Equal(("1", "2"), (Find<Text>("Kg0").text, Find<Text>("Kg1").text));
             Call("SLIDE_LEVEL_FAIL(Clone)", "TouchRetry");
@@ -183,6 +184,9 @@ namespace Game.Tests
             Assert.Equal(new[] { "C22:1", "C32:2" }, Enemies());
             Assert.Equal(new[] { "C01", "C03", "C12" }, Buttons());
             Assert.NotNull(GameObject.Find("UI/Skip"));
+            // the retried level has a fresh hand, which the first move moves on
+            Move("C01");
+            Assert.Equal(new Vector3(72.5f, 68f, 0), GameObject.Find("Level/1(Clone)/Tutorial_hand").transform.localPosition);
             NoScriptErrors();
         }
 

@@ -1,4 +1,4 @@
-// Replaces DOTween's Ease enum and its ease curves (the usual Penner curves).
+// Replaces DOTween's Ease enum with the eases the game uses (Linear, and OutQuad, DOTween's default) and their curves.
 using System;
 
 namespace DG.Tweening

@@ -1,7 +1,7 @@
 // Stand-in for the match-3 engine under the TA game: builds the field (slots, jelly) of the loaded level.
 using UnityEngine;
 
-public class Slot : MonoBehaviour { }
+public class Slot : MonoBehaviour { public bool gravity = true; }   // an IronChamber turns it off while it stands in the slot
 
 public class Jelly : MonoBehaviour { }
 

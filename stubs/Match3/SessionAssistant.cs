@@ -26,11 +26,11 @@ public class SessionAssistant : MonoBehaviour
     /// <summary>
     /// One move: a match of count chips of a colour (a chipTypes name), or count field targets
     /// cleared ("Jelly", "SugarDrop", "Light"). Ends the session when the goals are met or the
-    /// moves are gone.
+    /// moves are gone. A count below 1 or another type is no match: nothing changes, no move is spent.
     /// </summary>
     public void Match(string type, int count)
     {
-        if (isEnd) return;
+        if (isEnd || count < 1) return;
         int id = Array.IndexOf(FieldAssistant.chipTypes, type);
         if (id >= 0 && id < countOfEachTargetCount.Length)
             countOfEachTargetCount[id] = Mathf.Max(0, countOfEachTargetCount[id] - count);
@@ -46,6 +46,7 @@ public class SessionAssistant : MonoBehaviour
             foreach (var slot in FindObjectsOfType<Slot>())
                 if (slot.GetComponent<scLight>() == null && count-- > 0) slot.gameObject.AddComponent<scLight>();
         }
+        else if (id < 0) return;
         iMoveCount--;
 
         var goals = ControlAssistant.main.goGoals;

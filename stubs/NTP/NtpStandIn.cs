@@ -1,4 +1,4 @@
-// Stand-in for an NTP time server (RFC 5905 server mode): answers client requests on a local UDP port.
+// Replaces an NTP time server (a small working replacement, RFC 5905 server mode): answers client requests on a local UDP port.
 using System;
 using System.Net;
 using System.Net.Sockets;

@@ -1,4 +1,4 @@
-// Stand-in for SmartLocalization 2.x: LanguageManager, reading its languages from Resources text files.
+// Replaces SmartLocalization 2.x's LanguageManager (a small working replacement): reads its languages from Resources text files.
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for SmartLocalization 2.x: SmartCultureInfo, one supported language.
+// Replaces SmartLocalization 2.x's SmartCultureInfo (a small working replacement): one supported language.
 namespace SmartLocalization
 {
     public class SmartCultureInfo

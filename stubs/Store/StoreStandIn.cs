@@ -12,9 +12,6 @@ public static class StoreStandIn
     /// <summary>Every purchase asked for, in order, with the answer given.</summary>
     public static readonly List<Request> Requests = new List<Request>();
 
-    /// <summary>For tests only: while true, every purchase is paid.</summary>
-    public static bool TestPays;
-
     private static int paidPurchasesPending;
 
     /// <summary>For tests only: the next purchase is paid (each call pays one more).</summary>
@@ -26,8 +23,8 @@ public static class StoreStandIn
     /// <summary>Asks the store for a product; true only when a test's own call made this purchase pay.</summary>
     public static bool Purchase(string productId)
     {
-        bool paid = TestPays;
-        if (!paid && paidPurchasesPending > 0)
+        bool paid = false;
+        if (paidPurchasesPending > 0)
         {
             paidPurchasesPending--;
             paid = true;
@@ -40,7 +37,6 @@ public static class StoreStandIn
     public static void Reset()
     {
         Requests.Clear();
-        TestPays = false;
         paidPurchasesPending = 0;
     }
 }

@@ -88,7 +88,6 @@ namespace UnityEngine
         public Transform transform { get { return tf; } }
         public GameObject gameObject { get { return this; } }
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
         public bool activeSelf { get { return activeSelfFlag; } }
         [Obsolete] public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
         public bool activeInHierarchy
@@ -126,8 +125,7 @@ namespace UnityEngine
                 return tf;
             }
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var rt in new[] { req.m_Type0, req.m_Type1 })
-                    if (rt != null && GetComponent(rt) == null) AddComponent(rt);
+                if (req.m_Type0 != null && GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             var c = (Component)Activator.CreateInstance(type);
             c.attach(this);
             components.Add(c);
@@ -231,7 +229,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1;
+        public Type m_Type0;
         public RequireComponent(Type t) { m_Type0 = t; }
     }
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }

@@ -1,7 +1,9 @@
 // Stand-in for the Unity engine's platform services: Debug, Application, Screen, Input.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -23,7 +25,9 @@ namespace UnityEngine
 
     public enum SystemLanguage
     {
-        English = 10, Korean = 23, Turkish = 37
+        English = 10, French = 14, German = 15, Indonesian = 20, Italian = 21, Japanese = 22, Korean = 23,
+        Portuguese = 28, Russian = 30, Spanish = 34, Turkish = 37, Ukrainian = 38,
+        ChineseSimplified = 40, ChineseTraditional = 41, Hindi = 43
     }
 
     public static class Application
@@ -32,7 +36,8 @@ namespace UnityEngine
         public static string persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Game");
         public static string dataPath { get { return AppContext.BaseDirectory; } }
         public static RuntimePlatform platform = RuntimePlatform.Android;
-        public static SystemLanguage systemLanguage = SystemLanguage.English;
+        /// <summary>The machine's UI language (English where it has no match); tests may set it.</summary>
+        public static SystemLanguage systemLanguage = uiLanguage();
         public static int targetFrameRate { get; set; } = -1;
         /// <summary>Every link the game asked to open, in order.</summary>
         public static readonly List<string> OpenedURLs = new List<string>();
@@ -42,6 +47,14 @@ namespace UnityEngine
         {
             cb("", false, "no advertising id on this device");
             return false;
+        }
+
+        // The UI culture or a parent of it by its English name: "Korean", "Chinese (Simplified)".
+        static SystemLanguage uiLanguage()
+        {
+            for (CultureInfo c = CultureInfo.CurrentUICulture; c.Name != ""; c = c.Parent)
+                if (Enum.TryParse(new string(c.EnglishName.Where(char.IsLetter).ToArray()), out SystemLanguage l)) return l;
+            return SystemLanguage.English;
         }
     }
 

@@ -23,7 +23,6 @@ namespace UnityEngine.SceneManagement
         internal static string activeSceneName;
         /// <summary>Scene names by build index, for LoadScene(int).</summary>
         public static readonly List<string> BuildOrder = new List<string>();
-        public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
         /// <summary>Stand-in call: the start registers the code that builds a scene under its name.</summary>
         public static void Register(string name, Action build)
@@ -52,7 +51,6 @@ namespace UnityEngine.SceneManagement
             activeSceneName = name;
             build();
             if (mode == LoadSceneMode.Additive && before != null) activeSceneName = before;
-            sceneLoaded?.Invoke(new Scene(name), mode);
         }
 
         public static AsyncOperation LoadSceneAsync(string name) { return LoadSceneAsync(name, LoadSceneMode.Single); }

@@ -39,6 +39,7 @@ namespace Game.Tests
         public virtual void Dispose()
         {
             EngineLoop.Reset();
+            StoreStandIn.Reset();
             try { Directory.Delete(SaveDir, true); } catch (IOException) { }
         }
     }

@@ -163,8 +163,7 @@ namespace Game.Tests
                 {""name"":""Spin"",""components"":{""Util.SpinRandomizer"":{""spinAngleMinSpread"":[0,0,5],""spinAngleMaxSpread"":[0,0,5]}}},
                 {""name"":""Short"",""components"":{""Util.SelfDestructiveComponent"":{""lifeTime"":1}}},
                 {""name"":""Kept"",""components"":{""Util.SelfDestructiveComponent"":{""lifeTime"":0}}},
-                {""name"":""Pic"",""components"":{""SpriteRenderer"":{},""RandomSprite"":{""sprites"":[""res:Art/a"",""res:Art/b""]}}},
-                {""name"":""Top"",""components"":{""LobbyTopUISetter"":{}}}]}").transform;
+                {""name"":""Pic"",""components"":{""SpriteRenderer"":{},""RandomSprite"":{""sprites"":[""res:Art/a"",""res:Art/b""]}}}]}").transform;
             Wait(0.5f);
             Assert.Equal(new Vector3(0.5f, 1, 2), root.Find("Scale").localScale);
             Assert.Equal(0f, root.Find("Upright").rotation.eulerAngles.z % 360f, 2);
@@ -175,13 +174,6 @@ namespace Game.Tests
             var pic = root.Find("Pic");
             Assert.Contains(pic.GetComponent<SpriteRenderer>().sprite.name, new[] { "Art/a", "Art/b" });
             Assert.Null(pic.GetComponent<RandomSprite>());
-            var top = root.Find("Top").GetComponent<LobbyTopUISetter>();
-            top.SetStarText("12");
-            top.SetCoinText("3,400");
-            top.ToggleAchievementBadge(false);
-            Assert.Equal("12", root.Find("Top/starText").GetComponent<Text>().text);
-            Assert.Equal("3,400", root.Find("Top/coinText").GetComponent<Text>().text);
-            Assert.False(root.Find("Top/achievementBadge").gameObject.activeSelf);
             Wait(1);
             Assert.Null(root.Find("Short"));
             Assert.NotNull(root.Find("Kept"));

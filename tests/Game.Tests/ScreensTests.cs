@@ -174,6 +174,7 @@ namespace Game.Tests
             Call("POPUP_DAILYBONUS(Clone)", "TouchAd");
             Wait(1);
             Assert.Equal(300, GLOBAL.lCash);
+            Assert.Contains(CMPlaySDKUtils.Instance.Reports, r => r.LogName.EndsWith("_games_ad") && r.Param.Contains("ad_type=2"));
             Assert.Equal(DEFINE.POPUP.NONE, Open);
             Assert.Equal("300", Txt("NEW_LOBBY/scLobby/tCash").text);
             Boot();

@@ -96,6 +96,7 @@ namespace Game.Tests
             Play(1);
             var second = GameObject.Find("Duck2").GetComponent<ItemBehavior>();
             Assert.False(second.rigid.simulated);
+            Assert.False(Host.Console_.Hit("Duck2", "PlayerBall"));   // dimmed: the ball passes through
             Hit("Duck1");
             Assert.True(second.rigid.simulated);
             Assert.Equal("2", Find<Text>("Objective/tObjective").text);
@@ -166,6 +167,9 @@ namespace Game.Tests
             var scale = Ball.transform.localScale;
             Hit("Grow");
             Assert.Equal(scale * 1.5f, Ball.transform.localScale);
+            var shown = new System.IO.StringWriter();
+            new Host.Console_(shown).Run("show");
+            Assert.Contains("PlayerBall at 0,2.3 scale 1.5", shown.ToString());
             Hit("Shrink");
             Assert.Equal(scale, Ball.transform.localScale);
             Assert.Null(GameObject.Find("Grow"));
@@ -188,6 +192,7 @@ namespace Game.Tests
         public void BeltPortalsAndPackageDoors()
         {
             Play(3);
+            Assert.NotNull(GameObject.Find("PinwheelPaddle/PaddleBody/Buddy"));   // it rides the paddle
             float x = Ball.transform.position.x;
             Hit("Belt", "stay");
             Assert.True(Ball.transform.position.x > x);
@@ -204,6 +209,22 @@ namespace Game.Tests
                 GameObject.Find(slot + "/Destination").SendMessage("OnTriggerEnter2D", package);
             }
             Assert.Null(GameObject.Find("PrisonDoor"));
+            NoScriptErrors();
+        }
+
+        [Fact]
+        public void FifthLevelClearedThenHome90SecondsAfterLaunchShowsTheSceneChangeInterstitial()
+        {
+            Play(4);
+            Assert.Equal("Level 5", Find<Text>("Objective/tLevel").text);
+            Hit("Duck1");
+            Wait(2);
+            int shown = GoogleMobileAds.Api.InterstitialAd.ShownCount;
+            // the manager reads the phone's clock: launch moved 90 s back
+            typeof(ELNOVO.Manager.InterstitialMgr).GetField("GameOpenTime", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(ELNOVO.Manager.InterstitialMgr.Inst, System.DateTime.Now.AddSeconds(-90));
+            Call("SLIDE_LEVEL_CLEAR(Clone)", "TouchHome");
+            Assert.Equal(shown + 1, GoogleMobileAds.Api.InterstitialAd.ShownCount);
             NoScriptErrors();
         }
 

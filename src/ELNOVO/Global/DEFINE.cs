@@ -83,7 +83,7 @@ namespace ELNOVO.Global
 		public static readonly string[] GAME_NAMES = { "RTM", "KGO", "TA" };
 
 		// levels shipped in src/Resources
-		public static readonly int[] MAX_LEVEL = { 4, 3, 3 };
+		public static readonly int[] MAX_LEVEL = { 5, 3, 3 };
 
 		/// <summary>
 		/// Last zero-based page of PopupLevel (25 levels a page) for each game.

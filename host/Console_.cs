@@ -36,7 +36,7 @@ namespace Host
                     case "touch": Touch.Hold(new Vector2(num(w[1]), num(w[2])), num(w[3])); EngineLoop.Run(0.5f); break;
                     case "click": Drag(num(w[1]), num(w[2]), num(w[1]), num(w[2])); break;
                     case "drag": Drag(num(w[1]), num(w[2]), num(w[3]), num(w[4])); break;
-                    case "hit": Hit(w[1], w[2], w.Length > 3 ? w[3] : "enter"); EngineLoop.Run(0.5f); break;
+                    case "hit": if (!Hit(w[1], w[2], w.Length > 3 ? w[3] : "enter")) output.WriteLine(w[1] + " and " + w[2] + " did not touch"); EngineLoop.Run(0.5f); break;
                     default: output.WriteLine("unknown command: " + w[0]); return true;
                 }
             }
@@ -61,12 +61,22 @@ namespace Host
             throw new ArgumentException(objectName + " has no public method " + method);
         }
 
-        /// <summary>What physics would report: the other object's collider entering (or staying in, leaving) the object's trigger.</summary>
-        public static void Hit(string objectName, string otherName, string phase = "enter")
+        /// <summary>What physics would report: the other object's collider entering (or staying in, leaving) the object's trigger;
+        /// nothing (false) when either body is not simulated or either collider is disabled.</summary>
+        public static bool Hit(string objectName, string otherName, string phase = "enter")
         {
             var go = GameObject.Find(objectName) ?? throw new ArgumentException("no active object " + objectName);
             var other = GameObject.Find(otherName) ?? throw new ArgumentException("no active object " + otherName);
+            if (!inPhysics(go) || !inPhysics(other)) return false;
             go.SendMessage("OnTrigger" + char.ToUpper(phase[0]) + phase.Substring(1) + "2D", other.GetComponent<Collider2D>());
+            return true;
+        }
+
+        static bool inPhysics(GameObject go)
+        {
+            var body = go.GetComponent<Rigidbody2D>();
+            var collider = go.GetComponent<Collider2D>();
+            return (body == null || body.simulated) && (collider == null || collider.enabled);
         }
 
         /// <summary>The mouse pressed at one screen point, moved to the other a frame each 10 pixels, released there.</summary>
@@ -90,22 +100,30 @@ namespace Host
         public static Dictionary<string, string> Snapshot()
         {
             var d = new Dictionary<string, string>();
-            d["scene"] = SceneHandler.Inst != null ? SceneHandler.Inst.CurrentScene.ToString() : SceneManagementName();
+            d["scene"] = SceneHandler.Inst != null && SceneManagementName() == Scenes.Name(DEFINE.SCENE.NEW_LOBBY) ? SceneHandler.Inst.CurrentScene.ToString() : SceneManagementName();
             d["popup"] = GLOBAL.bPopupShow && Common.Popup.PopupMgr.Inst != null ? Common.Popup.PopupMgr.Inst.curIdx.ToString() : "none";
             d["coins"] = GLOBAL.lCoin.ToString();
             d["stars"] = GLOBAL.iNewStar.ToString();
             d["cash"] = GLOBAL.lCash.ToString();
-            // what the phone shows outside the game: links opened, interstitials, the store's answers, the scheduled notification
+            // what the phone shows outside the game: links opened, interstitials, the store's answers, the scheduled notification, shares, analytics reports
             var outside = new Dictionary<string, string> {
                 ["links opened"] = string.Join(" ", Application.OpenedURLs),
                 ["interstitials shown"] = GoogleMobileAds.Api.InterstitialAd.ShownCount > 0 ? GoogleMobileAds.Api.InterstitialAd.ShownCount.ToString() : "",
                 ["store"] = string.Join(", ", StoreStandIn.Requests.Select(r => r.ProductId + (r.Paid ? " paid" : " unpaid"))),
-                ["notifications"] = string.Join(" | ", NPBinding.NotificationService.Scheduled.Select(n => n.FireDate.ToString("yyyy-MM-dd HH:mm") + " " + n.AlertBody)) };
+                ["notifications"] = string.Join(" | ", NPBinding.NotificationService.Scheduled.Select(n => n.FireDate.ToString("yyyy-MM-dd HH:mm") + " " + n.AlertBody)),
+                ["shared"] = NativeShare.Shared.Count > 0 ? NativeShare.Shared.Count + ", last " + NativeShare.Shared.Last() : "",
+                ["analytics"] = string.Join("; ", new[] {
+                    recorded("Unity Analytics", UnityEngine.Analytics.Analytics.Events.Select(e => e.Name + " " + string.Join(",", e.Data.Select(p => p.Key + "=" + p.Value)))),
+                    recorded("AppsFlyer", AppsFlyer.Calls),
+                    recorded("CMPlay", CMPlaySDKUtils.Instance.Reports.Select(r => r.LogName + " " + r.Param)) }.Where(x => x != "")) };
             foreach (var kv in outside) if (kv.Value != "") d[kv.Key] = kv.Value;
             foreach (var t in UnityEngine.Object.FindObjectsOfType<Text>())
                 if (t.enabled && !string.IsNullOrEmpty(t.text)) d["text " + Path_(t.transform)] = t.text;
             return d;
         }
+
+        // a stand-in's count and last report, or nothing when it has none
+        static string recorded(string name, IEnumerable<string> reports) { var r = reports.ToList(); return r.Count > 0 ? name + " " + r.Count + ", last " + r.Last() : ""; }
 
         static string SceneManagementName() { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name ?? "none"; }
 
@@ -131,8 +149,20 @@ namespace Host
         void list(Transform t, int depth)
         {
             var text = t.GetComponent<Text>();
-            output.WriteLine(new string(' ', depth * 2) + t.name + (text != null && text.text != "" ? " \"" + text.text + "\"" : ""));
+            output.WriteLine(new string(' ', depth * 2) + t.name + (text != null && text.text != "" ? " \"" + text.text + "\"" : "") + at(t));
             foreach (Transform c in t) if (c.gameObject.activeSelf) list(c, depth + 1);
         }
+
+        // where a body is, its scale where it is not 1, and its velocity where it moves (a push)
+        static string at(Transform t)
+        {
+            var body = t.GetComponent<Rigidbody2D>();
+            if (body == null) return "";
+            Vector3 p = t.position, s = t.localScale;
+            return " at " + n(p.x) + "," + n(p.y) + (s == Vector3.one ? "" : " scale " + (s.x == s.y ? n(s.x) : n(s.x) + "," + n(s.y)))
+                + (body.velocity == Vector2.zero ? "" : " velocity " + n(body.velocity.x) + "," + n(body.velocity.y));
+        }
+
+        static string n(float f) { return f.ToString("0.##", CultureInfo.InvariantCulture); }
     }
 }

@@ -151,6 +151,8 @@ namespace Game.Tests
             Assert.Equal("20", Txt("POPUP_ANIMAL(Clone)/tBtnPrice"));
             Call("POPUP_ANIMAL(Clone)", "TouchBuyBtn");
             Assert.Equal(15, GLOBAL.lCash);
+            Assert.Equal(DEFINE.POPUP.POPUP_NEEDCREDIT, Open);
+            Call("Popup", "HidePopup");
 
             GLOBAL.lCash = 50;
             TouchRoomCentre();
@@ -216,7 +218,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ShopAsksTheStoreWhichAnswersUnpaidAndHidesTheAdFreeOfferWhenAdFree()
+        public void ShopPaysOnlyWhatTheStorePaysSavesItAndHidesTheAdFreeOfferWhenAdFree()
         {
             Player(200, 5);
             Call("scLobby", "TouchCashShop");
@@ -232,7 +234,10 @@ namespace Game.Tests
 
             StoreStandIn.PayNextPurchase();
             Call("SHOP", "TouchBuyCredit", "0");
-            Assert.True(GLOBAL.bAdFree);
+            StoreStandIn.PayNextPurchase();
+            Call("SHOP", "TouchBuyCredit", "2");
+            Assert.True(GLOBAL.bAdFree && GLOBAL.lCash == 305);
+            Assert.True(ES2.Load<bool>("bAdFree") && ES2.Load<long>("lCash") == 305);
             Call("SHOP", "TouchGotoLobby");
             Call("scLobby", "TouchCashShop");
             Assert.False(On("SHOP/AdFree"));

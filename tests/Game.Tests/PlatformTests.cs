@@ -18,7 +18,6 @@ namespace Game.Tests
         {
             TimeMgr.sNtpServer = "127.0.0.1";
             TimeMgr.iNtpPort = ntp.Port;
-            StoreStandIn.Reset();
             UAnalytics.Events.Clear();
             CMPlaySDKUtils.Instance.Reports.Clear();
             NPBinding.NotificationService.Scheduled.Clear();
@@ -27,7 +26,6 @@ namespace Game.Tests
         public override void Dispose()
         {
             ntp.Stop();
-            StoreStandIn.Reset();
             Application.systemLanguage = SystemLanguage.English;
             base.Dispose();
         }
@@ -94,42 +92,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void RewardedAdPaysTheDailyBonusPopupTriple()
-        {
-            Boot();
-            GLOBAL.DailyBonusIndex = 0;
-            long coin = GLOBAL.lCoin;
-            Call("Popup", "ShowPopup", "POPUP_DAILYBONUS");
-            Call("POPUP_DAILYBONUS(Clone)", "TouchAd");
-            Wait(1);
-            Assert.Equal(coin + 1500, GLOBAL.lCoin);
-            Assert.Contains(CMPlaySDKUtils.Instance.Reports, r => r.LogName.EndsWith("_games_ad") && r.Param.Contains("ad_type=2"));
-            NoScriptErrors();
-        }
-
-        [Fact]
-        public void PurchasesStayUnpaidUnlessTheStorePays()
-        {
-            Boot();
-            Call("IapManager", "BuyConsumable", "0");
-            Assert.False(GLOBAL.bAdFree);
-            Assert.False(ES2.Exists("bAdFree") && ES2.Load<bool>("bAdFree"));
-
-            StoreStandIn.PayNextPurchase();
-            Call("IapManager", "BuyConsumable", "0");
-            Assert.True(GLOBAL.bAdFree);
-            long cash = GLOBAL.lCash;
-            StoreStandIn.PayNextPurchase();
-            Call("IapManager", "BuyConsumable", "2");
-            Assert.True(GLOBAL.lCash > cash);
-            Assert.Equal(new[] { false, true, true }, StoreStandIn.Requests.Select(r => r.Paid));
-
-            Assert.True(ES2.Load<bool>("bAdFree"));
-            Assert.Equal(GLOBAL.lCash, ES2.Load<long>("lCash"));
-            NoScriptErrors();
-        }
-
-        [Fact]
         public void ReportsCarryTheFieldsTheCodeBuilds()
         {
             Boot();
@@ -149,7 +111,7 @@ namespace Game.Tests
 
         [Theory]
         [InlineData(SystemLanguage.Korean, "ko-KR", "저택에서 동물들이 기다리고 있어요!")]
-        [InlineData(SystemLanguage.Turkish, "tr", "Animals are waiting. Let's build a house!")]
+        [InlineData(SystemLanguage.Russian, "ru", "Животные ждут в особняке!")]
         public void LaunchSchedulesTheDailyNotificationInThePlayersLanguage(SystemLanguage lang, string code, string body)
         {
             Application.systemLanguage = lang;

@@ -336,9 +336,9 @@ namespace Common.Popup
             }
             else
             {
-                PopupMgr.Inst.ShowPopup(DEFINE.POPUP.POPUP_NEEDCREDIT);
-                SoundMgr.Inst.PlaySFX(SOUND.SFX_BTN0);
                 PopupMgr.Inst.HidePopup();
+                SoundMgr.Inst.PlaySFX(SOUND.SFX_BTN0);
+                PopupMgr.Inst.ShowPopup(DEFINE.POPUP.POPUP_NEEDCREDIT);
             }
         }
 

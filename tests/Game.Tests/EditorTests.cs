@@ -118,6 +118,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TestPlayClearCompletingAnAchievementTierShowsTheClearPopup()
+        {
+            Load(1);
+            Call("LevelEditor", "TestLevel");
+            Wait(1);
+            Call("KGO", "onSkipClicked");
+            Wait(2);
+            Call("Move_C12", "OnClick");
+            Wait(3);
+            Assert.Equal(DEFINE.POPUP.SLIDE_LEVEL_CLEAR, Common.Popup.PopupMgr.Inst.curIdx);
+            NoScriptErrors();
+        }
+
+        [Fact]
         public void PreviewsRtmLevelAndASecondLoadReplacesIt()
         {
             Boot("RtmPreview");

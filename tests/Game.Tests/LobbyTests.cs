@@ -178,6 +178,7 @@ namespace Game.Tests
             Assert.Equal(Screen.width, GLOBAL.ScreenShot.width);
             Assert.Equal(shared + 1, NativeShare.Shared.Count);
             Assert.True(System.IO.File.Exists(NativeShare.Shared.Last()));
+            Assert.Equal((shared + 1) + ", last " + NativeShare.Shared.Last(), Host.Console_.Snapshot()["shared"]);
             Assert.Equal(DEFINE.POPUP.POPUP_PHOTO, Open);
             PopupMgr.Inst.HidePopup();
             Call("PhotoBtns", "TouchReturnLobby");

@@ -223,6 +223,7 @@ namespace Game.Tests
             // the manager reads the phone's clock: launch moved 90 s back
             typeof(ELNOVO.Manager.InterstitialMgr).GetField("GameOpenTime", BindingFlags.NonPublic | BindingFlags.Instance)
                 .SetValue(ELNOVO.Manager.InterstitialMgr.Inst, System.DateTime.Now.AddSeconds(-90));
+            GLOBAL.bSHowRewarded = false;   // as at launch: no rewarded ad shown yet
             Call("SLIDE_LEVEL_CLEAR(Clone)", "TouchHome");
             Assert.Equal(shown + 1, GoogleMobileAds.Api.InterstitialAd.ShownCount);
             NoScriptErrors();

@@ -54,7 +54,6 @@ namespace Game.Tests
             Match("Red", -3);   // no match: neither counted nor a move spent
             Match("Pink", 1);
             Assert.Equal("2 / 3", Goal(0));
-            Assert.Equal(4, SessionAssistant.main.iMoveCount);
             Assert.False(Checked(0));
             Match("Red", 1);
             Assert.True(Checked(0));

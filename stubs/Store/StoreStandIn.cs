@@ -23,12 +23,8 @@ public static class StoreStandIn
     /// <summary>Asks the store for a product; true only when a test's own call made this purchase pay.</summary>
     public static bool Purchase(string productId)
     {
-        bool paid = false;
-        if (paidPurchasesPending > 0)
-        {
-            paidPurchasesPending--;
-            paid = true;
-        }
+        bool paid = paidPurchasesPending > 0;
+        if (paid) paidPurchasesPending--;
         Requests.Add(new Request { ProductId = productId, Paid = paid });
         return paid;
     }

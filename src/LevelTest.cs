@@ -84,8 +84,9 @@ public class LevelTest : MonoBehaviour {
         SessionAssistant.main.DisableClearEffect();
         ControlAssistant.main.KillTutorial();
 
-        // This needs a level to have been loaded already. StartLevel skips this on its first call.
-        Destroy(goLevel.gameObject);
+        // Test-map and tutorial starts load no level, so there may be none to destroy.
+        if (goLevel != null)
+            Destroy(goLevel.gameObject);
         goLevel = null;
 	}
 
@@ -228,6 +229,8 @@ public class LevelTest : MonoBehaviour {
         TA.Global.scGlobal.bTutorialNext = false;
         TA.Global.scGlobal.bInGameTutorial = false;
 
+        if (goLevel != null)
+            Destroy(goLevel.gameObject);
         goLevel = Utils.LoadPrefabTA("ingame/Map/lv_" + TA.Global.scGlobal.iSelectLevel);
         goLevel.transform.SetParent(transform);
         goLevel.GetComponent<LevelButton>().LoadLevel();
@@ -259,6 +262,8 @@ public class LevelTest : MonoBehaviour {
     {
         setUI(true);
 
+        if (goLevel != null)
+            Destroy(goLevel.gameObject);
         goLevel = Utils.LoadPrefabTA("ingame/tutorial/lv_1_tutorial_map02");
         goLevel.transform.SetParent(transform);
         goLevel.GetComponent<LevelButton>().LoadLevel();
@@ -280,6 +285,8 @@ public class LevelTest : MonoBehaviour {
         obj.transform.localScale = new Vector3(1f, 1f, 1f);
         obj.name = "base_slot_tuto";
 
+        if (goLevel != null)
+            Destroy(goLevel.gameObject);
         goLevel = Utils.LoadPrefabTA("ingame/tutorial/lv_3_tutorial_map");
         goLevel.transform.SetParent(transform);
         goLevel.GetComponent<LevelButton>().LoadLevel();

@@ -245,7 +245,8 @@ namespace Global {
 			yield return SceneManager.UnloadSceneAsync( RESULT_SCENE );
             yield return SceneManager.UnloadSceneAsync(GAME_SCENE);
 
-            // Select must still be loaded beneath game and result. It is only reactivated.
+            // lobbyToGame unloaded select on the way into the game, so it is loaded again here.
+            yield return SceneManager.LoadSceneAsync( SELECT_SCENE, LoadSceneMode.Additive );
             SceneManager.SetActiveScene( SceneManager.GetSceneByName ( SELECT_SCENE ) );
 
 			if( Instance.sceneLoadBlocker != null ) {

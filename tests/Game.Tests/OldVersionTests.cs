@@ -18,7 +18,7 @@ namespace Game.Tests
     public class OldVersionTests : GameTest
     {
         const string Global = @"{""name"":""Global"",""components"":{""SoundMgr"":{},
-            ""Global.SceneControl"":{""lobbyScene"":""OldLobby"",""selectScene"":""OldSelect"",""gameScene"":""OldGame""}}}";
+            ""Global.SceneControl"":{""lobbyScene"":""OldLobby"",""selectScene"":""OldSelect"",""gameScene"":""OldGame"",""resultScene"":""OldResult""}}}";
         const string Loader = @"{""name"":""Loader"",""components"":{""Loader.LoaderSceneControl"":{}}}";
         const string Lobby = @"{""name"":""LobbyControl"",""components"":{""Lobby.LobbyControl"":{""soundButtonObject"":""Sound"",
             ""leftPillar"":""Left"",""rightPillar"":""Right"",""gMode"":[""M0"",""M1"",""M2""],""tProgress"":[""M0/T"",""M1/T"",""M2/T""],""bgmKey"":""lobby""}},
@@ -38,6 +38,7 @@ namespace Game.Tests
             SceneManager.Register("OldLobby", () => Scene(Lobby));
             SceneManager.Register("OldSelect", () => { });
             SceneManager.Register("OldGame", () => { });
+            SceneManager.Register("OldResult", () => { });
             SceneManager.LoadScene("OldLoader");
         }
 
@@ -97,6 +98,13 @@ namespace Game.Tests
             Assert.True(lobby.soundButtonObject.gameObject.activeSelf);
             Assert.Equal("OldGame", SceneManager.GetActiveScene().name);
             Assert.False(SceneManager.GetSceneByName("OldSelect").isLoaded);
+            // from the result back to select: select, unloaded on the way in, is loaded again
+            Assert.True(global::Global.SceneControl.load("OldResult", LoadSceneMode.Additive));
+            Wait(1);
+            Assert.True(global::Global.SceneControl.reloadSelect());
+            Wait(1);
+            Assert.Equal("OldSelect", SceneManager.GetActiveScene().name);
+            Assert.False(SceneManager.GetSceneByName("OldGame").isLoaded);
             NoScriptErrors();
         }
     

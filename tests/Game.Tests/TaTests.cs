@@ -128,5 +128,17 @@ namespace Game.Tests
         }
 
         static void Console_Match(string type, int count) { Host.Console_.Call("SessionAssistant", "Match", type, count.ToString()); }
+
+        [Fact]
+        public void ResetLevelReplacesTheMapAndTutorialRestartsWithNoMapGoOn()
+        {
+            StartTa();
+            Call("LevelTest", "ResetLevel");
+            Assert.Single(Object.FindObjectsOfType<LevelButton>());   // one map in the scene
+            TA.Global.scGlobal.bInGameTutorial = true;   // the in-game tutorial loads no level map
+            try { Call("LevelTest", "StartLevel"); Call("LevelTest", "StartLevel"); }
+            finally { TA.Global.scGlobal.bInGameTutorial = false; }
+            NoScriptErrors();
+        }
     }
 }

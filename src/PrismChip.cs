@@ -66,7 +66,8 @@ public class PrismChip : SimpleChip
                 }
             }
 
-
+            gameObject.transform.DOLocalMove(Vector3.zero, 0.2f);
+            yield return new WaitForSeconds(0.2f);
 
             ControlAssistant.main.goGoals.CheckGoals();
         }

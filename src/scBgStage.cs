@@ -10,7 +10,7 @@ public class scBgStage : MonoBehaviour {
 
         // This runs in Awake, so iSelectStage must already be set. For example, stage 3 loads
         // "bg_stage003".
-        gobgStage = Utils.LoadPrefabTA("ingame/UI/bg_stage00" + TA.Global.scGlobal.iSelectStage);
+        gobgStage = Utils.LoadPrefabTA("ingame/UI/bg_stage" + TA.Global.scGlobal.iSelectStage.ToString("000"));
 
 	}
 

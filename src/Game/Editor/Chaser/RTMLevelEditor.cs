@@ -20,6 +20,8 @@ namespace Game.Editor.Chaser
 
         LevelEditorComponents components;
 
+        int loadCount;
+
         void Awake()
         {
             components = GetComponent<LevelEditorComponents>();
@@ -46,7 +48,11 @@ namespace Game.Editor.Chaser
                 levelObject = null;
             }
 
+            int load = ++loadCount;
             yield return Timing.WaitForSeconds(0.5f);
+
+            // A LoadLevel called during the wait builds the level in place of this one.
+            if (load != loadCount) yield break;
 
             // Level counts from one and iSelectLevel from zero, so Level 1 gives 0.
             GLOBAL.iSelectLevel = Level -1;

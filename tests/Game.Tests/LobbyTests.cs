@@ -161,6 +161,13 @@ namespace Game.Tests
             Call("POPUP_ANIMAL(Clone)", "TouchConfirm");
             Assert.Equal(30, GLOBAL.lCash);
             Assert.True(On("Room1(Clone)/Pt10/Acc1"));
+            // an owned accessory equipped (and saved) is what Cancel keeps
+            TouchRoomCentre();
+            Call("POPUP_ANIMAL(Clone)", "TouchPreView", "0");
+            Call("POPUP_ANIMAL(Clone)", "TouchBuyBtn");
+            Call("POPUP_ANIMAL(Clone)", "TouchSelect", "1");
+            Call("POPUP_ANIMAL(Clone)", "TouchCancle");
+            Assert.True(GLOBAL.iSelectAnimalAcc[1] == 1 && On("Room1(Clone)/Pt10/Acc1") && !On("Room1(Clone)/Pt10/Acc0"));
 
             Boot();
             Assert.True(GLOBAL.bBuyAcc[1][1] && On("Room1(Clone)/Pt10/Acc1"));
@@ -265,8 +272,12 @@ namespace Game.Tests
         [Fact]
         public void NewPlayerWalksTheTutorialWhichIsSavedAndEndsForGood()
         {
+            var events = UnityEngine.Analytics.Analytics.Events;
+            int tutoReports() { return events.Count(e => e.Name == ELNOVO.Platform.AnalyticsEventName.F_TUTO); }
+            events.Clear();
             Boot();
             Assert.True(GLOBAL.bNewTuto && On("scTutoMgr/T0"));
+            Assert.Equal(1, tutoReports());
             Call("scTutoMgr", "NextTuto");
             Call("Theme0", "TouchEditRoom");
             Call("scTutoMgr", "NextTuto");
@@ -296,8 +307,10 @@ namespace Game.Tests
             Assert.False(GLOBAL.bNewTuto);
             Assert.Equal(DEFINE.SCENE.GAME1, SceneHandler.Inst.CurrentScene);
 
+            events.Clear();
             Boot();
             Assert.False(GLOBAL.bNewTuto || On("scTutoMgr"));
+            Assert.Equal(0, tutoReports());   // the finished tutorial reports no step
             Assert.Equal(1, GLOBAL.iSelectedFurniture[1][1]);
             Assert.Equal(680, GLOBAL.lCoin);
             NoScriptErrors();

@@ -224,8 +224,8 @@ namespace Common.Popup
                 return;
             }
 
-            // Rolls the preview back to the accessory equipped at open or last bought. iPreIdx may
-            // be -1, meaning none.
+            // Rolls the preview back to the accessory equipped at open or last equipped or bought.
+            // iPreIdx may be -1, meaning none.
             if (iSelectIdx != iPreIdx)
             {
                 GLOBAL.iSelectAnimalAcc[iIdx] = iPreIdx;
@@ -274,6 +274,8 @@ namespace Common.Popup
                 gBottomBtns[0].SetActive(true);
 
                 iSelectIdx = _iIdx;
+                // Equipping saves the choice, so it is also what a later Cancel restores.
+                iPreIdx = _iIdx;
                 gSelected[_iIdx].SetActive(true);
                 GLOBAL.iSelectAnimalAcc[iIdx] = _iIdx;
                 gPet.GetComponent<scPet>().SetPet();

@@ -24,6 +24,10 @@ namespace Common.Tuto
         [SerializeField]
         public GameObject[] gTuto;
 
+        // Set by the first OnEnable, which follows Awake; Awake has shown the step (or destroyed
+        // this object) by then.
+        bool bEnabled;
+
         void Awake()
         {
             Inst = this;
@@ -222,9 +226,13 @@ namespace Common.Tuto
         void OnEnable()
         {
             Debug.Log("Tuto OnEnable");
-            // On first activation this follows Awake directly, so Init and the onTuto report run
-            // twice.
-            Init();
+            // Only a later activation (back from a game) shows the step again, so Init and the
+            // onTuto report run once per activation.
+            if (bEnabled)
+            {
+                Init();
+            }
+            bEnabled = true;
         }
 
         void OnDisable()

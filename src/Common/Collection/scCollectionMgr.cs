@@ -368,6 +368,8 @@ namespace Common.Collection
         {
             Debug.Log("TouchSideBtn");
             if(GLOBAL.bPopupShow) return;
+            // A tap during the slide is ignored until the running tween completes.
+            if(bSideBtnsAni) return;
             // The flag flips after the animation starts, so it tells the next tap which way to go.
             if( bViewSideBtns )
             {

@@ -287,6 +287,10 @@ namespace Common.NewLobby
                 return;
             }
 
+            if (bSideBtnsAni) // the menu is still sliding
+            {
+                return;
+            }
 
             if (bViewSideBtns)
             {

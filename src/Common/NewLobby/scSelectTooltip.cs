@@ -205,6 +205,8 @@ namespace Common.NewLobby
             {
                 slots[iSelectedIdx].SetSlot(0, iSelectedIdx, false, false);
                 iSelectedIdx = 2;
+                // The purchase saves variant 3, so it is also what a later HideTooltip keeps.
+                iPrevIdx = 2;
                 slots[iSelectedIdx].SetSlot(0, iSelectedIdx, true, false);
 
                 gBtns[0].SetActive(true);

@@ -185,6 +185,9 @@ namespace Common.Shop
             // Every touch handler here returns early while GLOBAL.bPopupShow is set.
             if (GLOBAL.bPopupShow)
                 return;
+            // A tap during the slide is ignored until the running tween completes.
+            if (bSideBtnsAni)
+                return;
 
             if (bViewSideBtns)
             {

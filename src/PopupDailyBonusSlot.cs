@@ -16,9 +16,13 @@ public class PopupDailyBonusSlot : MonoBehaviour
         }
         set
         {
-            state = value;
             // stateObjects is indexed by the enum value, with PAST, PRESENT and FUTURE at 0 to 2.
-            // Assigning NONE is out of range.
+            // Assigning NONE is out of range. The previous state's object is switched off.
+            if (state != STATE.NONE)
+            {
+                stateObjects[(int)state].SetActive(false);
+            }
+            state = value;
             stateObjects[(int)state].SetActive(true);
             Debug.Log("Setting " + value);
         }

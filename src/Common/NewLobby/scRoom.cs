@@ -208,6 +208,10 @@ namespace Common.NewLobby
             switch (GLOBAL.iSelectedPet[iTheme])
             {
                 case 0:
+                    if (gPetSpecial.active)
+                    {
+                        gPetSpecial.SetActive(false);
+                    }
                     gPetNormal.SetActive(true);
                     gPetNormal.GetComponent<scPet>().SetPet();
 
@@ -254,6 +258,10 @@ namespace Common.NewLobby
                 switch (GLOBAL.iSelectedPet[iTheme])
                 {
                     case 0:
+                        if (gPetSpecial.active)
+                        {
+                            gPetSpecial.SetActive(false);
+                        }
                         gPetNormal.SetActive(true);
                         gPetNormal.GetComponent<scPet>().SetPet();
 

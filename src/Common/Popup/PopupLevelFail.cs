@@ -67,16 +67,25 @@ namespace Common.Popup
                 case ELNOVO.Global.DEFINE.GAMETYPE.TA:
                     Debug.Log("ControlAssistant.main.goGoals.vGoalCount : " + ControlAssistant.main.goGoals.vGoalCount);
                     // A new four-slot array is created on each show to hold the goal images loaded
-                    // below.
+                    // below; the images of an earlier show are destroyed first.
+                    if (_gImage != null)
+                    {
+                        for (int i = 0; i < _gImage.Length; i++)
+                        {
+                            if (_gImage[i] != null)
+                                Destroy(_gImage[i]);
+                        }
+                    }
                     _gImage = new GameObject[4];
 
                     //모든 미션 비활성화
                     for (int i = 0; i < 4; i++)
                     {
-                        // All four slots are hidden first, so goals left over from an earlier show
-                        // do not remain. vGoalCount must not exceed 4.
+                        // All four slots and their check marks are hidden first, so goals left over
+                        // from an earlier show do not remain. vGoalCount must not exceed 4.
                         _gGoals[i].SetActive(false);
                         _gText[i].SetActive(false);
+                        _gChk[i].SetActive(false);
                     }
 
                     //실제 사용가능한 미션 활성화

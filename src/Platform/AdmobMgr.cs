@@ -157,10 +157,12 @@ namespace Platform {
                     {
                         ELNOVO.Global.GLOBAL.bTouch = true;
                     }
-                    // Reset all three together so the next rewarded ad starts from a clean state.
+                    // Reset all three and adType together so the next rewarded ad starts from a clean
+                    // state and a later resume finds no ad to finish.
                     bShowRewarded = false;
                     bShowRewardedStart = false;
                     bShowRewardedEnd = false;
+                    adType = 0;
                 }
                 else
                 {
@@ -172,6 +174,7 @@ namespace Platform {
             {
                 ELNOVO.Global.GLOBAL.bTouch = true;
                 ELNOVO.Manager.InterstitialMgr.Inst.iInterstitialTime = (int)(DateTime.Now - InterstitalStartTime).TotalSeconds;
+                adType = 0;
             }
         }
 
@@ -188,7 +191,7 @@ namespace Platform {
                 _interstitialAd.OnAdLoaded += onInterstitialAdLoaded;
                 _interstitialAd.OnAdFailedToLoad += onInterstitialAdLoadFailed;
 
-                AdRequest req = new AdRequest.Builder().Build();
+                AdRequest req = new AdRequest.Builder().AddExtra("npa", "1").Build();
                 registerTestDevices(req);
                 _interstitialAd.LoadAd(req);
                 Debug.Log("Interstitial ad load requested");
@@ -203,7 +206,7 @@ namespace Platform {
                 Debug.Log("Preparing banner ad... ");
                 _bannerAd = new BannerView(_currentBannerAdUnitID, AdSize.SmartBanner, AdPosition.Bottom);
 
-                AdRequest req = new AdRequest.Builder().Build();
+                AdRequest req = new AdRequest.Builder().AddExtra("npa", "1").Build();
                 registerTestDevices(req);
 
                 _bannerAd.LoadAd(req);
@@ -228,7 +231,7 @@ namespace Platform {
                     _rewardAdEventListening = true;
                 }
 
-                AdRequest req = new AdRequest.Builder().Build();
+                AdRequest req = new AdRequest.Builder().AddExtra("npa", "1").Build();
                 registerTestDevices(req);
                 _rewardAd.LoadAd(req, _currentRewardAdUnitID);
                 _rewardAdLoadStarted = true;
@@ -500,7 +503,11 @@ namespace Platform {
                 // Subscribes before showing, so the callback is in place before any close or
                 // reward event.
                 Inst.rewardVideoEnded += _callback;
-                return Inst.showRewardAd();
+                bool bShown = Inst.showRewardAd();
+                // Unsubscribed when no ad shows, so a later ad does not call it.
+                if (!bShown)
+                    Inst.rewardVideoEnded -= _callback;
+                return bShown;
             }
             return false;
         }

@@ -27,6 +27,7 @@ namespace Game.Tests
         {
             ntp.Stop();
             Application.systemLanguage = SystemLanguage.English;
+            Application.platform = RuntimePlatform.Android;
             base.Dispose();
         }
 
@@ -92,6 +93,35 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AResumeSettlesTheLastAdOnceAndLaterResumesLeaveItAlone()
+        {
+            Boot();
+            var ads = Find<Platform.AdmobMgr>("AdmobMgr");
+            void Resume() { ads.gameObject.SendMessage("OnApplicationPause", false); Wait(1); }
+            Call("Popup", "ShowPopup", "POPUP_DAILYBONUS");
+            Call("POPUP_DAILYBONUS(Clone)", "TouchAd");       // a rewarded ad; the app resumes as it closes
+            Resume();
+            Resume();                                         // a later app switch finds no ad to finish
+
+            GLOBAL.iGameLevel[0] = 3;
+            Call("InterstitialMgr", "EndGame");               // an interstitial, then the resume as it closes
+            Resume();
+            GLOBAL.bTouch = false;
+            Resume();                                         // a later app switch leaves input as it is
+            Assert.False(GLOBAL.bTouch);
+            NoScriptErrors();
+        }
+
+        [Fact]
+        public void UtilsGiveTheFilesPathClockTextAndFreshDraws()
+        {
+            Application.platform = 0;                         // the editor
+            Assert.Equal(System.IO.Path.Combine(Application.persistentDataPath, "save.dat"), ELNOVO.util.Utils.GetFilePath("save.dat"));
+            Assert.Matches(@"^\d\d:(00|30)$", ELNOVO.util.Utils.GetNowTime());
+            Assert.True(Enumerable.Range(0, 10).Select(i => ELNOVO.util.Utils.RandomRange(0, 999999)).Distinct().Count() > 2);
+        }
+
+        [Fact]
         public void ReportsCarryTheFieldsTheCodeBuilds()
         {
             Boot();
@@ -112,6 +142,10 @@ namespace Game.Tests
         [Theory]
         [InlineData(SystemLanguage.Korean, "ko-KR", "저택에서 동물들이 기다리고 있어요!")]
         [InlineData(SystemLanguage.Russian, "ru", "Животные ждут в особняке!")]
+        [InlineData(SystemLanguage.Ukrainian, "uk", "Animals are waiting. Let's build a house!")]
+        [InlineData(SystemLanguage.ChineseSimplified, "zh_cn", "Animals are waiting. Let's build a house!")]
+        [InlineData(SystemLanguage.ChineseTraditional, "zh_tw", "Animals are waiting. Let's build a house!")]
+        [InlineData(SystemLanguage.Turkish, "tr", "Animals are waiting. Let's build a house!")]
         public void LaunchSchedulesTheDailyNotificationInThePlayersLanguage(SystemLanguage lang, string code, string body)
         {
             Application.systemLanguage = lang;

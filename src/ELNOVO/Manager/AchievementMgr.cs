@@ -227,9 +227,8 @@ namespace ELNOVO.Manager
 
             // Runs after the reward has been added to the balance.
             DataMgr.Inst.SaveData();
-            // The in-memory flag is cleared after every claim, while the saved flag changes only
-            // when the count reaches 0.
-            bNoti = false;
+            // The in-memory flag follows the count, as the saved flag does.
+            bNoti = iNotiCnt > 0;
         }
     }
 }

@@ -128,7 +128,6 @@ namespace ELNOVO.Manager
                         }
                         else
                         {
-                            // Unlike the first-ad branch, this branch leaves iPlayCnt unchanged.
                             if ((GameEndTime - InterstitalShowTime).TotalSeconds >= SHOW_INTERSTITIAL_TIME_GAME_1 + iAddAdTime)
                             {
                                 bShowAd = true;
@@ -138,6 +137,10 @@ namespace ELNOVO.Manager
                                     {
                                         bShowAd = false;
                                     }
+                                }
+                                if (bShowAd)
+                                {
+                                    GLOBAL.iPlayCnt = 0;
                                 }
                             }
                         }

@@ -34,6 +34,7 @@ namespace ELNOVO.Manager
 		//Ask the NTP server for the time and calibrate it with the saved local time difference
 		public void Init()
 		{
+			Socket socket = null;
 			try
 			{
 				//Собираем запрос
@@ -43,7 +44,8 @@ namespace ELNOVO.Manager
 
 				var addresses = System.Net.Dns.GetHostEntry(sNtpServer).AddressList;
 				var ep = new IPEndPoint(addresses[0], iNtpPort);
-				var socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+				// The socket takes the address's family, so an IPv6 answer connects too.
+				socket = new Socket(ep.AddressFamily, SocketType.Dgram, ProtocolType.Udp);
 				
 				socket.Connect(ep);
 				// A reply missing after 1000 ms throws and lands in the catch.
@@ -81,6 +83,7 @@ namespace ELNOVO.Manager
 			{
 				Debug.Log ("Could not get NTP time");
 				Debug.Log (exp);
+				if (socket != null) socket.Close();
 				// MinValue marks the time as unknown; CanRewardBeenGiven then refuses a reward.
 				launchDateTime = DateTime.MinValue;
 			}
@@ -140,8 +143,8 @@ namespace ELNOVO.Manager
 		//convert DateTime to UnixTime stamp
 		public static long UnixTimeStamp {
 			get {
-				// Measured from the local clock, so it follows the device time zone.
-				var UnixTimeStamp = (long)(DateTime.Now.Subtract (epoch)).TotalSeconds;
+				// Measured from the UTC clock, so it does not follow the device time zone.
+				var UnixTimeStamp = (long)(DateTime.UtcNow.Subtract (epoch)).TotalSeconds;
 				return UnixTimeStamp;
 			}
 		}

@@ -21,6 +21,8 @@ namespace ELNOVO.Platform
         /// after it runs, so a later successful sign-in calls it again.
         /// </summary>
         PlatformEvent _authSuccessCallback;
+        // The score reportScore was given while signed out; reportScoreCallback sends it.
+        long _pendingScore;
 		#endregion
 
 
@@ -122,8 +124,8 @@ namespace ELNOVO.Platform
                     }
 				});
             }else{
-				// After sign-in, the score reported is GLOBAL.iNewStar, not the _score passed in
-				// here.
+				// After sign-in, the score passed in here is reported.
+				_pendingScore = _score;
 				_authSuccessCallback = reportScoreCallback;
                 tryAuthenticate();
             }
@@ -131,7 +133,7 @@ namespace ELNOVO.Platform
 
         void reportScoreCallback()
         {
-            reportScore( Global.GLOBAL.iNewStar );
+            reportScore( _pendingScore );
         }
 
         

@@ -45,15 +45,11 @@ namespace ELNOVO.util
 
         /// <summary>
         /// Max is inclusive here, so RandomRange(0, 3) returns 0 to 3. Equal bounds return min
-        /// without touching the seed.
+        /// without drawing.
         /// </summary>
         public static int RandomRange(int _min, int _max)
         {
             if (_min == _max) return _min;
-            // This reseeds the shared UnityEngine.Random from the current millisecond (0 to 999)
-            // on every call. Calls within the same millisecond draw the same value, and other
-            // users of UnityEngine.Random see their sequence reset.
-            UnityEngine.Random.seed = (int)DateTime.Now.Millisecond;
             int result = UnityEngine.Random.Range(_min, _max + 1);
             return result;
         }
@@ -61,7 +57,6 @@ namespace ELNOVO.util
         public static float RandomRange(float _min, float _max)
         {
             if (_min == _max) return _min;
-            UnityEngine.Random.seed = (int)DateTime.Now.Millisecond;
             // Unlike the int overload, max is passed through unchanged.
             float result = UnityEngine.Random.Range(_min, _max);
             return result;
@@ -123,7 +118,7 @@ namespace ELNOVO.util
                 path = path.Substring(0, path.LastIndexOf('/'));
                 return Path.Combine(path, filename);
             }
-            return Application.persistentDataPath;
+            return Path.Combine(Application.persistentDataPath, filename);
         }
 
         /// <summary>
@@ -302,7 +297,7 @@ namespace ELNOVO.util
                 min = 30;
             }
 
-            retString = formatNumber4(System.DateTime.Now.Hour) + ":" + formatNumber4(min);
+            retString = formatNumber5(System.DateTime.Now.Hour) + ":" + formatNumber5(min);
 
             return retString;
         }

@@ -1,10 +1,12 @@
 // The KGO grid game (faux scene GAME2): chosen in the game popup, played with the move buttons
-// (Move_<cell>, cells C<column><row>) and the skip button, to the result popups.
+// (Move_<cell>, cells C<column><row>) and the skip button, to the result popups; also as the level
+// editor's test play of a shipped level with pieces added.
 using System.Linq;
 using Common.Popup;
 using Data;
 using ELNOVO.Global;
 using Game.Chaser;
+using Game.Editor.Chaser;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -23,6 +25,17 @@ namespace Game.Tests
             Call("scLobby", "TouchGame");
             Wait(1);
             Call("POPUP_GAME1(Clone)", "TouchGoLevel", "1");
+            Wait(1);
+        }
+
+        /// <summary>The level editor's test play of a shipped level after these touches (buttons Btn…, cells C…, lines H…/V…).</summary>
+        void TestPlay(int level, params string[] touches)
+        {
+            Boot("KgoEditor");
+            Find<LevelEditor>("LevelEditor").Level = level;
+            Call("LevelEditor", "LoadLevel");
+            foreach (var t in touches) Call(t, t.StartsWith("Btn") ? "ClickMode" : t[0] == 'C' ? "TouchCell" : "TouchLine");
+            Call("LevelEditor", "TestLevel");
             Wait(1);
         }
 
@@ -218,6 +231,37 @@ namespace Game.Tests
             OutOfMoves();
             Call("SLIDE_OUTOFMOVES(Clone)", "TouchGiveUp");
             Assert.Equal(DEFINE.POPUP.SLIDE_LEVEL_FAIL, PopupMgr.Inst.curIdx);
+            // the retried level's lock wants its key again
+            Wait(2);
+            Call("SLIDE_LEVEL_FAIL(Clone)", "TouchRetry");
+            Wait(1);
+            Move("C20");
+            Assert.Equal("C10", PlayerCell());
+            NoScriptErrors();
+        }
+
+        [Fact]
+        public void TwoCannonsFiringThroughTheLastEnemyClearTheLevel()
+        {
+            // level 3 with a second cannon below the first, turned up
+            TestPlay(3, "C32", "V31", "BtnCannon", "BtnCannon", "BtnCannon", "BtnCannon", "C32");
+            foreach (var c in new[] { "C00", "C10", "C20" }) Move(c);
+            Assert.Equal(DEFINE.POPUP.SLIDE_LEVEL_CLEAR, PopupMgr.Inst.curIdx);
+            NoScriptErrors();
+        }
+
+        [Fact]
+        public void SlideOffTheGridAndAnEnemyLeavingATrap()
+        {
+            // level 1 without the power 1 enemy, with a trap on C12 and a slide on C40 facing off the grid
+            TestPlay(1, "BtnEnemy", "C22", "BtnTrap", "C12", "BtnSlide", "C40");
+            Assert.Equal(new[] { "C01", "C03", "C12" }, Buttons());
+            Call("KGO", "onSkipClicked");
+            Wait(3);
+            Assert.Equal(new[] { "C12:2" }, Enemies());
+            Move("C01");
+            // the enemy leaves the trap with both its moves, onto the player
+            Assert.Equal(new[] { "C01:2" }, Enemies());
             NoScriptErrors();
         }
     }

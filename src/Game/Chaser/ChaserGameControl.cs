@@ -158,6 +158,7 @@ namespace Game.Chaser
         {
             List<GameObject> children = new List<GameObject>();
             destinationSlideDictionary = new Dictionary<ChaserCellData, List<ObsSlide>>();
+            keyIndexesInPossession.Clear();
 
             for (int i = 0; i < setupObjectParent.childCount; ++i)
             {
@@ -471,7 +472,7 @@ namespace Game.Chaser
 
             foreach (ChaserEntity _c in _enemyEntities)
             {
-                if (_c.consumeRemainingMoves() && tempEnemy.Contains(_c) == false)
+                if (tempEnemy.Contains(_c) == false && _c.consumeRemainingMoves())
                 {
 
                     movingEnemies.Add(_c);
@@ -567,7 +568,8 @@ namespace Game.Chaser
         /// <summary>
         /// Follows chained slides. Each slide cell points, by its own direction, to the next cell,
         /// and the path ends at the first cell that holds no slide. For example, slide A pointing
-        /// right onto slide B pointing right onto empty cell C gives [A, B, C].
+        /// right onto slide B pointing right onto empty cell C gives [A, B, C]. A slide pointing
+        /// off the grid, or back onto a slide already on the path, ends the path on itself.
         /// </summary>
         private List<ChaserCellData> GetPathForSlide(ObsSlide _c)
         {
@@ -579,7 +581,7 @@ namespace Game.Chaser
 
             while (true)
             {
-                if (_destination.obstacleInhabitant != null && _destination.obstacleInhabitant.tag == "ObsSlide")
+                if (_destination.obstacleInhabitant != null && _destination.obstacleInhabitant.tag == "ObsSlide" && GetCellInDirection(_destination) != null && !b.Contains(GetCellInDirection(_destination)))
                 {
 
                     _destination =
@@ -856,6 +858,8 @@ namespace Game.Chaser
             yield return new WaitForSeconds(0.15f);
             // Enemies on the exit cell are caught as well. Each caught enemy's movePower is added
             // to the player's remaining moves.
+            // Enemies eaten on the entry cell already died in checkPlayerAttack.
+            _deadEntities.Clear();
             foreach (ChaserEntity _c in _enemyEntities)
             {
                 if (_c.livingCellData == _playerEntity.livingCellData)
@@ -1163,10 +1167,10 @@ namespace Game.Chaser
                 {
                     _enemyEntities.Remove(entitiesToKill[i]);
                 }
-                else
+                else if (entitiesToKill[i] == _playerEntity)
                 {
                     // Killing the player clears _playerEntity. The null check below reads that as
-                    // a loss.
+                    // a loss. An enemy in two cannons' lines is listed twice and already removed.
                     _playerEntity = null;
                 }
             }
@@ -1462,7 +1466,7 @@ namespace Game.Chaser
                         // A neighbour counts only if it lies more than 0.5 units beyond the cell
                         // along the axis and at exactly the same coordinate on the other axis, so
                         // cells must be aligned exactly.
-                        if (cell.neighbors[i].transform.position.y > cell.transform.position.y + 0.5f)
+                        if (cell.neighbors[i] != null && cell.neighbors[i].transform.position.y > cell.transform.position.y + 0.5f)
                         {
                             if (cell.neighbors[i].transform.position.x == cell.transform.position.x)
                             {
@@ -1475,7 +1479,7 @@ namespace Game.Chaser
                 case Direction.RIGHT:
                     for (int i = 0; i < cell.neighbors.Length; i++)
                     {
-                        if (cell.neighbors[i].transform.position.x > cell.transform.position.x + 0.5f)
+                        if (cell.neighbors[i] != null && cell.neighbors[i].transform.position.x > cell.transform.position.x + 0.5f)
                         {
                             if (cell.neighbors[i].transform.position.y == cell.transform.position.y)
                             {
@@ -1488,7 +1492,7 @@ namespace Game.Chaser
                 case Direction.DOWN:
                     for (int i = 0; i < cell.neighbors.Length; i++)
                     {
-                        if (cell.neighbors[i].transform.position.y < cell.transform.position.y - 0.5f)
+                        if (cell.neighbors[i] != null && cell.neighbors[i].transform.position.y < cell.transform.position.y - 0.5f)
                         {
                             if (cell.neighbors[i].transform.position.x == cell.transform.position.x)
                             {
@@ -1501,7 +1505,7 @@ namespace Game.Chaser
                 case Direction.LEFT:
                     for (int i = 0; i < cell.neighbors.Length; i++)
                     {
-                        if (cell.neighbors[i].transform.position.x < cell.transform.position.x - 0.5f)
+                        if (cell.neighbors[i] != null && cell.neighbors[i].transform.position.x < cell.transform.position.x - 0.5f)
                         {
                             if (cell.neighbors[i].transform.position.y == cell.transform.position.y)
                             {
@@ -1523,7 +1527,7 @@ namespace Game.Chaser
                 case Direction.UP:
                     for (int i = 0; i < cell.neighbors.Length; i++)
                     {
-                        if (cell.neighbors[i].transform.position.y > cell.transform.position.y + 0.5f)
+                        if (cell.neighbors[i] != null && cell.neighbors[i].transform.position.y > cell.transform.position.y + 0.5f)
                         {
                             if (cell.neighbors[i].transform.position.x == cell.transform.position.x)
                             {
@@ -1536,7 +1540,7 @@ namespace Game.Chaser
                 case Direction.RIGHT:
                     for (int i = 0; i < cell.neighbors.Length; i++)
                     {
-                        if (cell.neighbors[i].transform.position.x > cell.transform.position.x + 0.5f)
+                        if (cell.neighbors[i] != null && cell.neighbors[i].transform.position.x > cell.transform.position.x + 0.5f)
                         {
                             if (cell.neighbors[i].transform.position.y == cell.transform.position.y)
                             {
@@ -1549,7 +1553,7 @@ namespace Game.Chaser
                 case Direction.DOWN:
                     for (int i = 0; i < cell.neighbors.Length; i++)
                     {
-                        if (cell.neighbors[i].transform.position.y < cell.transform.position.y - 0.5f)
+                        if (cell.neighbors[i] != null && cell.neighbors[i].transform.position.y < cell.transform.position.y - 0.5f)
                         {
                             if (cell.neighbors[i].transform.position.x == cell.transform.position.x)
                             {
@@ -1562,7 +1566,7 @@ namespace Game.Chaser
                 case Direction.LEFT:
                     for (int i = 0; i < cell.neighbors.Length; i++)
                     {
-                        if (cell.neighbors[i].transform.position.x < cell.transform.position.x - 0.5f)
+                        if (cell.neighbors[i] != null && cell.neighbors[i].transform.position.x < cell.transform.position.x - 0.5f)
                         {
                             if (cell.neighbors[i].transform.position.y == cell.transform.position.y)
                             {
@@ -1600,6 +1604,11 @@ namespace Game.Chaser
 
         public void onPlayerMoveSelected(ChaserCellData _c)
         {
+            // A lock's unlock animation keeps the buttons up; a tap meanwhile is not a second move.
+            if (gamePhase != Phase.AWAITING_INPUT)
+            {
+                return;
+            }
             Timing.RunCoroutine(CoOnPlayerMoveSelected(_c));
         }
 
@@ -1621,7 +1630,7 @@ namespace Game.Chaser
                     if (IsInPossessionOfKey(cellLock.Index))
                     {
                         bool isWaitingForLock = true;
-
+                        gamePhase = Phase.PLAYER_MOVING;
 
                         cellLock.Unlock(delegate () { isWaitingForLock = false; });
                         _pathFinder.RemoveUnreachableCells(_c);

@@ -276,9 +276,9 @@ namespace UnityEngine
                 catch (Exception e) { logError(e); more = false; co.stack.Clear(); break; }
                 if (!more) { co.stack.Pop(); continue; }
                 object cur = top.Current;
+                if (cur is WaitForSecondsRealtime wr) wr.until = Time.unscaledTime + wr.seconds;
                 if (cur is IEnumerator nested) { co.stack.Push(nested); continue; }
                 if (cur is WaitForSeconds ws) ws.until = Time.time + ws.seconds;
-                if (cur is WaitForSecondsRealtime wr) wr.until = Time.unscaledTime + wr.seconds;
                 co.waitingOn = cur;
                 return;
             }

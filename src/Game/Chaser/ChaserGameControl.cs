@@ -581,12 +581,12 @@ namespace Game.Chaser
 
             while (true)
             {
-                if (_destination.obstacleInhabitant != null && _destination.obstacleInhabitant.tag == "ObsSlide" && GetCellInDirection(_destination) != null && !b.Contains(GetCellInDirection(_destination)))
+                if (_destination.obstacleInhabitant != null && _destination.obstacleInhabitant.tag == "ObsSlide" && GetCellInDirection(_destination) is ChaserCellData next && !b.Contains(next))
                 {
 
                     _destination =
 
-                            GetCellInDirection(_destination);
+                            next;
                     b.Add(_destination);
 
                 }

@@ -545,9 +545,9 @@ namespace Game.Chaser
                 else
                 {
 
-                    List<ChaserCellData> _path2 = (_c.livingCellData.obstacleInhabitant as ObsSlide).PathToDestination;
+                    List<ChaserCellData> _slidePath = (_c.livingCellData.obstacleInhabitant as ObsSlide).PathToDestination;
 
-                   moveEntityToItsPlaceOnPath(_c, _path2, moveTweenDuration, delegate ()
+                   moveEntityToItsPlaceOnPath(_c, _slidePath, moveTweenDuration, delegate ()
                    {
                        isMoving = false;
             });
@@ -576,18 +576,18 @@ namespace Game.Chaser
 
             ChaserCellData _destination = _c.livingCellData;
 
-            List<ChaserCellData> b = new List<ChaserCellData>();
-            b.Add(_destination);
+            List<ChaserCellData> _path = new List<ChaserCellData>();
+            _path.Add(_destination);
 
             while (true)
             {
-                if (_destination.obstacleInhabitant != null && _destination.obstacleInhabitant.tag == "ObsSlide" && GetCellInDirection(_destination) is ChaserCellData next && !b.Contains(next))
+                if (_destination.obstacleInhabitant != null && _destination.obstacleInhabitant.tag == "ObsSlide" && GetCellInDirection(_destination) is ChaserCellData next && !_path.Contains(next))
                 {
 
                     _destination =
 
                             next;
-                    b.Add(_destination);
+                    _path.Add(_destination);
 
                 }
                 else
@@ -597,7 +597,7 @@ namespace Game.Chaser
                 }
 
             }
-            return b;
+            return _path;
         }
 
 
@@ -925,37 +925,37 @@ namespace Game.Chaser
         /// </summary>
         void RemoveRoad2(ChaserCellData _cd)
         {
-            List<ChaserEntity> _tr = new List<ChaserEntity>();
-            List<ChaserCellData> _dr = new List<ChaserCellData>();
-            bool ff = false;
+            List<ChaserEntity> _collapsedTraps = new List<ChaserEntity>();
+            List<ChaserCellData> _collapsedCells = new List<ChaserCellData>();
+            bool _isCollapsed = false;
 
             foreach (ChaserEntity _c in _trapEntities)
             {
                 if (((ObsTrap)_c).RemoveCheck() && _c.livingCellData == _cd)
                 {
-                    ff = true;
+                    _isCollapsed = true;
                     Debug.Log("RemoveRoad : " + _c.livingCellData);
-                    foreach (ChaserCellData _m_cd in _levelCells)
+                    foreach (ChaserCellData _levelCell in _levelCells)
                     {
 
-                        if (_c.livingCellData == _m_cd)
+                        if (_c.livingCellData == _levelCell)
                         {
-                            _dr.Add(_m_cd);
+                            _collapsedCells.Add(_levelCell);
                         }
                     }
 
-                    _tr.Add(_c);
+                    _collapsedTraps.Add(_c);
                 }
             }
-            if (ff)
+            if (_isCollapsed)
             {
-                foreach (ChaserEntity _c in _tr)
+                foreach (ChaserEntity _c in _collapsedTraps)
                 {
                     ((ObsTrap)_c).RemoveRoad();
                 }
                 // The cell is taken out of its neighbours' lists and _levelCells and destroyed, so
                 // the path finder must be rebuilt below. Object.Destroy takes effect at the end of the frame.
-                foreach (ChaserCellData _c in _dr)
+                foreach (ChaserCellData _c in _collapsedCells)
                 {
                     foreach (ChaserCellData _n in _c.neighbors)
                     {
@@ -967,13 +967,13 @@ namespace Game.Chaser
 
                 // initialize takes an array, so the surviving cells are copied into one before
                 // rebuilding paths.
-                ChaserCellData[] _c2 = new ChaserCellData[_levelCells.Count];
+                ChaserCellData[] _cellArray = new ChaserCellData[_levelCells.Count];
                 for (int n = 0; n < _levelCells.Count; n++)
                 {
 
-                    _c2[n] = _levelCells[n];
+                    _cellArray[n] = _levelCells[n];
                 }
-                _pathFinder.initialize(_c2, destinationSlideDictionary);
+                _pathFinder.initialize(_cellArray, destinationSlideDictionary);
             }
 
 
@@ -1368,8 +1368,8 @@ namespace Game.Chaser
         {
             _availablePlayerMoveSelections = new List<ChaserPlayerMoveSelection>();
 
-            GameObject _GO;
-            ChaserPlayerMoveSelection _CPMS;
+            GameObject _button;
+            ChaserPlayerMoveSelection _moveSelection;
             foreach (ChaserCellData _c in _playerEntity.livingCellData.neighbors)
             {
                 bool _isUnOccupied = true;
@@ -1426,18 +1426,18 @@ namespace Game.Chaser
                 if (_isUnOccupied)
                 {
 
-                    _GO = Instantiate<GameObject>(playerMoveSelectorPrefab2, moveSelectionButtonParent);
+                    _button = Instantiate<GameObject>(playerMoveSelectorPrefab2, moveSelectionButtonParent);
                 }
                 else
                 {
-                    _GO = Instantiate<GameObject>(playerMoveSelectorPrefab1, moveSelectionButtonParent);
+                    _button = Instantiate<GameObject>(playerMoveSelectorPrefab1, moveSelectionButtonParent);
                 }
 
-                _GO.transform.position = _c.transform.position;
-                _CPMS = _GO.gameObject.GetComponent<ChaserPlayerMoveSelection>();
-                _CPMS.controller = this;
-                _CPMS.linkedCell = _c;
-                _availablePlayerMoveSelections.Add(_CPMS);
+                _button.transform.position = _c.transform.position;
+                _moveSelection = _button.gameObject.GetComponent<ChaserPlayerMoveSelection>();
+                _moveSelection.controller = this;
+                _moveSelection.linkedCell = _c;
+                _availablePlayerMoveSelections.Add(_moveSelection);
             }
         }
 

@@ -289,8 +289,7 @@ namespace Game.Chaser
                     }
                     else if (_e.gameObject.tag == "ObsSlide")
                     {
-                        ObsSlide entity = _e as ObsSlide;
-                        _slideEntities.Add(entity);
+                        _slideEntities.Add(_e as ObsSlide);
                         assignNearestCellData(_cells, _e, true);
                     }
                     else if (_e.gameObject.tag == "ObsKey")
@@ -722,7 +721,7 @@ namespace Game.Chaser
                     if (_slideEntities[i].livingCellData == entity.livingCellData)
                     {
 
-                        return _slideEntities[i].GetComponent<ObsSlide>().Direction;
+                        return _slideEntities[i].Direction;
                     }
                 }
             }
@@ -1434,7 +1433,7 @@ namespace Game.Chaser
                 }
 
                 _button.transform.position = _c.transform.position;
-                _moveSelection = _button.gameObject.GetComponent<ChaserPlayerMoveSelection>();
+                _moveSelection = _button.GetComponent<ChaserPlayerMoveSelection>();
                 _moveSelection.controller = this;
                 _moveSelection.linkedCell = _c;
                 _availablePlayerMoveSelections.Add(_moveSelection);

@@ -390,8 +390,6 @@ namespace Game.Editor.Chaser
 
             KnightsGoLevel newLevel = Instantiate(currentLevel.gameObject).GetComponent<KnightsGoLevel>();
 
-            GameObject newLevelObj = newLevel.gameObject;
-
             // Insets the copy from its anchors by 400 left and right and 640 bottom and top.
             newLevel.GetComponent<RectTransform>().offsetMin = RECT_TRANSFORM_POSITIONS;
             newLevel.GetComponent<RectTransform>().offsetMax = -RECT_TRANSFORM_POSITIONS;

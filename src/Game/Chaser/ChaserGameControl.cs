@@ -1245,13 +1245,13 @@ namespace Game.Chaser
                 // grows, so replaying an earlier level does not lower iLevel2. For example, if
                 // MAX_LEVEL[1] were 20, clearing level 19 of zone 1 gives index 39, and iLevel2
                 // becomes 40.
-                if (GLOBAL.iLevel2 <= GLOBAL.iSelectLevel + (GLOBAL.iSelectLevelZone2 * DEFINE.MAX_LEVEL[1]))
+                if (GLOBAL.iLevel2 <= GLOBAL.iSelectLevel + (GLOBAL.iSelectLevelZone2 * DEFINE.MAX_LEVEL[(int)DEFINE.GAMETYPE.KGO]))
                 {
-                    GLOBAL.iLevel2 = GLOBAL.iSelectLevel + (GLOBAL.iSelectLevelZone2 * DEFINE.MAX_LEVEL[1]) + 1;
+                    GLOBAL.iLevel2 = GLOBAL.iSelectLevel + (GLOBAL.iSelectLevelZone2 * DEFINE.MAX_LEVEL[(int)DEFINE.GAMETYPE.KGO]) + 1;
                     // Once the new level count is an exact multiple of the zone size, the next
                     // zone opens, up to the last zone (MAX_LEVEL_ZONE - 1). With 20 per zone, 40 %
                     // 20 == 0 advances the zone.
-                    if (GLOBAL.iLevel2 % DEFINE.MAX_LEVEL[1] == 0 && GLOBAL.iLevelZone2 < DEFINE.MAX_LEVEL_ZONE - 1)
+                    if (GLOBAL.iLevel2 % DEFINE.MAX_LEVEL[(int)DEFINE.GAMETYPE.KGO] == 0 && GLOBAL.iLevelZone2 < DEFINE.MAX_LEVEL_ZONE - 1)
                     {
                         GLOBAL.iLevelZone2 += 1;
                     }

@@ -505,7 +505,7 @@ namespace Game.Chaser
         IEnumerator<float> CoMoveEnemy(ChaserEntity _c, System.Action callback)
         {
             ChaserCellData _destination = null;
-            ChaserCellData _tempCellData = null;
+            ChaserCellData _vacatedCell = null;
 
             List<ChaserCellData> _path = _pathFinder.findPath(_c.livingCellData, _playerEntity.livingCellData);
             if (_path.Count > 0)
@@ -523,7 +523,7 @@ namespace Game.Chaser
                 {
                     _c.livingCellData.inhabitant = null;
                 }
-                _tempCellData = _c.livingCellData;
+                _vacatedCell = _c.livingCellData;
                 
                 _c.livingCellData = _destination;
                 _destination.inhabitant = _c;
@@ -560,7 +560,7 @@ namespace Game.Chaser
                 yield return Timing.WaitForOneFrame;
             }
             // Runs after the tween, so a trap on the cell the enemy left can collapse.
-            RemoveRoad2(_tempCellData);
+            RemoveRoad2(_vacatedCell);
             callback();
         }
 
@@ -803,38 +803,38 @@ namespace Game.Chaser
             bool isWarped = false;
             if (_warpEntities.Count != 0)
             {
-                ChaserCellData tempCellData;
-                Vector3 tempVec;
+                ChaserCellData exitCellData;
+                Vector3 exitPosition;
 
                 if (_warpEntities[0].livingCellData == _playerEntity.livingCellData)
                 {
 
                     isWarped = true;
-                    tempCellData = _warpEntities[1].livingCellData;
-                    tempVec = _warpEntities[1].transform.position;
+                    exitCellData = _warpEntities[1].livingCellData;
+                    exitPosition = _warpEntities[1].transform.position;
 
                 }
                 else if (_warpEntities[1].livingCellData == _playerEntity.livingCellData)
                 {
 
                     isWarped = true;
-                    tempCellData = _warpEntities[0].livingCellData;
-                    tempVec = _warpEntities[0].transform.position;
+                    exitCellData = _warpEntities[0].livingCellData;
+                    exitPosition = _warpEntities[0].transform.position;
 
                 }
                 else
                 {
 
                     // Placeholder values, used only when no warp was entered.
-                    tempCellData = new ChaserCellData();
-                    tempVec = new Vector3(0, 0, 0);
+                    exitCellData = new ChaserCellData();
+                    exitPosition = new Vector3(0, 0, 0);
                 }
                 // When this returns true, StartWarp takes over the rest of the move, including
                 // MoveEndLogic.
                 if (isWarped)
                 {
                     SoundMgr.Inst.PlaySFX(SOUND.SFX_WARP);
-                    StartCoroutine(StartWarp(tempCellData, tempVec, _deadEntities));
+                    StartCoroutine(StartWarp(exitCellData, exitPosition, _deadEntities));
                 }
             }
             return isWarped;
@@ -844,15 +844,15 @@ namespace Game.Chaser
         /// Hides the player for 0.15 s, moves them to the exit warp, then shows them for another
         /// 0.15 s before resolving catches at the exit.
         /// </summary>
-        private IEnumerator StartWarp(ChaserCellData tempCellData, Vector3 tempVec, List<ChaserEntity> _deadEntities)
+        private IEnumerator StartWarp(ChaserCellData exitCellData, Vector3 exitPosition, List<ChaserEntity> _deadEntities)
         {
             ((ChaserPlayerEntity)_playerEntity).WarpStart();
             yield return new WaitForSeconds(0.15f);
 
             bool bCatch = false;
             _playerEntity.livingCellData.inhabitant = null;
-            _playerEntity.livingCellData = tempCellData;
-            _playerEntity.transform.position = tempVec;
+            _playerEntity.livingCellData = exitCellData;
+            _playerEntity.transform.position = exitPosition;
             ((ChaserPlayerEntity)_playerEntity).WarpEnd();
             yield return new WaitForSeconds(0.15f);
             // Enemies on the exit cell are caught as well. Each caught enemy's movePower is added
@@ -1661,7 +1661,7 @@ namespace Game.Chaser
                     _playerEntity.livingCellData.inhabitant = null;
                 }
                 // The vacated cell is kept so a trap on it can collapse once the player has left.
-                ChaserCellData _tempCellData = _playerEntity.livingCellData;
+                ChaserCellData _vacatedCell = _playerEntity.livingCellData;
 
                 _playerEntity.livingCellData = _c;
 
@@ -1684,7 +1684,7 @@ namespace Game.Chaser
 
                 removeMoveSelectionButtons();
                 remainingPlayerMoves--;
-                RemoveRoad2(_tempCellData);
+                RemoveRoad2(_vacatedCell);
                 // Waits for any slide ride to finish. requestPhaseCheck then waits a further
                 // moveTweenDuration + phaseCheckerBufferTime.
                 while (isMoving)

@@ -289,8 +289,7 @@ namespace Game.Chaser
                     }
                     else if (_e.gameObject.tag == "ObsSlide")
                     {
-                        ObsSlide entity = _e as ObsSlide;
-                        _slideEntities.Add(entity);
+                        _slideEntities.Add(_e as ObsSlide);
                         assignNearestCellData(_cells, _e, true);
                     }
                     else if (_e.gameObject.tag == "ObsKey")
@@ -506,7 +505,7 @@ namespace Game.Chaser
         IEnumerator<float> CoMoveEnemy(ChaserEntity _c, System.Action callback)
         {
             ChaserCellData _destination = null;
-            ChaserCellData _tempCellData = null;
+            ChaserCellData _vacatedCell = null;
 
             List<ChaserCellData> _path = _pathFinder.findPath(_c.livingCellData, _playerEntity.livingCellData);
             if (_path.Count > 0)
@@ -524,7 +523,7 @@ namespace Game.Chaser
                 {
                     _c.livingCellData.inhabitant = null;
                 }
-                _tempCellData = _c.livingCellData;
+                _vacatedCell = _c.livingCellData;
                 
                 _c.livingCellData = _destination;
                 _destination.inhabitant = _c;
@@ -545,9 +544,9 @@ namespace Game.Chaser
                 else
                 {
 
-                    List<ChaserCellData> _path2 = (_c.livingCellData.obstacleInhabitant as ObsSlide).PathToDestination;
+                    List<ChaserCellData> _slidePath = (_c.livingCellData.obstacleInhabitant as ObsSlide).PathToDestination;
 
-                   moveEntityToItsPlaceOnPath(_c, _path2, moveTweenDuration, delegate ()
+                   moveEntityToItsPlaceOnPath(_c, _slidePath, moveTweenDuration, delegate ()
                    {
                        isMoving = false;
             });
@@ -561,7 +560,7 @@ namespace Game.Chaser
                 yield return Timing.WaitForOneFrame;
             }
             // Runs after the tween, so a trap on the cell the enemy left can collapse.
-            RemoveRoad2(_tempCellData);
+            RemoveRoad2(_vacatedCell);
             callback();
         }
 
@@ -576,18 +575,18 @@ namespace Game.Chaser
 
             ChaserCellData _destination = _c.livingCellData;
 
-            List<ChaserCellData> b = new List<ChaserCellData>();
-            b.Add(_destination);
+            List<ChaserCellData> _path = new List<ChaserCellData>();
+            _path.Add(_destination);
 
             while (true)
             {
-                if (_destination.obstacleInhabitant != null && _destination.obstacleInhabitant.tag == "ObsSlide" && GetCellInDirection(_destination) is ChaserCellData next && !b.Contains(next))
+                if (_destination.obstacleInhabitant != null && _destination.obstacleInhabitant.tag == "ObsSlide" && GetCellInDirection(_destination) is ChaserCellData next && !_path.Contains(next))
                 {
 
                     _destination =
 
                             next;
-                    b.Add(_destination);
+                    _path.Add(_destination);
 
                 }
                 else
@@ -597,7 +596,7 @@ namespace Game.Chaser
                 }
 
             }
-            return b;
+            return _path;
         }
 
 
@@ -722,7 +721,7 @@ namespace Game.Chaser
                     if (_slideEntities[i].livingCellData == entity.livingCellData)
                     {
 
-                        return _slideEntities[i].GetComponent<ObsSlide>().Direction;
+                        return _slideEntities[i].Direction;
                     }
                 }
             }
@@ -804,38 +803,38 @@ namespace Game.Chaser
             bool isWarped = false;
             if (_warpEntities.Count != 0)
             {
-                ChaserCellData tempCellData;
-                Vector3 tempVec;
+                ChaserCellData exitCellData;
+                Vector3 exitPosition;
 
                 if (_warpEntities[0].livingCellData == _playerEntity.livingCellData)
                 {
 
                     isWarped = true;
-                    tempCellData = _warpEntities[1].livingCellData;
-                    tempVec = _warpEntities[1].transform.position;
+                    exitCellData = _warpEntities[1].livingCellData;
+                    exitPosition = _warpEntities[1].transform.position;
 
                 }
                 else if (_warpEntities[1].livingCellData == _playerEntity.livingCellData)
                 {
 
                     isWarped = true;
-                    tempCellData = _warpEntities[0].livingCellData;
-                    tempVec = _warpEntities[0].transform.position;
+                    exitCellData = _warpEntities[0].livingCellData;
+                    exitPosition = _warpEntities[0].transform.position;
 
                 }
                 else
                 {
 
                     // Placeholder values, used only when no warp was entered.
-                    tempCellData = new ChaserCellData();
-                    tempVec = new Vector3(0, 0, 0);
+                    exitCellData = new ChaserCellData();
+                    exitPosition = new Vector3(0, 0, 0);
                 }
                 // When this returns true, StartWarp takes over the rest of the move, including
                 // MoveEndLogic.
                 if (isWarped)
                 {
                     SoundMgr.Inst.PlaySFX(SOUND.SFX_WARP);
-                    StartCoroutine(StartWarp(tempCellData, tempVec, _deadEntities));
+                    StartCoroutine(StartWarp(exitCellData, exitPosition, _deadEntities));
                 }
             }
             return isWarped;
@@ -845,15 +844,15 @@ namespace Game.Chaser
         /// Hides the player for 0.15 s, moves them to the exit warp, then shows them for another
         /// 0.15 s before resolving catches at the exit.
         /// </summary>
-        private IEnumerator StartWarp(ChaserCellData tempCellData, Vector3 tempVec, List<ChaserEntity> _deadEntities)
+        private IEnumerator StartWarp(ChaserCellData exitCellData, Vector3 exitPosition, List<ChaserEntity> _deadEntities)
         {
             ((ChaserPlayerEntity)_playerEntity).WarpStart();
             yield return new WaitForSeconds(0.15f);
 
             bool bCatch = false;
             _playerEntity.livingCellData.inhabitant = null;
-            _playerEntity.livingCellData = tempCellData;
-            _playerEntity.transform.position = tempVec;
+            _playerEntity.livingCellData = exitCellData;
+            _playerEntity.transform.position = exitPosition;
             ((ChaserPlayerEntity)_playerEntity).WarpEnd();
             yield return new WaitForSeconds(0.15f);
             // Enemies on the exit cell are caught as well. Each caught enemy's movePower is added
@@ -925,37 +924,37 @@ namespace Game.Chaser
         /// </summary>
         void RemoveRoad2(ChaserCellData _cd)
         {
-            List<ChaserEntity> _tr = new List<ChaserEntity>();
-            List<ChaserCellData> _dr = new List<ChaserCellData>();
-            bool ff = false;
+            List<ChaserEntity> _collapsedTraps = new List<ChaserEntity>();
+            List<ChaserCellData> _collapsedCells = new List<ChaserCellData>();
+            bool _isCollapsed = false;
 
             foreach (ChaserEntity _c in _trapEntities)
             {
                 if (((ObsTrap)_c).RemoveCheck() && _c.livingCellData == _cd)
                 {
-                    ff = true;
+                    _isCollapsed = true;
                     Debug.Log("RemoveRoad : " + _c.livingCellData);
-                    foreach (ChaserCellData _m_cd in _levelCells)
+                    foreach (ChaserCellData _levelCell in _levelCells)
                     {
 
-                        if (_c.livingCellData == _m_cd)
+                        if (_c.livingCellData == _levelCell)
                         {
-                            _dr.Add(_m_cd);
+                            _collapsedCells.Add(_levelCell);
                         }
                     }
 
-                    _tr.Add(_c);
+                    _collapsedTraps.Add(_c);
                 }
             }
-            if (ff)
+            if (_isCollapsed)
             {
-                foreach (ChaserEntity _c in _tr)
+                foreach (ChaserEntity _c in _collapsedTraps)
                 {
                     ((ObsTrap)_c).RemoveRoad();
                 }
                 // The cell is taken out of its neighbours' lists and _levelCells and destroyed, so
                 // the path finder must be rebuilt below. Object.Destroy takes effect at the end of the frame.
-                foreach (ChaserCellData _c in _dr)
+                foreach (ChaserCellData _c in _collapsedCells)
                 {
                     foreach (ChaserCellData _n in _c.neighbors)
                     {
@@ -967,13 +966,13 @@ namespace Game.Chaser
 
                 // initialize takes an array, so the surviving cells are copied into one before
                 // rebuilding paths.
-                ChaserCellData[] _c2 = new ChaserCellData[_levelCells.Count];
+                ChaserCellData[] _cellArray = new ChaserCellData[_levelCells.Count];
                 for (int n = 0; n < _levelCells.Count; n++)
                 {
 
-                    _c2[n] = _levelCells[n];
+                    _cellArray[n] = _levelCells[n];
                 }
-                _pathFinder.initialize(_c2, destinationSlideDictionary);
+                _pathFinder.initialize(_cellArray, destinationSlideDictionary);
             }
 
 
@@ -1246,13 +1245,13 @@ namespace Game.Chaser
                 // grows, so replaying an earlier level does not lower iLevel2. For example, if
                 // MAX_LEVEL[1] were 20, clearing level 19 of zone 1 gives index 39, and iLevel2
                 // becomes 40.
-                if (GLOBAL.iLevel2 <= GLOBAL.iSelectLevel + (GLOBAL.iSelectLevelZone2 * DEFINE.MAX_LEVEL[1]))
+                if (GLOBAL.iLevel2 <= GLOBAL.iSelectLevel + (GLOBAL.iSelectLevelZone2 * DEFINE.MAX_LEVEL[(int)DEFINE.GAMETYPE.KGO]))
                 {
-                    GLOBAL.iLevel2 = GLOBAL.iSelectLevel + (GLOBAL.iSelectLevelZone2 * DEFINE.MAX_LEVEL[1]) + 1;
+                    GLOBAL.iLevel2 = GLOBAL.iSelectLevel + (GLOBAL.iSelectLevelZone2 * DEFINE.MAX_LEVEL[(int)DEFINE.GAMETYPE.KGO]) + 1;
                     // Once the new level count is an exact multiple of the zone size, the next
                     // zone opens, up to the last zone (MAX_LEVEL_ZONE - 1). With 20 per zone, 40 %
                     // 20 == 0 advances the zone.
-                    if (GLOBAL.iLevel2 % DEFINE.MAX_LEVEL[1] == 0 && GLOBAL.iLevelZone2 < DEFINE.MAX_LEVEL_ZONE - 1)
+                    if (GLOBAL.iLevel2 % DEFINE.MAX_LEVEL[(int)DEFINE.GAMETYPE.KGO] == 0 && GLOBAL.iLevelZone2 < DEFINE.MAX_LEVEL_ZONE - 1)
                     {
                         GLOBAL.iLevelZone2 += 1;
                     }
@@ -1368,8 +1367,8 @@ namespace Game.Chaser
         {
             _availablePlayerMoveSelections = new List<ChaserPlayerMoveSelection>();
 
-            GameObject _GO;
-            ChaserPlayerMoveSelection _CPMS;
+            GameObject _button;
+            ChaserPlayerMoveSelection _moveSelection;
             foreach (ChaserCellData _c in _playerEntity.livingCellData.neighbors)
             {
                 bool _isUnOccupied = true;
@@ -1426,18 +1425,18 @@ namespace Game.Chaser
                 if (_isUnOccupied)
                 {
 
-                    _GO = Instantiate<GameObject>(playerMoveSelectorPrefab2, moveSelectionButtonParent);
+                    _button = Instantiate<GameObject>(playerMoveSelectorPrefab2, moveSelectionButtonParent);
                 }
                 else
                 {
-                    _GO = Instantiate<GameObject>(playerMoveSelectorPrefab1, moveSelectionButtonParent);
+                    _button = Instantiate<GameObject>(playerMoveSelectorPrefab1, moveSelectionButtonParent);
                 }
 
-                _GO.transform.position = _c.transform.position;
-                _CPMS = _GO.gameObject.GetComponent<ChaserPlayerMoveSelection>();
-                _CPMS.controller = this;
-                _CPMS.linkedCell = _c;
-                _availablePlayerMoveSelections.Add(_CPMS);
+                _button.transform.position = _c.transform.position;
+                _moveSelection = _button.GetComponent<ChaserPlayerMoveSelection>();
+                _moveSelection.controller = this;
+                _moveSelection.linkedCell = _c;
+                _availablePlayerMoveSelections.Add(_moveSelection);
             }
         }
 
@@ -1662,7 +1661,7 @@ namespace Game.Chaser
                     _playerEntity.livingCellData.inhabitant = null;
                 }
                 // The vacated cell is kept so a trap on it can collapse once the player has left.
-                ChaserCellData _tempCellData = _playerEntity.livingCellData;
+                ChaserCellData _vacatedCell = _playerEntity.livingCellData;
 
                 _playerEntity.livingCellData = _c;
 
@@ -1685,7 +1684,7 @@ namespace Game.Chaser
 
                 removeMoveSelectionButtons();
                 remainingPlayerMoves--;
-                RemoveRoad2(_tempCellData);
+                RemoveRoad2(_vacatedCell);
                 // Waits for any slide ride to finish. requestPhaseCheck then waits a further
                 // moveTweenDuration + phaseCheckerBufferTime.
                 while (isMoving)

@@ -277,13 +277,13 @@ public class LevelTest : MonoBehaviour {
     {
         setUI(true);
 
-        GameObject obj = new GameObject();
+        GameObject baseSlot = new GameObject();
         // An empty object named "base_slot_tuto" is placed under UIRoot at local z -0.6 with unit
         // scale before the triangle tutorial map loads.
-        obj.transform.parent = GameObject.Find("UIRoot").transform;
-        obj.transform.localPosition = new Vector3(0f, 0f, -0.6f);
-        obj.transform.localScale = new Vector3(1f, 1f, 1f);
-        obj.name = "base_slot_tuto";
+        baseSlot.transform.parent = GameObject.Find("UIRoot").transform;
+        baseSlot.transform.localPosition = new Vector3(0f, 0f, -0.6f);
+        baseSlot.transform.localScale = new Vector3(1f, 1f, 1f);
+        baseSlot.name = "base_slot_tuto";
 
         if (goLevel != null)
             Destroy(goLevel.gameObject);

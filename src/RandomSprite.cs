@@ -8,9 +8,9 @@ public class RandomSprite : MonoBehaviour
 	void Start()
 	{
 		// Integer Range excludes the max, so any index is valid; an empty array throws here.
-		int num = Random.Range(0, sprites.Length);
+		int index = Random.Range(0, sprites.Length);
 
-		GetComponent<SpriteRenderer>().sprite = sprites[num];
+		GetComponent<SpriteRenderer>().sprite = sprites[index];
 
 		// Only the component is removed, so the sprite is picked once.
 		Destroy(this);

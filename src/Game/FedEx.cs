@@ -26,11 +26,11 @@ namespace Game
             {
                 // Only the first child tagged PackageDestination under each holder child is
                 // registered. Holder children without one add nothing.
-                foreach (Transform item2 in item)
+                foreach (Transform child in item)
                 {
-                    if (item2.tag == "PackageDestination")
+                    if (child.tag == "PackageDestination")
                     {
-                        var destination = item2.GetComponent<PackageDestination>();
+                        var destination = child.GetComponent<PackageDestination>();
                         destination.OnPackageSet += SetCorrectPackageBool;
                         destinations.Add(destination);
                         Debug.Log($"Added {destination.gameObject.name}");

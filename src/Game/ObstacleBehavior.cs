@@ -55,10 +55,10 @@ namespace Game
         {
             if (GameControl.isPlaying())
             {
-                PlayerBehavior gObj = _other.gameObject.GetComponent<PlayerBehavior>();
-                if (gObj != null)
+                PlayerBehavior playerBehavior = _other.gameObject.GetComponent<PlayerBehavior>();
+                if (playerBehavior != null)
                 {
-                    GameControl.gameOver(gObj, true);
+                    GameControl.gameOver(playerBehavior, true);
                     destroySelf();
                 }
             }

@@ -18,8 +18,8 @@ namespace Game
         {
             if (other.gameObject.tag == "Player")
             {
-                PlayerBehavior gObj = other.gameObject.GetComponent<PlayerBehavior>();
-                GameControl.gameOver(gObj, true);
+                PlayerBehavior playerBehavior = other.gameObject.GetComponent<PlayerBehavior>();
+                GameControl.gameOver(playerBehavior, true);
             }
         }
     }

@@ -95,7 +95,7 @@ namespace Game
 
                     if (destroyFX != null)
                     {
-                        GameObject particleRef = Instantiate(destroyFX, transform.position, Quaternion.identity);
+                        Instantiate(destroyFX, transform.position, Quaternion.identity);
                     }
 
                     destroySelf();

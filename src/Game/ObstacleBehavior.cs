@@ -75,7 +75,7 @@ namespace Game
             }
             if (destroyFX != null)
             {
-                GameObject obj = GameObject.Instantiate(destroyFX, this.transform.position, Quaternion.identity);
+                GameObject.Instantiate(destroyFX, this.transform.position, Quaternion.identity);
             }
             Destroy(this.gameObject);
         }

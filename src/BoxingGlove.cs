@@ -54,7 +54,7 @@ public class BoxingGlove : MonoBehaviour
     {
         // Previous and current positions give the glove's speed as distance divided by deltaTime.
         lastPosition = currentPosition;
-        currentPosition = (Vector2)transform.position;
+        currentPosition = transform.position;
         deltaTime = Time.deltaTime;
     }
 

@@ -26,7 +26,7 @@ public class PrismChip : SimpleChip
         // repeats, the last matching goal receives the chip.
         matching = true;
         bool bGoalChip = false;
-        int bGoalChipID = - 1;
+        int iGoalChipID = - 1;
 
         for (int i = 0; i < ControlAssistant.main.goGoals.vColorID.Count; i++)
         {
@@ -34,7 +34,7 @@ public class PrismChip : SimpleChip
             {
                 SessionAssistant.main.setScore(100);
                 bGoalChip = true;
-                bGoalChipID = i;
+                iGoalChipID = i;
             }
         }
 
@@ -56,7 +56,7 @@ public class PrismChip : SimpleChip
         {
             // Goal chips fly to their goal object instead of shrinking. Renderers named "up" are
             // lifted to sorting order 115 so they draw on top.
-            gameObject.transform.parent = ControlAssistant.main.goGoals._gGoals[bGoalChipID].transform;
+            gameObject.transform.parent = ControlAssistant.main.goGoals._gGoals[iGoalChipID].transform;
 
             for (int i = 0; i < gameObject.GetComponentsInChildren<SpriteRenderer>().Length; i++)
             {

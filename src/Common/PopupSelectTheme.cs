@@ -155,7 +155,7 @@ namespace Common
                 if (ELNOVO.Global.GLOBAL.bTouch == false) return;
                 // Change only requests a rewarded ad here. No new theme is drawn in this method.
                 Platform.AdmobMgr.Inst.ShowRewardedVideoAd(1);
-                Platform.FirebaseMgr.Inst.SendAdDataReport(2, 2, 1);
+                Platform.FirebaseMgr.Inst.SendAdDataReport((int)ELNOVO.Global.DEFINE.ADMOB_REWARD_TYPE.REWARD_VIDEO, 2, 1);
             }
         }
     }

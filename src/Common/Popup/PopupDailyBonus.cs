@@ -108,7 +108,7 @@ namespace Common.Popup
                 GLOBAL.bTouch = false;
                 // Input stays off until GetRewardedAd turns it back on.
                 AdmobMgr.Inst.ShowRewardedVideoAd(4);
-                FirebaseMgr.Inst.SendAdDataReport(2, 2, 1);
+                FirebaseMgr.Inst.SendAdDataReport((int)DEFINE.ADMOB_REWARD_TYPE.REWARD_VIDEO, 2, 1);
             }
             else
             {

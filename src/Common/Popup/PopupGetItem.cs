@@ -142,7 +142,7 @@ namespace Common.Popup
                 return;
 
             AdmobMgr.Inst.ShowRewardedVideoAd(1);
-            FirebaseMgr.Inst.SendAdDataReport(2, 2, 1);
+            FirebaseMgr.Inst.SendAdDataReport((int)global::ELNOVO.Global.DEFINE.ADMOB_REWARD_TYPE.REWARD_VIDEO, 2, 1);
         }
     }
 }

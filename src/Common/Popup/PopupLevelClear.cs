@@ -412,7 +412,7 @@ namespace Common.Popup
             {
                 ELNOVO.Global.GLOBAL.bTouch = false;
                 Platform.AdmobMgr.Inst.ShowRewardedVideoAd(3);
-                Platform.FirebaseMgr.Inst.SendAdDataReport(2, 1, 1);
+                Platform.FirebaseMgr.Inst.SendAdDataReport((int)ELNOVO.Global.DEFINE.ADMOB_REWARD_TYPE.REWARD_VIDEO, 1, 1);
             }
             else
             {

@@ -129,7 +129,7 @@ namespace Common.Collection
             fTotalHaveCnt = GLOBAL.iHaveFurnitureCnt + GLOBAL.iHaveAnimalCnt;
 
             tCount.text = fTotalHaveCnt + "/" + fTotalCnt;
-            tPercent.text = ((float)fTotalHaveCnt/fTotalCnt*100f) + "% COMPLETED";
+            tPercent.text = (fTotalHaveCnt/fTotalCnt*100f) + "% COMPLETED";
             imgProgress.fillAmount = fTotalHaveCnt/fTotalCnt;
 
         }

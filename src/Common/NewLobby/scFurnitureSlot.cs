@@ -41,7 +41,7 @@ namespace Common.NewLobby
                 case 2 : thumbnailPath += "C_" + Utils.formatNumber4(GLOBAL.iSelectFurnitureIdx); break;
             }
 
-            img.sprite = Resources.Load<Sprite>(thumbnailPath);;
+            img.sprite = Resources.Load<Sprite>(thumbnailPath);
 
             if(bSelected)
             {

@@ -163,8 +163,8 @@ namespace Common.Shop
             }
 
             tInfo[0].text = GLOBAL.iNewStar.ToString();
-            tInfo[1].text = Utils.formatNumber2((long)GLOBAL.lCoin);
-            tInfo[2].text = Utils.formatNumber2((long)GLOBAL.lCash);
+            tInfo[1].text = Utils.formatNumber2(GLOBAL.lCoin);
+            tInfo[2].text = Utils.formatNumber2(GLOBAL.lCash);
 
             // This only ever hides the offer. When bAdFree is false the offer keeps whatever state
             // it had.

@@ -35,8 +35,7 @@ namespace Common.Popup
             // iIdx is kept in a field so TouchConfirm plays the effect for this same animal.
             tName.text = global::ELNOVO.Global.DEFINE.ANIMAL_NAME[iIdx];
 
-            string tempStr = global::ELNOVO.Global.DEFINE.ANIMAL_THUMBNAIL_PATH[iIdx];
-            img.sprite = (Sprite)Resources.Load(tempStr, typeof(Sprite));
+            img.sprite = (Sprite)Resources.Load(global::ELNOVO.Global.DEFINE.ANIMAL_THUMBNAIL_PATH[iIdx], typeof(Sprite));
 
             // Each showing adds one to iHaveAnimalCnt. iAnimalCnt[iIdx] is set to 1 whether or not
             // the animal was already owned.

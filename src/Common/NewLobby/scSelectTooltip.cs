@@ -233,7 +233,7 @@ namespace Common.NewLobby
             Debug.Log("TouchAdBtn : " + _iIdx);
 
             AdmobMgr.Inst.ShowRewardedVideoAd((int)DEFINE.ADS_REWARD_TYPE.FURNITURE);
-            FirebaseMgr.Inst.SendAdDataReport((int)DEFINE.ADS_REWARD_TYPE.FURNITURE, GLOBAL.iRoomNums[GLOBAL.iSelectedRoomNum]+3, 1);
+            FirebaseMgr.Inst.SendAdDataReport((int)DEFINE.ADMOB_REWARD_TYPE.REWARD_VIDEO, GLOBAL.iRoomNums[GLOBAL.iSelectedRoomNum]+3, 1);
         }
 
         /// <summary>

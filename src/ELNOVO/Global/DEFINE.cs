@@ -353,7 +353,7 @@ namespace ELNOVO.Global
 		#region achievements
 
 		/// <summary>
-		/// Subtypes (type2) per type: MINIGAME 0 any clear, 1 RTM, 2 TA, 3 KGO, 4 fail; COIN 0 earned,
+		/// Subtypes per type: MINIGAME 0 any clear, 1 RTM, 2 TA, 3 KGO, 4 fail; COIN 0 earned,
 		/// 1 spent; HOUSE 0 room, 1 animal, 2 FORTY.
 		/// </summary>
 		public enum ACHIEVEMENT_TYPE

@@ -75,38 +75,38 @@ namespace ELNOVO.Manager
         /// </summary>
         /// <param name="type"> 업적 종류 </param>
         /// <param name="amount"> 업적 수치 </param>
-        public void ReportAchievement(DEFINE.ACHIEVEMENT_TYPE type, int type2, int amount = 1)
+        public void ReportAchievement(DEFINE.ACHIEVEMENT_TYPE type, int subtype, int amount = 1)
         {
             // amount is added to every tier not yet cleared, so all tiers of one subtype advance
             // together.
             int t = (int)type;
-            int myMaxIdx = GetMaxCnt(type, type2);
+            int myMaxIdx = GetMaxCnt(type, subtype);
             for (int i = 0; i < DEFINE.ACHIEVEMENT_MAX_CNT[myMaxIdx]; i++)
             {
-                if (!AchievementClear[t,type2, i])
+                if (!AchievementClear[t,subtype, i])
                 {
-                    AchievementList[t, type2, i] += amount;
+                    AchievementList[t, subtype, i] += amount;
                     // Saved before the threshold check, so progress survives even when the tier is
                     // not reached.
-                    ES2.Save(AchievementList[t, type2, i], "AchievementList_" + t + "_" + type2 + "_" + i);
+                    ES2.Save(AchievementList[t, subtype, i], "AchievementList_" + t + "_" + subtype + "_" + i);
 
-                    CalAchievement(t, type2, i, myMaxIdx);
+                    CalAchievement(t, subtype, i, myMaxIdx);
                 }
             }
         }
 
         /// <summary>
-        /// type4 is the row returned by GetMaxCnt; type3 is the tier.
+        /// row is the row of ACHIEVEMENT_CLEAR that GetMaxCnt returns.
         /// </summary>
-        void CalAchievement(int type, int type2, int type3, int type4)
+        void CalAchievement(int type, int subtype, int tier, int row)
         {
-            if (AchievementList[type, type2, type3] >= DEFINE.ACHIEVEMENT_CLEAR[type4, type3])
+            if (AchievementList[type, subtype, tier] >= DEFINE.ACHIEVEMENT_CLEAR[row, tier])
             {
                 // Clamped to the threshold, so stored progress never exceeds it.
-                AchievementList[type, type2, type3] = DEFINE.ACHIEVEMENT_CLEAR[type4, type3];
-                ES2.Save(AchievementList[type, type2, type3], "AchievementList_" + type + "_" + type2 + "_" + type3);
-                AchievementClear[type, type2, type3] = true;
-                ES2.Save(AchievementClear[type, type2, type3], "AchievementClear_" + type + "_" + type2 + "_" + type3);
+                AchievementList[type, subtype, tier] = DEFINE.ACHIEVEMENT_CLEAR[row, tier];
+                ES2.Save(AchievementList[type, subtype, tier], "AchievementList_" + type + "_" + subtype + "_" + tier);
+                AchievementClear[type, subtype, tier] = true;
+                ES2.Save(AchievementClear[type, subtype, tier], "AchievementClear_" + type + "_" + subtype + "_" + tier);
                 bNoti = true;
                 ES2.Save(bNoti, "bNoti");
                 // One notification per cleared tier. GetAchievement removes one per claim.
@@ -124,28 +124,28 @@ namespace ELNOVO.Manager
         /// Maps type and subtype to one flat row of ACHIEVEMENT_CLEAR and ACHIEVEMENT_MAX_CNT. COIN
         /// subtype 1 gives row 6 and HOUSE subtype 2 gives row 12; an unmatched type gives row 0.
         /// </summary>
-        int GetMaxCnt(DEFINE.ACHIEVEMENT_TYPE type, int type2)
+        int GetMaxCnt(DEFINE.ACHIEVEMENT_TYPE type, int subtype)
         {
             int t = 0;
             switch (type)
             {
                 case DEFINE.ACHIEVEMENT_TYPE.MINIGAME:
-                    t = type2;
+                    t = subtype;
                     break;
                 case DEFINE.ACHIEVEMENT_TYPE.COIN:
-                    t = 5 + type2;
+                    t = 5 + subtype;
                     break;
                 case DEFINE.ACHIEVEMENT_TYPE.FURNITURE:
-                    t = 7 + type2;
+                    t = 7 + subtype;
                     break;
                 case DEFINE.ACHIEVEMENT_TYPE.HOUSE:
-                    t = 10 + type2;
+                    t = 10 + subtype;
                     break;
                 case DEFINE.ACHIEVEMENT_TYPE.ANIMAL:
-                    t = 13 + type2;
+                    t = 13 + subtype;
                     break;
                 case DEFINE.ACHIEVEMENT_TYPE.REWARDAD:
-                    t = 14 + type2;
+                    t = 14 + subtype;
                     break;
             }
             return t;
@@ -185,9 +185,9 @@ namespace ELNOVO.Manager
         }
 
         /// <summary>
-        /// type1 selects the reward row, type2 the tier and type3 the subtype.
+        /// row selects the reward row of ACHIEVEMENT_REWARDTYPE and ACHIEVEMENT_REWARD.
         /// </summary>
-        public void GetAchievement(DEFINE.ACHIEVEMENT_TYPE type, int type1, int type2, int type3)
+        public void GetAchievement(DEFINE.ACHIEVEMENT_TYPE type, int row, int tier, int subtype)
         {
             iNotiCnt--;
             // The count never goes below 0. The saved bNoti is cleared only when the count reaches
@@ -205,21 +205,21 @@ namespace ELNOVO.Manager
             ES2.Save<int>(iAchievementClearCnt[0], "iAchievementClearCnt_" + 0);
             ES2.Save<int>(iAchievementClearCnt[(int)type+1], "iAchievementClearCnt_" + ((int)type+1));
 
-            // The arrays are indexed [type, subtype, tier], so type3 comes before type2 here.
-            AchievementGet[(int)type, type3, type2] = true;
-            ES2.Save(AchievementGet[(int)type, type3, type2], "AchievementGet_" + (int)type + "_" + type3 + "_" + type2);
+            // The arrays are indexed [type, subtype, tier], so subtype comes before tier here.
+            AchievementGet[(int)type, subtype, tier] = true;
+            ES2.Save(AchievementGet[(int)type, subtype, tier], "AchievementGet_" + (int)type + "_" + subtype + "_" + tier);
 
             // Reward type 1 pays coin; any other value pays cash.
-            if (DEFINE.ACHIEVEMENT_REWARDTYPE[type1] == 1)
+            if (DEFINE.ACHIEVEMENT_REWARDTYPE[row] == 1)
             {
-                GLOBAL.lCoin += DEFINE.ACHIEVEMENT_REWARD[type1, type2];
+                GLOBAL.lCoin += DEFINE.ACHIEVEMENT_REWARD[row, tier];
                 Common.Ahievement.scAhievementMgr.Inst.SetCoin();
                 Common.Ahievement.scAhievementMgr.Inst.SetAchievementBase();
                 Common.Ahievement.scAhievementMgr.Inst.SetAchievementSlots(false);
             }
             else
             {
-                GLOBAL.lCash += DEFINE.ACHIEVEMENT_REWARD[type1, type2];
+                GLOBAL.lCash += DEFINE.ACHIEVEMENT_REWARD[row, tier];
                 Common.Ahievement.scAhievementMgr.Inst.SetCash();
                 Common.Ahievement.scAhievementMgr.Inst.SetAchievementBase();
                 Common.Ahievement.scAhievementMgr.Inst.SetAchievementSlots(false);

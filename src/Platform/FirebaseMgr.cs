@@ -109,7 +109,7 @@ namespace Platform
             // Action 1 records the start time. Any other action reports the seconds since that
             // start and then resets it to 0. With no recorded start, time_consume is the whole
             // timestamp.
-            if (actionIndex != 1)
+            if (actionIndex != (int)CMP_LEVEL_ACTIONS.START)
             {
                 
                 timeConsum = uptime - startTime;
@@ -167,7 +167,7 @@ namespace Platform
 
             // The scene is only known when the ad starts. Later actions reuse the scene stored at
             // start, and the stored value is then set back to 1.
-            if (action == 1)
+            if (action == (int)CMP_ATTEMPT_ACTIONS.START)
             {
                 lastSceneIndex = scene;
             }

@@ -302,7 +302,7 @@ namespace ELNOVO.Manager
             GLOBAL.bSHowRewarded = false;
 
             AdmobMgr.Inst.showInterstitialAd();
-            FirebaseMgr.Inst.SendAdDataReport(1, iSceneType, 1);
+            FirebaseMgr.Inst.SendAdDataReport((int)DEFINE.ADMOB_REWARD_TYPE.INTERSTITIAL, iSceneType, 1);
         }
     }
 }

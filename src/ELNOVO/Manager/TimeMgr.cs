@@ -62,7 +62,7 @@ namespace ELNOVO.Manager
 				// Fraction scaled to milliseconds, e.g. 0x80000000 gives 500.
 				var milliseconds = (intPart * 1000ul) + (fractPart * 1000ul / 0x100000000ul);
 
-				launchDateTime = new DateTime(1900, 1, 1).AddMilliseconds((double)milliseconds);
+				launchDateTime = new DateTime(1900, 1, 1).AddMilliseconds(milliseconds);
 
 				LoadInitialTimeData();
 				// First launch: store the local-minus-NTP offset and the start times.
@@ -144,8 +144,7 @@ namespace ELNOVO.Manager
 		public static long UnixTimeStamp {
 			get {
 				// Measured from the UTC clock, so it does not follow the device time zone.
-				var UnixTimeStamp = (long)(DateTime.UtcNow.Subtract (epoch)).TotalSeconds;
-				return UnixTimeStamp;
+				return (long)(DateTime.UtcNow.Subtract (epoch)).TotalSeconds;
 			}
 		}
 	}

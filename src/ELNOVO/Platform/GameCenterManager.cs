@@ -92,7 +92,7 @@ namespace ELNOVO.Platform
 
         public void reportScore(int _score)
         {
-            reportScore(((long)_score));
+            reportScore((long)_score);
         }
 
         /// <summary>

@@ -50,16 +50,14 @@ namespace ELNOVO.util
         public static int RandomRange(int _min, int _max)
         {
             if (_min == _max) return _min;
-            int result = UnityEngine.Random.Range(_min, _max + 1);
-            return result;
+            return UnityEngine.Random.Range(_min, _max + 1);
         }
 
         public static float RandomRange(float _min, float _max)
         {
             if (_min == _max) return _min;
             // Unlike the int overload, max is passed through unchanged.
-            float result = UnityEngine.Random.Range(_min, _max);
-            return result;
+            return UnityEngine.Random.Range(_min, _max);
         }
 
         /// <summary>
@@ -200,8 +198,7 @@ namespace ELNOVO.util
             var m = string.Format("{0:D2}", (sec / 60));
             var s = string.Format("{0:D2}", (sec % 60));
 
-            string retTime = m + ":" + s;
-            return retTime;
+            return m + ":" + s;
         }
 
         /// <summary>
@@ -214,8 +211,7 @@ namespace ELNOVO.util
             var m = string.Format("{0:D2}", (sec % 3600 / 60));
             var s = string.Format("{0:D2}", (sec % 60));
 
-            string retTime = h + ":" + m + ":" + s;
-            return retTime;
+            return h + ":" + m + ":" + s;
         }
 
         public static string format4(int val)

@@ -117,8 +117,6 @@ namespace Platform {
                     prepareBanner();
                 }
             }
-
-            AdRequest req = new AdRequest.Builder().AddExtra("npa", "1").Build();
         }
         void OnApplicationPause(bool pause)
         {

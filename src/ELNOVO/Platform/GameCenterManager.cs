@@ -99,8 +99,7 @@ namespace ELNOVO.Platform
         /// The milliseconds are sent unchanged as the score value.
         /// </summary>
         public void reportTimeScore( int _timeAsMiliseconds ){
-            long _score = (long)_timeAsMiliseconds;
-            reportScore(_score);
+            reportScore((long)_timeAsMiliseconds);
 		}
         
 

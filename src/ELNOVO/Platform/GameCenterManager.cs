@@ -92,15 +92,14 @@ namespace ELNOVO.Platform
 
         public void reportScore(int _score)
         {
-            reportScore(((long)_score));
+            reportScore((long)_score);
         }
 
         /// <summary>
         /// The milliseconds are sent unchanged as the score value.
         /// </summary>
         public void reportTimeScore( int _timeAsMiliseconds ){
-            long _score = (long)_timeAsMiliseconds;
-            reportScore(_score);
+            reportScore((long)_timeAsMiliseconds);
 		}
         
 
